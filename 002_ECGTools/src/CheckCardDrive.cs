@@ -1,0 +1,10 @@
+namespace ECGTools
+{
+    /// <summary>
+    /// Declares no members, so it carries no state or behaviour of its own.
+    /// </summary>
+    public class CheckCardDrive
+    {
+        
+    }
+}

@@ -1,0 +1,11 @@
+namespace ECGTools
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class PrepareECGFiles
+    {
+        
+    }
+
+}

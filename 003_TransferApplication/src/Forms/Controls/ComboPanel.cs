@@ -1,0 +1,77 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace TransferApplication.Forms.Controls
+{
+    /// <summary>
+    /// Yes/no question row. "---" stands for unanswered and is preselected, so validate() fails
+    /// until "Nein" or "Ja" is chosen.
+    /// </summary>
+    internal class ComboPanel : Panel
+    {
+        private Label lblFirstCombo;
+        private ComboBox cmbfirst;
+
+        public ComboPanel(string label, System.Drawing.Point position)
+        {
+            this.Location = position;
+            this.Size = new System.Drawing.Size(260, 23);
+
+            this.lblFirstCombo = new System.Windows.Forms.Label();
+            this.lblFirstCombo.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold);
+            this.lblFirstCombo.ForeColor = System.Drawing.Color.SteelBlue;
+            this.lblFirstCombo.Location = new System.Drawing.Point(0, 0);
+            this.lblFirstCombo.Size = new System.Drawing.Size(192, 22);
+            this.lblFirstCombo.Text = label;
+            this.lblFirstCombo.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.cmbfirst = new System.Windows.Forms.ComboBox();
+            this.cmbfirst.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F);
+            this.cmbfirst.FormattingEnabled = true;
+            this.cmbfirst.Location = new System.Drawing.Point(204, 0);
+            this.cmbfirst.Size = new System.Drawing.Size(54, 23);
+            this.cmbfirst.Items.AddRange(new object[] {"---",
+                                                       "Nein",
+                                                       "Ja"});
+
+            this.Controls.Add(this.lblFirstCombo);
+            this.Controls.Add(this.cmbfirst);
+            cmbfirst.SelectedItem = "---";
+        }
+
+        public string label()
+        {
+            return this.lblFirstCombo.Text;
+        }
+
+        /// <summary>
+        /// Returns "---" while unanswered; callers need validate() to tell this apart from an
+        /// answer.
+        /// </summary>
+        public string value()
+        {
+            return (string)cmbfirst.SelectedItem;
+        }
+
+        /// <summary>
+        /// The text matches an item, so after this validate() passes.
+        /// </summary>
+        public void setToNo()
+        {
+            cmbfirst.Text = "Nein";
+        }
+
+        public bool validate()
+        {
+            var Result = cmbfirst.Text != "---";
+            if (!Result)
+            {
+                this.lblFirstCombo.ForeColor = System.Drawing.Color.Red;
+            }
+            else
+            {
+                this.lblFirstCombo.ForeColor = System.Drawing.Color.SteelBlue;
+            }
+            return Result;
+        }
+    }
+}

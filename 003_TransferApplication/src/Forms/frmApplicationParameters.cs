@@ -1,0 +1,480 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Security.AccessControl;
+using System.Security.Principal;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using TransferApplication.Helpers;
+
+namespace TransferApplication.Forms
+{
+    public partial class frmApplicationParameters : Form
+    {
+        string _oldDirectory = string.Empty;
+        ToolTip tooltip = new ToolTip();
+        
+        public frmApplicationParameters()
+        {
+            InitializeComponent();
+        }
+
+        private void frmApplicationParameters_Load(object sender, EventArgs e)
+        {
+            this.CenterToParent();
+            new FormControls().Translate(this);
+            lblTitle.Text = this.Text = Globals.TransaltionKeyValue["msgApplication"];
+            lblErrorMessage.Visible = false; //set to false
+            FillForm();
+        }
+
+        private void SetDefaults()
+        {
+            try
+            {
+                btnReset.Visible = false;
+                rbtnAutoYes.Checked = true;
+                rbtnCleanupYes.Checked = true;
+                _oldDirectory = string.Empty;
+                txtUploadServer.Text = Login.InstituteServerURL;
+                txtTransferServer.Text = Login.TransferServerURL;
+                txtEcgDirectory.Text = Constants.APP_FOLDER;
+                txtImportDirectory.Text = Constants.APP_FOLDER_IMPORT;
+                txtCleanUpInterval.Text =Constants.CLEANUP_INTERVAL;
+                new FormControls().FillCombobox(cmbDriveLetter);    
+            }
+            catch (Exception ex)
+            {
+
+                ExceptionHandler.logError(ex);
+            }
+        }
+
+        private void FillForm()
+        {
+            btnReset.Visible = true;
+            txtUploadServer.Text = Login.InstituteServerURL;
+            txtTransferServer.Text = Login.TransferServerURL;
+            txtCleanUpInterval.Text = ApplicationParameters.CleanupInterval;
+            rbtnCleanupYes.Checked = Convert.ToBoolean(ApplicationParameters.CleanUp);
+            rbtnCleanupNo.Checked = !(rbtnCleanupYes.Checked);
+            rbtnAutoYes.Checked =  Convert.ToBoolean(ApplicationParameters.AutoUpdate);
+            rbtnAutoNo.Checked = !(rbtnAutoYes.Checked);
+            new FormControls().FillCombobox(cmbDriveLetter);        
+            _oldDirectory = txtEcgDirectory.Text = ApplicationParameters.ECGDirectory;
+            cmbDriveLetter.Text = string.IsNullOrEmpty(ApplicationParameters.DriveLetter) ? "---" : ApplicationParameters.DriveLetter;
+            txtImportDirectory.Text = ApplicationParameters.ImportDirectory;
+            
+        }     
+       
+        private void pbClose_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        private void btnQuit_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+      
+
+        private bool ValidateForm()
+        {
+            int control = 0;
+
+            if (string.IsNullOrEmpty(txtEcgDirectory.Text))
+            {
+                FormControls.setErrorOnLabel(lblECGDirectory);
+                control++;
+            }
+            else
+                FormControls.removeErrorOnLabel(lblECGDirectory);
+
+            if (string.IsNullOrEmpty(txtImportDirectory.Text))
+            {
+                FormControls.setErrorOnLabel(lblImportDirectory);
+                control++;
+            }
+            else
+                FormControls.removeErrorOnLabel(lblImportDirectory);
+
+            return control == 0;
+        }
+
+
+
+        private async void btnAccept_Click(object sender, EventArgs e)
+        {
+           
+                if (ValidateForm())
+                {
+                    lblErrorMessage.Visible = false;
+                    string output = string.Empty;
+                    Bitmap bmp = ShowBackdrop();
+                    using (Panel p = new Panel())
+                    {
+                        p.Location = new Point(0, 0);
+                        p.Size = this.ClientRectangle.Size;
+                        p.BackgroundImage = bmp;
+                        this.Controls.Add(p);
+                        p.BringToFront();
+
+                        frmWaitWindow frm = new frmWaitWindow(Globals.TransaltionKeyValue["msglSettingupApplication"], false);
+                        frm.StartPosition = FormStartPosition.CenterScreen;
+                        this.Enabled = false;
+                        frm.Show();
+
+                        try
+                        {
+                            string driveLetter = string.Empty;
+                            this.Invoke((MethodInvoker)delegate
+                            {
+                                driveLetter = cmbDriveLetter.Text == "---" ? string.Empty : cmbDriveLetter.Text;
+                            });
+                            TransactDirectories();
+
+                            await Task.Run(() => ApplicationParameters.Transact(ApplicationParameters.IsProxy.ToString(), rbtnCleanupYes.Checked.ToString(), 
+                                ApplicationParameters.ProxyUserName, ApplicationParameters.ProxyPort, ApplicationParameters.ProxyPassword, ApplicationParameters.ProxyHost, 
+                                txtCleanUpInterval.Text,txtEcgDirectory.Text, ApplicationParameters.Version_Update,driveLetter , txtImportDirectory.Text,
+                                rbtnAutoYes.Checked.ToString()));
+
+                            frmMessageBox.Show(Globals.TransaltionKeyValue["msgDataSavedSuccess"]);
+                            if (frm != null)
+                                frm.Close();
+
+                            this.Activate();
+                        }
+                        catch (Exception ex)
+                        {
+                            this.Enabled = true;
+                            
+                            if (ex.Message.StartsWith("msg"))
+                                Globals.ShowError(Globals.TransaltionKeyValue[ex.Message].Replace(Constants.PARAM_SERVER, Login.InstituteServerURL));
+                            else
+                                Globals.ShowError(Globals.TransaltionKeyValue["msgContactAdministrator"]);   
+                           
+                        }
+                        finally
+                        {
+                            if (frm != null)
+                                frm.Close();
+                            this.Enabled = true;
+                        }
+                    }
+                }
+                else
+                    lblErrorMessage.Visible = true;
+            }
+
+       
+
+        private void btnBrowseDriveLetter_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void btnBrowseImportDir_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void btnEcgDirectory_Click(object sender, EventArgs e)
+        {
+        }
+        
+        private string ReturnSelectedPath()
+        {
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+            {
+                DialogResult result = dialog.ShowDialog();
+                if (result == DialogResult.OK && !string.IsNullOrWhiteSpace(dialog.SelectedPath))
+                {
+                    return dialog.SelectedPath;
+                }
+            }
+            return string.Empty;
+        }
+
+        private void ClearDirectories()
+        {
+            try
+            {
+                DirectoryInfo dir = new DirectoryInfo(Globals.TransferAppDbPath);
+                // first delete directory
+                dir.Delete(true);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void TransactDirectories()
+        {
+            string[] listOfFolder = { "licx", "db", "temp", "sent", "outbox" };
+            string directory = txtEcgDirectory.Text;
+
+            //create all folders in the ECG directory
+            foreach (string item in listOfFolder)
+            {
+                if (!Directory.Exists($"{directory}{Path.DirectorySeparatorChar}{item}"))
+                {
+                    Directory.CreateDirectory($"{directory}{Path.DirectorySeparatorChar}{item}");
+                }
+            }
+
+            Globals.TransferAppDbPath = $"{directory}{Path.DirectorySeparatorChar}db{Path.DirectorySeparatorChar}TransferAppDB.sqlite";
+            if (string.IsNullOrEmpty(_oldDirectory))
+            {
+                if (File.Exists(Globals.TransferAppDbPath)) File.Delete(Globals.TransferAppDbPath);
+                File.Move($"{Path.GetDirectoryName(Application.ExecutablePath)}{Path.DirectorySeparatorChar}TransferAppDB.sqlite", Globals.TransferAppDbPath);
+                File.WriteAllText($"{Path.GetDirectoryName(Application.ExecutablePath)}{Path.DirectorySeparatorChar}SYSDB.dll", Globals.TransferAppDbPath);
+            }
+
+            //Grant all users access to the ECG directory
+            DirectorySecurity sec = System.IO.Directory.GetAccessControl(directory);
+            SecurityIdentifier everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+            sec.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.ReadData | FileSystemRights.WriteData | FileSystemRights.AppendData |
+                                                      FileSystemRights.ReadExtendedAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.ExecuteFile |
+                                                      FileSystemRights.ReadAttributes | FileSystemRights.WriteAttributes | FileSystemRights.Delete | FileSystemRights.ReadPermissions |
+                                                       FileSystemRights.Synchronize, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
+                                                       PropagationFlags.None, AccessControlType.Allow));
+            Directory.SetAccessControl(directory, sec);
+
+            if (!string.IsNullOrEmpty(_oldDirectory) && _oldDirectory.ToLower() != directory.ToLower())
+            {
+                //copy contents from old directory to new directory
+                MoveContents(_oldDirectory, directory);
+            }
+
+        }
+
+        private void MoveContents(string sourcePath, string destinationPath)
+        {
+            try
+            {
+                System.Diagnostics.Process process = new System.Diagnostics.Process();
+                System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
+                startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+                startInfo.RedirectStandardOutput = true;
+                startInfo.UseShellExecute = false;
+                startInfo.CreateNoWindow = true;
+                startInfo.FileName = "C:\\WINDOWS\\system32\\xcopy.exe";
+                startInfo.Arguments = "\"" + sourcePath + "\" \"" + destinationPath + "\" /E /I";
+                process.StartInfo = startInfo;
+                process.Start();
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                {
+                    throw new Exception(process.StandardOutput.ReadToEnd());
+                }
+                process.Close();
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.logError(ex);
+            }
+        }
+
+        private void frmApplicationParameters_FormClosed(object sender, FormClosedEventArgs e)
+        {
+        }
+
+        private void txtCleanUpInterval_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if(!char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar))
+            {
+                e.Handled = true;
+            }
+        }
+
+        public Bitmap ShowBackdrop()
+        {
+
+            // Take a former screenshot from the app itself
+            Bitmap image = new Bitmap(ClientRectangle.Width, ClientRectangle.Height);
+            using (Graphics g = Graphics.FromImage(image))
+            {
+                g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
+                g.CopyFromScreen(PointToScreen(new Point(0, 0)), new Point(0, 0), ClientRectangle.Size);
+
+                // Add a semi-transparent filter over the top
+                double opacity = 0.5; //0.1 is virtually invisible, 0.7 is pretty dark
+                Color filter = Color.FromArgb((int)(255 * opacity),Color.Black);
+                using (Brush semiTransBrush = new SolidBrush(filter))
+                {
+                    g.FillRectangle(semiTransBrush, ClientRectangle);
+                }
+            }
+            // Return the picture for the backdrop
+            return image;
+        }
+
+        private async void btnReset_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                try
+                {
+                     DialogResult confirmresult = frmMessageBox.Show(Globals.TransaltionKeyValue["msgResetDBConfirmation"],
+                        string.Empty, frmMessageBox.enumMessageIcon.Question,
+                        frmMessageBox.enumMessageButton.YesNo, Globals.TransaltionKeyValue["btnMsgOK"], Globals.TransaltionKeyValue["btnMsgCancel"], string.Empty);
+
+                    if (confirmresult == DialogResult.Yes)
+                    {
+                        Bitmap bmp = ShowBackdrop();
+                        using (Panel p = new Panel())
+                        {
+                            p.Location = new Point(0, 0);
+                            p.Size = this.ClientRectangle.Size;
+                            p.BackgroundImage = bmp;
+                            this.Controls.Add(p);
+                            p.BringToFront();
+
+                            frmWaitWindow frm = new frmWaitWindow(Globals.TransaltionKeyValue["msgResettingDatabase"], false);
+                            frm.StartPosition = FormStartPosition.CenterScreen;
+                            this.Enabled = false;
+                            frm.Show();
+                            try
+                            {
+                                await Task.Run(() => ApplicationDatabase.Reset());
+                            }
+                            catch (Exception ex)
+                            {
+                                ExceptionHandler.logError(ex);
+                            }
+                            finally
+                            {
+                                frm.Close();
+                            }
+
+                        }
+                        frmMessageBox.Show(Globals.TransaltionKeyValue["msgResetDb"]);
+                        List<Form> openForms = new List<Form>();
+
+                        foreach (Form f in Application.OpenForms)
+                            openForms.Add(f);
+
+                        foreach (Form f in openForms)
+                        {
+                            f.Close();
+                        }
+                        //signout user               
+                        Login.RememberMe = false;
+                        Application.Restart();
+                    }
+                }
+                catch (Exception ex)
+                {
+
+                    ExceptionHandler.logError(ex);
+                    frmMessageBox.Show(Globals.TransaltionKeyValue["msgContactAdministrator"], string.Empty,
+                        frmMessageBox.enumMessageIcon.Error, frmMessageBox.enumMessageButton.OK,
+                        Globals.TransaltionKeyValue["btnMsgOK"]);
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.logError(ex);
+            }
+        }
+
+        //add ability to accept enter key
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.Return)
+            {
+                btnAccept_Click(btnAccept, new EventArgs());
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        private void pbProxy_Click(object sender, EventArgs e)
+        {
+            Bitmap bmp = showBackdrop();
+            using (Panel p = new Panel())
+            {
+                p.Location = new Point(0, 0);
+                p.Size = this.ClientRectangle.Size;
+                p.BackgroundImage = bmp;
+                this.Controls.Add(p);
+                p.BringToFront();
+                frmProxySettings frm = new frmProxySettings();
+                frm.StartPosition = FormStartPosition.CenterScreen;
+                frm.ShowDialog();
+            }
+        }
+
+        public Bitmap showBackdrop()
+        {
+            // Take a former screenshot from the app itself
+            Bitmap image = new Bitmap(this.ClientRectangle.Width, this.ClientRectangle.Height);
+            using (Graphics g = Graphics.FromImage(image))
+            {
+                g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
+                g.CopyFromScreen(this.PointToScreen(new Point(0, 0)), new Point(0, 0), this.ClientRectangle.Size);
+
+                // Add a semi-transparent filter over the top
+                double opacity = 0.5; //0.1 is virtually invisible, 0.7 is pretty dark
+
+                Color filter = Color.FromArgb((int)(255 * opacity), Color.Black);
+                using (Brush semiTransBrush = new SolidBrush(filter))
+                {
+                    g.FillRectangle(semiTransBrush, this.ClientRectangle);
+                }
+            }
+            // Return the picture for the backdrop
+            return image;
+        }
+
+        private void pbEcgDir_Click(object sender, EventArgs e)
+        {
+            txtEcgDirectory.Text = ReturnSelectedPath();
+        }
+
+        private void pictureBox2_Click(object sender, EventArgs e)
+        {
+            txtImportDirectory.Text= ReturnSelectedPath();
+        }
+
+        private void pbProxy_MouseHover(object sender, EventArgs e)
+        {
+            tooltip.SetToolTip((PictureBox)sender, Globals.TransaltionKeyValue["ttlProxy"]);
+        }
+
+        private void btnActivityLog_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void pbActivityLog_Click(object sender, EventArgs e)
+        {
+            new frmActivityLog().ShowDialog();
+        }
+
+        private void pbActivityLog_MouseHover(object sender, EventArgs e)
+        {
+            tooltip.SetToolTip((PictureBox)sender, Globals.TransaltionKeyValue["btnActivityLog"]);
+        }
+
+        private void pictureBox3_Click(object sender, EventArgs e)
+        {
+            
+        }
+
+        private void pictureBox3_MouseHover(object sender, EventArgs e)
+        {
+            tooltip.SetToolTip((PictureBox)sender, Globals.TransaltionKeyValue["msgRefreshDrives"]);
+        }
+
+        private void cmbDriveLetter_Click(object sender, EventArgs e)
+        {
+            var selected = cmbDriveLetter.Text;
+            cmbDriveLetter.Items.Clear();
+            new FormControls().FillCombobox(cmbDriveLetter);
+            if(cmbDriveLetter.Items.Contains(selected))
+                cmbDriveLetter.Text = selected;
+            else
+                cmbDriveLetter.Text = "---";
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using System;
+using System.Windows.Forms;
+using System.Globalization;
+using System.Data.SqlClient;
+using TransferApplication.Helpers;
+using System.Xml.Linq;
+using System.IO;
+using XMLParsing;
+using ManageBuilds;
+using TransferHelper;
+
+namespace TransferApplication.Forms
+{
+    public partial class frmPatientDetails : Form
+    {
+        /// <summary>
+        /// Event handles Import data 
+        /// </summary>
+        /// <param name="sender">object, as passed by the system or control that raised the event.</param>
+        /// <param name="e">EventArgs, as passed by the system or control that raised the event.</param>
+        private void btnImport_Click(object sender, EventArgs e)
+        {
+            // The import file always has the same name inside the configured import directory, so
+            // each import overwrites the previous one's source.
+            string _filePath = string.Concat(ApplicationParameters.ImportDirectory, Path.DirectorySeparatorChar, Constants.ELMERA_IMPORT_XML);
+            try
+            {
+
+                if (File.Exists(_filePath))
+                {
+                    XElement _xmlFile = XElement.Load(_filePath);
+                    string _xmlTformFileData = _xmlFile.ToString();
+
+                    dynamic _xmlFileData = new DynamicXml(_xmlTformFileData, true);
+                    // Each field is read only when its tag appears in the raw text, so an absent
+                    // field leaves the control's current text in place.
+                    if (_xmlTformFileData.Contains("<first_names>"))
+                    {
+                        txtFirstName.Text = _xmlFileData.Patient_M.first_names.Value != null ? _xmlFileData.Patient_M.first_names.Value.ToString() : string.Empty;
+
+                    }
+
+                    if (_xmlTformFileData.Contains("<last_name>"))
+                    {
+                        txtLastName.Text = _xmlFileData.Patient_M.last_name.Value != null ? _xmlFileData.Patient_M.last_name.Value.ToString() : string.Empty;
+
+                    }
+
+                    if (_xmlTformFileData.Contains("<patient_id>"))
+                    {
+                        txtIdNumber.Text = _xmlFileData.Patient_M.patient_id.Value != null ? _xmlFileData.Patient_M.patient_id.Value.ToString() : string.Empty;
+
+                    }
+
+                    if (_xmlTformFileData.Contains("<patient_comments>"))
+                    {
+                        richtxtComments.Text = _xmlFileData.Patient_M.patient_comments.Value != null ? _xmlFileData.Patient_M.patient_comments.Value.ToString() : string.Empty;
+                    }
+
+                    if (_xmlTformFileData.Contains("<patients_sex>"))
+                    {
+                        // Only "M" and "F" select a button; any other value clears both, and a
+                        // missing value throws and is logged below.
+                        if (_xmlFileData.Patient_M.patients_sex.Value.ToString() == "M")
+
+                            rbtnMale.Checked = true;
+                        else if (_xmlFileData.Patient_M.patients_sex.Value.ToString() == "F") rbtnFeMale.Checked = true;
+                        else rbtnMale.Checked = rbtnFeMale.Checked = false;
+
+                    }
+
+                    if (_xmlTformFileData.Contains("<patients_birth_date>"))
+                    {
+                        var _dtdob = _xmlFileData.Patient_M.patients_birth_date.Value;
+                        if (_dtdob != null && _dtdob != string.Empty)
+                        {
+                            // The result of this parse is overwritten on the next line, so a
+                            // failed parse here has no effect on what is shown.
+                            DateTime.TryParseExact(_dtdob.ToString(), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.NoCurrentDateDefault, out dtDobValue);
+                            dtDobValue = Utils.ValidateDateTime(_dtdob.ToString(), "yyyy-MM-dd");
+                            // DateTime.MinValue marks an unparsable date; the text box is then
+                            // left unchanged, not cleared.
+                            if (!dtDobValue.Equals(DateTime.MinValue)) mtxtDob.Text = dtDobValue.ToString(Globals.ElmeraMemberInstance.DateFormat);
+                        }
+                    }
+                    // A new case history is created on every import, dropping any height or weight
+                    // from an earlier one even when this file has neither.
+                    Globals.CaseHistory = new ECGTools.CaseHistory();
+                    if (_xmlTformFileData.Contains("<patients_size>"))
+                    {
+                        // Convert.ToInt32 throws on a non-numeric or fractional value, which skips
+                        // the weight and the success log entry.
+                        if (_xmlFileData.PatientStudy_M.patients_size.Value != null && _xmlFileData.PatientStudy_M.patients_size.Value != string.Empty)
+                            Globals.CaseHistory.Height = Convert.ToInt32(_xmlFileData.PatientStudy_M.patients_size.Value);
+                    }
+                    if (_xmlTformFileData.Contains("<patients_weight>"))
+                    {
+                        if (_xmlFileData.PatientStudy_M.patients_weight.Value != null && _xmlFileData.PatientStudy_M.patients_weight.Value != string.Empty)
+                            Globals.CaseHistory.Weight = Convert.ToInt32(_xmlFileData.PatientStudy_M.patients_weight.Value);
+                    }
+
+                    ActivityLog.Insert("Import data ", "Data imported succesfully.", false);
+
+                }
+                else frmMessageBox.Show(Globals.TransaltionKeyValue["UnabletoImport"]);
+            }
+            catch (Exception ex)
+            {
+                // Errors are only logged; fields filled before the failure keep their new values.
+                ExceptionHandler.logError(ex);
+            }
+        }
+    }
+}

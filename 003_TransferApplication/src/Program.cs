@@ -1,0 +1,55 @@
+using System;
+using System.Windows.Forms;
+using TransferApplication.Helpers;
+using TransferApplication.Forms;
+using System.Threading;
+
+namespace TransferApplication
+{
+    /// <summary>
+    /// Entry point; allows a single instance, loads settings, then opens the login or patient
+    /// screen.
+    /// </summary>
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Boolean createdNew;
+            // The named mutex blocks a second instance; it stays owned for as long as Main is
+            // running.
+            var appMutex = new Mutex(true, "UniqueAppId", out createdNew);
+            if (!createdNew)
+            {
+                MessageBox.Show("Another instance is already running.");
+                return; //exit
+            }
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Globals.ShouldNotifyPatch = true;
+            // Parameters load before the globals are initialised; a failure here throws and stops
+            // startup.
+            ApplicationParameters.Initiate();
+            var init = new Globals();
+            init.InitializeGlobals();
+            var frmControl = new FormControls();
+            frmControl.FillTranslationDictionary();
+            frmControl.FillBuildParametersDictionary();
+            var login = new Login();
+            // The login form is shown only when a login is required; otherwise the app opens
+            // straight to patient details.
+            if (login.ShowLoginScreen())
+            {
+                Application.Run(new frmLogin());
+            }
+            else
+            {
+                Application.Run(new frmPatientDetails());
+            }
+        }
+    }
+}
