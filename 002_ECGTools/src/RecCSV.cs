@@ -18,9 +18,7 @@ namespace ECGTools
         {
             try
             {
-                sps = 100;
-                // The sample rate is fixed at 100 whatever value is passed in. For example, 5
-                // minutes gives 30,000 values.
+                // For example, 5 minutes at 100 samples per second gives 30,000 values.
                 int numValues = minutes * 60 * sps; // We are using only one column. So in total it equals to minutes * 60 * sps.
                 MacOutputStream destMac = null;
 

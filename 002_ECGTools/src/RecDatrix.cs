@@ -33,9 +33,9 @@ namespace ECGTools
 				while( totalDataRead < amount && (count = sourceFile.Read(buffer, 0, buffer.Length)) > 0)
 				{
 					totalDataRead += count;
-					// Reads that end inside the header are skipped. A read that crosses the header
-					// boundary is written in full, header bytes included.
-					if (totalDataRead < HEADER_SIZE) {
+					// Reads that end inside the header or on its last byte are skipped; the header
+					// is exactly seven buffers long, so the output starts right after it.
+					if (totalDataRead <= HEADER_SIZE) {
                         continue;
                     }
                     destMac.Write(buffer, 0, count);
