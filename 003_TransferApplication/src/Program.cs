@@ -31,9 +31,16 @@ namespace TransferApplication
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Globals.ShouldNotifyPatch = true;
+            if (Globals.IsFirstTimeSetup()) FirstTimeSetup();
             // Parameters load before the globals are initialised; a failure here throws and stops
             // startup.
             ApplicationParameters.Initiate();
+            // Archive housekeeping, once per start once the application database exists.
+            if (!Globals.IsFirstTimeSetup())
+            {
+                new QueryManager().ExecuteQuery(Constants.QUERY_ACTIVITYLOG_ARCHIVE, Globals.TransferAppDbPath);
+                ActivityLog.DeleteArchive();
+            }
             var init = new Globals();
             init.InitializeGlobals();
             var frmControl = new FormControls();
@@ -50,6 +57,21 @@ namespace TransferApplication
             {
                 Application.Run(new frmPatientDetails());
             }
+        }
+
+        /// <summary>
+        /// Creates the application database beside the program and opens the settings with their
+        /// defaults; their Accept moves the database into the ECG directory and writes SYSDB.dll.
+        /// </summary>
+        private static void FirstTimeSetup()
+        {
+            new FormControls().FillTranslationDictionary();
+            Splasher.Show();
+            ApplicationDatabase.Create();
+            Globals.TransferAppDbPath = AppDomain.CurrentDomain.BaseDirectory + System.IO.Path.DirectorySeparatorChar + "TransferAppDB.sqlite";
+            Splasher.Close();
+            using (var settings = new frmApplicationParameters(true))
+                settings.ShowDialog();
         }
     }
 }

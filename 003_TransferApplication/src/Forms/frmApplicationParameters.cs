@@ -15,9 +15,19 @@ namespace TransferApplication.Forms
         string _oldDirectory = string.Empty;
         ToolTip tooltip = new ToolTip();
         
+        bool _isDefaults;
+
         public frmApplicationParameters()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// With isDefaults (first-time setup) the form opens filled with the default settings.
+        /// </summary>
+        public frmApplicationParameters(bool isDefaults) : this()
+        {
+            _isDefaults = isDefaults;
         }
 
         private void frmApplicationParameters_Load(object sender, EventArgs e)
@@ -26,7 +36,7 @@ namespace TransferApplication.Forms
             new FormControls().Translate(this);
             lblTitle.Text = this.Text = Globals.TransaltionKeyValue["msgApplication"];
             lblErrorMessage.Visible = false; //set to false
-            FillForm();
+            if (_isDefaults) SetDefaults(); else FillForm();
         }
 
         private void SetDefaults()
@@ -222,15 +232,21 @@ namespace TransferApplication.Forms
                 }
             }
 
+            // The new database (first setup), or the one a reset rebuilt in place, moves into the
+            // chosen folder; a database already there is kept.
+            string setupDbPath = $"{Path.GetDirectoryName(Application.ExecutablePath)}{Path.DirectorySeparatorChar}TransferAppDB.sqlite";
+            string sourceDbPath = File.Exists(setupDbPath) ? setupDbPath : Globals.TransferAppDbPath;
             Globals.TransferAppDbPath = $"{directory}{Path.DirectorySeparatorChar}db{Path.DirectorySeparatorChar}TransferAppDB.sqlite";
-            if (string.IsNullOrEmpty(_oldDirectory))
+            if (string.IsNullOrEmpty(_oldDirectory) && File.Exists(sourceDbPath) && Path.GetFullPath(sourceDbPath) != Path.GetFullPath(Globals.TransferAppDbPath))
             {
                 if (File.Exists(Globals.TransferAppDbPath)) File.Delete(Globals.TransferAppDbPath);
-                File.Move($"{Path.GetDirectoryName(Application.ExecutablePath)}{Path.DirectorySeparatorChar}TransferAppDB.sqlite", Globals.TransferAppDbPath);
+                File.Move(sourceDbPath, Globals.TransferAppDbPath);
                 File.WriteAllText($"{Path.GetDirectoryName(Application.ExecutablePath)}{Path.DirectorySeparatorChar}SYSDB.dll", Globals.TransferAppDbPath);
             }
 
             //Grant all users access to the ECG directory
+            try
+            {
             DirectorySecurity sec = System.IO.Directory.GetAccessControl(directory);
             SecurityIdentifier everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
             sec.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.ReadData | FileSystemRights.WriteData | FileSystemRights.AppendData |
@@ -239,6 +255,11 @@ namespace TransferApplication.Forms
                                                        FileSystemRights.Synchronize, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                                                        PropagationFlags.None, AccessControlType.Allow));
             Directory.SetAccessControl(directory, sec);
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // No ACLs on this platform: the grant is skipped.
+            }
 
             if (!string.IsNullOrEmpty(_oldDirectory) && _oldDirectory.ToLower() != directory.ToLower())
             {

@@ -217,8 +217,8 @@ namespace TransferApplication.Helpers
             }
         }
         /// <summary>
-        /// Both the file listing and the ACL read must succeed. Only UnauthorizedAccessException
-        /// maps to false; other IO errors reach FillCombobox.
+        /// Both the file listing and the ACL read must succeed. UnauthorizedAccessException, and a
+        /// platform without ACLs, map to false; other IO errors reach FillCombobox.
         /// </summary>
         bool hasAccessToFolder(string folderPath)
         {
@@ -234,6 +234,11 @@ namespace TransferApplication.Helpers
             }
             catch (UnauthorizedAccessException ex)
             {
+                return false;
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // No ACLs on this platform: the folder counts as not accessible.
                 return false;
             }
         }

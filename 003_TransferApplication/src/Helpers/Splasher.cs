@@ -13,15 +13,18 @@ namespace TransferApplication.Helpers {
     {
       private static frmWaitWindow MySplashForm = null;
       private static Thread MySplashThread = null;
+      private static ManualResetEvent MySplashShown = new ManualResetEvent(false);
       private static void ShowThread(){
           frmWaitWindow waitWindow= new frmWaitWindow(Globals.TransaltionKeyValue["msglSettingupApplication"],false);
           waitWindow.StartPosition = FormStartPosition.CenterScreen;
+          waitWindow.Shown += (s, e) => MySplashShown.Set();
           MySplashForm = waitWindow;
           Application.Run(MySplashForm);
       }
       public static void Show()  {
         // Only one wait window at a time. A second Show before Close is ignored.
         if (MySplashThread!=null) return;
+        MySplashShown.Reset();
         MySplashThread = new Thread(ShowThread);
         // As a background thread, an open wait window does not keep the process alive after the
         // main thread ends.
@@ -31,8 +34,9 @@ namespace TransferApplication.Helpers {
       }
       public static void Close() {
             if (MySplashThread == null) return;
-            // If Close runs before the thread has assigned the form, it returns early and leaves
-            // the window open with its state set.
+            // Waits until the window is shown, so that it can be closed through Invoke; a second
+            // UI thread left running beside the main one breaks the GDI+ of some platforms.
+            MySplashShown.WaitOne(10000);
             if (MySplashForm==null) return;
             try {
                   // The form belongs to the splash thread, so it must be closed through Invoke.
