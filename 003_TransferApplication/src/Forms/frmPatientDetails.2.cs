@@ -6,7 +6,6 @@ using TransferApplication.Helpers;
 using System.Xml.Linq;
 using System.IO;
 using XMLParsing;
-using ManageBuilds;
 using TransferHelper;
 
 namespace TransferApplication.Forms

@@ -735,7 +735,7 @@ namespace TransferApplication.Forms
                 else if (TransferApplication.Helpers.ELMERAMember.isPhysAndELMERA24Version())
                 {
                     clinicalTrialSubject_M.Clinical_trial_protocol_id = Constants.ixbedexProtocolID_V2_PHYS_AND_24;
-                    clinicalTrialSubject_M.Clinical_trial_protocol_name = Constants.ixbedexProtocolID_V2_PHYS_AND_24;
+                    clinicalTrialSubject_M.Clinical_trial_protocol_name = Constants.ixbedexProtocolName_V2_PHYS_AND_24;
                 }
                 else
                 {

@@ -152,6 +152,10 @@ namespace TransferApplication.Forms
                         lstDiagnosisCodes = lstDiagnosisCodes + "UNION Select " + recId + "," + dt.Rows[0][0] + ",'" + remarks + "'" + ",'" + ECGTools.Code.APX + "','" + ECGTools.Code.V1 + "'";
                 }
 
+                // A history whose codes are all text has nothing to insert.
+                if (lstDiagnosisCodes == string.Empty)
+                    return;
+
                 if (!_sqlManager.ExecuteQuery(Constants.QUERY_DIAGNOSISCODES_INSERT + lstDiagnosisCodes, Globals.TransferAppDbPath))
                     throw new Exception("Diagnosis codes not inserted properly");
             }
@@ -465,7 +469,8 @@ namespace TransferApplication.Forms
             {
                 foreach(string key in xmlData.Keys)
                 {
-                    xmlQuery = xmlQuery.Replace("@" + key, xmlData[key].Replace("'","''"));
+                    // Whole quoted placeholders only: one name may be the prefix of another.
+                    xmlQuery = xmlQuery.Replace("'@" + key + "'", "'" + xmlData[key].Replace("'","''") + "'");
                 }
             }
 

@@ -20,7 +20,7 @@ namespace TransferApplication.Forms
 
             try
             {
-                TransferApplication.Helpers.Holter processedHolter;
+                ProcessedHolter processedHolter;
 
                 TransferApplication.Helpers.Holter holter = new TransferApplication.Helpers.Holter();
                 Globals.LoadingText = Globals.TransaltionKeyValue["msgReading"] + " " + Globals.HolterDirectory;
@@ -55,7 +55,7 @@ namespace TransferApplication.Forms
                 // back through the captured success flag.
                 await Task.Run(() =>
                 {
-                    success = ZipFiles(processedHolter.InputFileName, new DirectoryInfo(processedHolter.NewDirectoryName), outboxPath + Path.DirectorySeparatorChar + _destfileName + ".zip");
+                    success = ZipFiles(processedHolter.OutputFileName, new DirectoryInfo(Globals.TempDirectory), outboxPath + Path.DirectorySeparatorChar + _destfileName + ".zip");
                 });
 
                 if (success)

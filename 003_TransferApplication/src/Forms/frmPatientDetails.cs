@@ -9,7 +9,6 @@ using TransferApplication.Helpers;
 using TransferApplication.Forms;
 using ECGTools;
 using SecurityManager;
-using SecurityManager.Classes;
 using NodaTime;
 using Microsoft.Win32;
 using System.Management;
@@ -85,9 +84,9 @@ namespace TransferApplication.Forms
                     _xmlData = saveXmlToDictionary(_xmlData, this.ELMERAConfig);
 
                     ////Patientdetails replace
-                    _xmlData["Patient_M_Patients_birth_date"] = dob;
-                    _xmlData["Patient_M_Patient_id"] = patientID;
-                    _xmlData["Patient_M_Patients_sex"] = sex;
+                    _xmlData["Patient_M_Patients_birth_date"] = _security.Encrypt(dob);
+                    _xmlData["Patient_M_Patient_id"] = _security.Encrypt(patientID);
+                    _xmlData["Patient_M_Patients_sex"] = _security.Encrypt(sex);
 
                     string query = findAndReplace(_xmlData);
                     query = query.Replace("@FileName", currFileName);

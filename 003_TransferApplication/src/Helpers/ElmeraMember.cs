@@ -40,7 +40,7 @@ namespace TransferApplication.Helpers
 
         public string Country { get; set; }
 
-        public string TelvirixID { get; set; }
+        public string ApxID { get; set; }
         public string KKHID { get; set; }
 
         public string LKKNBID { get; set; }
@@ -176,20 +176,19 @@ namespace TransferApplication.Helpers
             }
 
 
-            if (Globals.ElmeraMemberInstance.Equals(EXPIRED))
+            if (Globals.ElmeraMemberInstance.DemoVersion.Equals(EXPIRED))
             {
                 retstring = EXPIRED;
                 return retstring;
             }
 
-            if (!Globals.ElmeraMemberInstance.Equals(DEMO))
+            if (!Globals.ElmeraMemberInstance.DemoVersion.Equals(DEMO))
             {
                 retstring = CONTRACT;
                 return retstring;
             }
 
-
-
+            retstring = DEMO;
             return retstring;
    
         }

@@ -895,7 +895,7 @@ namespace TransferApplication.Helpers
                 if (samplingRate == 0)
                 {
                     // Show a message box
-                    DialogResult result = frmMessageBox.Show(Globals.TransaltionKeyValue["headerSamplingRate"], Globals.TransaltionKeyValue["msgSamplingRate"], frmMessageBox.enumMessageIcon.Question, frmMessageBox.enumMessageButton.YesNoCancel, "100Hz", Globals.TransaltionKeyValue["btnMsgCancel"], "125Hz");
+                    DialogResult result = frmMessageBox.Show(Globals.TransaltionKeyValue["headerSamplingRate"], Globals.TransaltionKeyValue["msgSamplingRate"], frmMessageBox.enumMessageIcon.Question, frmMessageBox.enumMessageButton.YesNoCancel, "100Hz", "125Hz", Globals.TransaltionKeyValue["btnMsgCancel"]);
 
                     // On 'Yes' set to 100Hz
                     if (result == DialogResult.Yes)
@@ -1882,7 +1882,7 @@ namespace TransferApplication.Helpers
                 elmeraComposite = _recMit.updateELMERA(elmeraComposite);
 
                 // Update ELMERAComposite xml
-                elmeraComposite.Content_M.Signature = MacUtils.macToString(mac);
+                _processedHolter.Signature = elmeraComposite.Content_M.Signature = MacUtils.macToString(mac);
 
                 using (StreamWriter sigFile = new StreamWriter(signatureFile, true))
                 {
@@ -2176,7 +2176,7 @@ namespace TransferApplication.Helpers
                 // Check whether to create new ecg.dat or not
                 if (ApplicationParameters.CleanUp & isCardDirectory && File.Exists(Globals.HolterDirectory + Path.DirectorySeparatorChar + "cnav.dat"))
                 {
-                    using (FileStream dataFileStream = new FileStream(Globals.HolterDirectory + "ecg.dat", FileMode.Open))
+                    using (FileStream dataFileStream = new FileStream(Globals.HolterDirectory + Path.DirectorySeparatorChar + "ecg.dat", FileMode.Open))
                     {
                         long dataFileSize = dataFileStream.Length;
                         byte[] dataFile = new byte[524288];

@@ -52,6 +52,7 @@ namespace TransferApplication.Forms.Controls
             this.txtHeight.MaxLength = 3;
             this.txtHeight.Size = new System.Drawing.Size(45, 22);
             this.txtHeight.TextChanged += new System.EventHandler(this.heightChange);
+            this.txtHeight.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtHeight_KeyPress);
             this.lblWeight.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold);
             this.lblWeight.ForeColor = System.Drawing.Color.SteelBlue;
             this.lblWeight.Location = new System.Drawing.Point(154, 0);
@@ -63,6 +64,7 @@ namespace TransferApplication.Forms.Controls
             this.txtWeight.MaxLength = 3;
             this.txtWeight.Size = new System.Drawing.Size(46, 22);
             this.txtWeight.TextChanged += new System.EventHandler(this.weightChange);
+            this.txtWeight.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtWeight_KeyPress);
             this.lblBMI.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold);
             this.lblBMI.ForeColor = System.Drawing.Color.SteelBlue;
             this.lblBMI.Location = new System.Drawing.Point(315, 0);
