@@ -66,6 +66,8 @@ namespace TransferApplication
         private static void FirstTimeSetup()
         {
             new FormControls().FillTranslationDictionary();
+            // The main thread's forms context is made before the wait window's thread starts.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Splasher.Show();
             ApplicationDatabase.Create();
             Globals.TransferAppDbPath = AppDomain.CurrentDomain.BaseDirectory + System.IO.Path.DirectorySeparatorChar + "TransferAppDB.sqlite";

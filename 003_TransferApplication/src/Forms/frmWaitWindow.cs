@@ -19,7 +19,6 @@ namespace TransferApplication.Forms
             FormBorderStyle = FormBorderStyle.FixedToolWindow;
             ControlBox = false;
             ShowInTaskbar = false;
-            TopMost = true;
             ClientSize = new Size(360, 90);
             Controls.Add(new Label { Name = "lblWait", Text = text, Location = new Point(12, 12), Size = new Size(336, 30) });
             lblProgress = new Label { Name = "lblProgress", Location = new Point(12, 48), Size = new Size(336, 30) };

@@ -60,15 +60,19 @@ namespace SecurityManager
 namespace TransferHelper
 {
     /// <summary>
-    /// New unique dotted UIDs under the program's root, ending in a number from a fresh GUID.
+    /// New unique dotted UIDs under the program's root: the time in ticks and a counter, so that
+    /// no two UIDs of one run are equal, each at most 64 characters long.
     /// </summary>
     public class UIDGenerator
     {
         private const string Root = "1.2.826.0.1.3680043.2.1101";
+        private static readonly object _lock = new object();
+        private static long _last;
 
         private static string NewUID(string kind, string prefix)
         {
-            string unique = System.Numerics.BigInteger.Parse("0" + Guid.NewGuid().ToString("N"), System.Globalization.NumberStyles.HexNumber).ToString();
+            long unique;
+            lock (_lock) unique = _last = Math.Max(_last + 1, DateTime.UtcNow.Ticks);
             return Root + "." + kind + (string.IsNullOrEmpty(prefix) ? "" : "." + prefix) + "." + unique;
         }
 
