@@ -35,11 +35,17 @@ namespace TransferApplication.Forms
         {
             using (var dialog = new SaveFileDialog { Filter = "Excel|*.xlsx", FileName = "ActivityLog.xlsx" })
             {
-                if (dialog.ShowDialog() != DialogResult.OK) return;
-                var data = new DataSet();
-                data.Tables.Add(_log.Copy());
-                ExcelHelper.GenerateExcel2007(dialog.FileName, data);
+                if (dialog.ShowDialog() == DialogResult.OK) Export(dialog.FileName);
             }
+        }
+
+        private void Export(string fileName)
+        {
+            var data = new DataSet();
+            DataTable sheet = _log.Copy();
+            sheet.TableName = "ActivityLog";
+            data.Tables.Add(sheet);
+            ExcelHelper.GenerateExcel2007(fileName, data);
         }
     }
 }

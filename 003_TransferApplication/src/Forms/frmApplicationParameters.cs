@@ -234,27 +234,30 @@ namespace TransferApplication.Forms
 
             // The new database (first setup), or the one a reset rebuilt in place, moves into the
             // chosen folder; a database already there is kept.
-            string setupDbPath = $"{Path.GetDirectoryName(Application.ExecutablePath)}{Path.DirectorySeparatorChar}TransferAppDB.sqlite";
+            // The program's folder, where ApplicationDatabase.Create and Globals.IsFirstTimeSetup
+            // look.
+            string programDirectory = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            string setupDbPath = $"{programDirectory}{Path.DirectorySeparatorChar}TransferAppDB.sqlite";
             string sourceDbPath = File.Exists(setupDbPath) ? setupDbPath : Globals.TransferAppDbPath;
             Globals.TransferAppDbPath = $"{directory}{Path.DirectorySeparatorChar}db{Path.DirectorySeparatorChar}TransferAppDB.sqlite";
             if (string.IsNullOrEmpty(_oldDirectory) && File.Exists(sourceDbPath) && Path.GetFullPath(sourceDbPath) != Path.GetFullPath(Globals.TransferAppDbPath))
             {
                 if (File.Exists(Globals.TransferAppDbPath)) File.Delete(Globals.TransferAppDbPath);
                 File.Move(sourceDbPath, Globals.TransferAppDbPath);
-                File.WriteAllText($"{Path.GetDirectoryName(Application.ExecutablePath)}{Path.DirectorySeparatorChar}SYSDB.dll", Globals.TransferAppDbPath);
+                File.WriteAllText($"{programDirectory}{Path.DirectorySeparatorChar}SYSDB.dll", Globals.TransferAppDbPath);
             }
 
             //Grant all users access to the ECG directory
             try
             {
-            DirectorySecurity sec = System.IO.Directory.GetAccessControl(directory);
-            SecurityIdentifier everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
-            sec.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.ReadData | FileSystemRights.WriteData | FileSystemRights.AppendData |
-                                                      FileSystemRights.ReadExtendedAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.ExecuteFile |
-                                                      FileSystemRights.ReadAttributes | FileSystemRights.WriteAttributes | FileSystemRights.Delete | FileSystemRights.ReadPermissions |
-                                                       FileSystemRights.Synchronize, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
-                                                       PropagationFlags.None, AccessControlType.Allow));
-            Directory.SetAccessControl(directory, sec);
+                DirectorySecurity sec = System.IO.Directory.GetAccessControl(directory);
+                SecurityIdentifier everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+                sec.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.ReadData | FileSystemRights.WriteData | FileSystemRights.AppendData |
+                                                          FileSystemRights.ReadExtendedAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.ExecuteFile |
+                                                          FileSystemRights.ReadAttributes | FileSystemRights.WriteAttributes | FileSystemRights.Delete | FileSystemRights.ReadPermissions |
+                                                           FileSystemRights.Synchronize, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
+                                                           PropagationFlags.None, AccessControlType.Allow));
+                Directory.SetAccessControl(directory, sec);
             }
             catch (PlatformNotSupportedException)
             {

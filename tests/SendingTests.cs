@@ -1,0 +1,132 @@
+using System;
+using System.Data;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Windows.Forms;
+using TransferApplication.Forms;
+using TransferApplication.Helpers;
+using Xunit;
+
+namespace Tests
+{
+    public class SendingTests : IDisposable
+    {
+        System.Windows.Forms.Timer timer;
+        frmPatientDetails form;
+
+        public void Dispose()
+        {
+            if (timer != null) timer.Dispose();
+            if (form != null) form.Dispose();
+            Globals.LatestVersion = 0;
+            FormControls.UpdateBuildVersion("1");
+        }
+
+        DataRow Saved()
+        {
+            Site.MitRecording(Environment.TickCount);
+            form = PatientScreenTests.Fill(Ui.Open(new frmPatientDetails()));
+            PatientScreenTests.Run(form, "btnSave_Click");
+            return Site.Rows().Rows.Cast<DataRow>().Single();
+        }
+
+        [Fact]
+        public void SaveAndSendUploadsAndMovesTheFileToSent()
+        {
+            using (var servers = new Servers())
+            {
+                Site.Fresh(server: servers.Url, patchServer: servers.Url);
+                Site.MitRecording();
+                form = PatientScreenTests.Fill(Ui.Open(new frmPatientDetails()));
+                PatientScreenTests.Run(form, "btnSaveSend_Click");
+                DataRow row = Site.Rows().Rows.Cast<DataRow>().Single();
+                Assert.Equal(Constants.FILESTATUS_SENT.ToString(), row["Status"].ToString());
+                Assert.True(File.Exists(Path.Combine(Globals.SentDirectory, row["FileName"].ToString())));
+                Assert.True(File.Exists(Path.Combine(servers.Store, row["FileName"].ToString())));
+            }
+        }
+
+        [Fact]
+        public void SendPendingStoresTheServersRefusal()
+        {
+            using (var servers = new Servers())
+            {
+                Site.Fresh(server: servers.Url);
+                DataRow row = Saved();
+                string apx = Path.Combine(Globals.OutBoxDirectory, row["FileName"].ToString());
+                using (var zip = ZipFile.Open(apx, ZipArchiveMode.Update))
+                using (var writer = new StreamWriter(zip.Entries.First(e => e.Name.EndsWith(".dat")).Open()))
+                    writer.Write("tampered");
+                PatientScreenTests.Run(form, "btnSendFiles_Click");
+                row = Site.Rows().Rows.Cast<DataRow>().Single();
+                Assert.Equal(Constants.FILESTATUS_ERROR.ToString(), row["Status"].ToString());
+                Assert.StartsWith("ERROR: signature mismatch", row["ErrorMessage"].ToString());
+                Assert.True(File.Exists(apx));
+            }
+        }
+
+        [Fact]
+        public void SendPendingWithTheServerDownShowsTheErrorAndKeepsTheRow()
+        {
+            Site.Fresh(server: "http://127.0.0.1:9/");
+            Saved();
+            var seen = Ui.Answer(out timer);
+            PatientScreenTests.Run(form, "btnSendFiles_Click");
+            Assert.Equal(Globals.TransaltionKeyValue["msgSendingFailed"] + " " + Globals.TransaltionKeyValue["msgServerNotAvailable"].Replace("@Server", "http://127.0.0.1:9/"), seen.Single());
+            Assert.Equal(Constants.FILESTATUS_PENDING.ToString(), Site.Rows().Rows[0]["Status"].ToString());
+        }
+
+        [Fact]
+        public void ReimportMakesAnApxAPendingRowAgain()
+        {
+            Site.Fresh();
+            DataRow row = Saved();
+            string apx = Path.Combine(Site.Root, row["FileName"].ToString());
+            File.Move(Path.Combine(Globals.OutBoxDirectory, row["FileName"].ToString()), apx);
+            new QueryManager().ExecuteQuery("Delete from tXmlData", Globals.TransferAppDbPath);
+            form.GetType().GetMethod("setFileStatus", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { new[] { apx } });
+            Ui.Get<ComboBox>(form, "cmbGridViewFilter").SelectedIndex = 1;
+            Ui.Get<ComboBox>(form, "cmbGridViewFilter").SelectedIndex = 0;
+            Assert.Equal(Constants.FILESTATUS_PENDING.ToString(), Site.Rows().Rows[0]["Status"].ToString());
+            Assert.True(File.Exists(Path.Combine(Globals.OutBoxDirectory, row["FileName"].ToString())));
+            Assert.Equal("P-1", Ui.Get<DataGridView>(form, "dgvFileList").Rows[0].Cells["PatientId"].Value);
+        }
+
+        [Fact]
+        public void CheckConnectionNamesTheInstituteServer()
+        {
+            using (var servers = new Servers())
+            {
+                Site.Fresh(server: servers.Url);
+                form = Ui.Open(new frmPatientDetails());
+                var seen = Ui.Answer(out timer);
+                Ui.Click(form, "pbCheckInternetConnection_Click");
+                Ui.Pump(() => seen.Count > 0);
+                Assert.Equal(Globals.TransaltionKeyValue["msgInternetConnection"].Replace("@Server", servers.Url), seen[0]);
+            }
+        }
+
+        [Fact]
+        public void PatchCheckTellsOfANewerBuildOnce()
+        {
+            using (var same = new Servers(1))
+            using (var newer = new Servers(2))
+            {
+                Site.Fresh(patchServer: same.Url);
+                Ui.Open(new Form()).Dispose();
+                Globals.ShouldNotifyPatch = true;
+                var seen = Ui.Answer(out timer);
+                PatchManager.CheckPatch();
+                Assert.Empty(seen);
+                Login.PatchServerUrl = newer.Url;
+                PatchManager.CheckPatch();
+                PatchManager.CheckPatch();
+                Assert.Equal(Globals.TransaltionKeyValue["msgPatchAvailable"] + " 2", seen.Single());
+                Assert.Equal(2, Globals.LatestVersion);
+                Login.PatchServerUrl = "http://127.0.0.1:9/";
+                PatchManager.CheckPatch();
+            }
+        }
+    }
+}
