@@ -35,25 +35,33 @@ namespace Tests
         public void PasswordOpensTheSettingsOnlyWhenItMatches()
         {
             Site.Fresh();
+            var owner = Ui.Open(new Form());
             foreach (var password in new[] { "", "wrong", "admin" })
             {
-                var form = Ui.Open(new frmPassword("App"));
-                form.Controls["txtPassword"].Text = password;
                 bool settingsOpened = false;
+                string error = null;
                 var timer = new Timer { Interval = 50 };
                 timer.Tick += (s, e) =>
                 {
+                    var dialog = Application.OpenForms.OfType<frmPassword>().FirstOrDefault(f => f.Visible);
+                    if (dialog != null && error == null)
+                    {
+                        dialog.Controls["txtPassword"].Text = password;
+                        ((Button)dialog.Controls["btnAccept"]).PerformClick();
+                        error = dialog.Controls["lblErrorMessage"].Text;
+                        if (error != "") dialog.Close();
+                    }
                     var settings = Application.OpenForms.OfType<frmApplicationParameters>().FirstOrDefault();
                     if (settings != null) { settingsOpened = true; settings.Close(); }
                 };
                 timer.Start();
-                Ui.Click(form, "btnAccept_Click");
+                using (var form = new frmPassword("App")) form.ShowDialog(owner);
+                Ui.Pump(() => settingsOpened || password != "admin");
                 timer.Dispose();
                 Assert.True(password == "admin" == settingsOpened, password);
-                if (password == "admin") Assert.True(form.IsDisposed);
-                else Assert.Equal(Globals.TransaltionKeyValue["msgInvalidPassword"], form.Controls["lblErrorMessage"].Text);
-                form.Dispose();
+                Assert.Equal(password == "admin" ? "" : Globals.TransaltionKeyValue["msgInvalidPassword"], error);
             }
+            owner.Dispose();
         }
     }
 }

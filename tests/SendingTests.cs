@@ -44,6 +44,7 @@ namespace Tests
                 Assert.Equal(Constants.FILESTATUS_SENT.ToString(), row["Status"].ToString());
                 Assert.True(File.Exists(Path.Combine(Globals.SentDirectory, row["FileName"].ToString())));
                 Assert.True(File.Exists(Path.Combine(servers.Store, row["FileName"].ToString())));
+                Assert.Equal("", Ui.Get<TextBox>(form, "txtFirstName").Text);
             }
         }
 

@@ -23,11 +23,16 @@ namespace TransferApplication.Forms
         public const int WM_NCLBUTTONDOWN = 161;
         public const int HT_CAPTION = 2;
 
-        [DllImport("user32.dll")]
-        public static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
+        // The header drag goes through WindowDrag, which works where user32 is not there.
+        public static int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam)
+        {
+            return WindowDrag.SendMessage(hWnd, Msg, wParam, lParam);
+        }
 
-        [DllImport("user32.dll")]
-        public static extern bool ReleaseCapture();
+        public static bool ReleaseCapture()
+        {
+            return WindowDrag.ReleaseCapture();
+        }
 
         private void frmCaseHistory_Load(object sender, EventArgs e)
         {

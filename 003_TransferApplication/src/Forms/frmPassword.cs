@@ -40,11 +40,19 @@ namespace TransferApplication.Forms
                 lblErrorMessage.Text = Globals.TransaltionKeyValue["msgInvalidPassword"];
                 return;
             }
-            Hide();
-            if (_target == "App")
-                using (var settings = new frmApplicationParameters())
-                    settings.ShowDialog(Owner);
-            Close();
+            // The password dialog closes first; the settings then open from the owner's message
+            // loop, so that no hidden dialog is left waiting when the settings restart the program.
+            DialogResult = DialogResult.OK;
+            if (_target != "App") return;
+            Form owner = Owner;
+            MethodInvoker open = () =>
+            {
+                using (var settings = new frmApplicationParameters()) settings.ShowDialog(owner);
+                // A reset closes every form from inside the settings and starts the program
+                // anew; where the emptied message loop does not end by itself, this process ends.
+                if (owner != null && owner.IsDisposed) Environment.Exit(0);
+            };
+            if (owner != null) owner.BeginInvoke(open); else open();
         }
     }
 }

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ECGTools;
@@ -29,13 +28,17 @@ namespace TransferApplication.Forms
         private string _filterCriteria = string.Empty;
         private DateTime dtDobValue = DateTime.MinValue, dtoldDOB = DateTime.MinValue;
 
-        public const int WM_NCLBUTTONDOWN = 161;
+        public const int WM_NCLBUTTONDOWN = WindowDrag.WM_NCLBUTTONDOWN;
 
-        [DllImport("user32.dll")]
-        public static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
+        public static int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam)
+        {
+            return WindowDrag.SendMessage(hWnd, Msg, wParam, lParam);
+        }
 
-        [DllImport("user32.dll")]
-        public static extern bool ReleaseCapture();
+        public static bool ReleaseCapture()
+        {
+            return WindowDrag.ReleaseCapture();
+        }
 
         public frmPatientDetails()
         {
@@ -114,17 +117,22 @@ namespace TransferApplication.Forms
                 frm.Show();
                 try
                 {
+                    bool saved;
                     do
                     {
                         _holterProcessed = false;
+                        _recId = 0;
                         setConfiguration();
                         ELMERA composite = setELMERAComposite();
                         CaseHistory caseHistory = Globals.CaseHistory;
                         await Task.Run(() => saveXmlToSQLite(composite));
-                        if (_holterProcessed && caseHistory != null && caseHistory.DiagnosisCodes != null)
+                        // Saved when the recording was processed and its row is the newest one.
+                        DataTable newest = _sqlManager.GetDataTablebyQuery(Constants.QUERY_SELECT_XMLDATA, Globals.TransferAppDbPath);
+                        saved = _recId > 0 && newest.Rows.Count > 0 && newest.Rows[0]["Id"].ToString() == _recId.ToString();
+                        if (saved && caseHistory != null && caseHistory.DiagnosisCodes != null)
                             computeDiagnosisCodes(_recId.ToString(), caseHistory.DiagnosisCodes);
-                    } while (_holterProcessed && Globals.Holter == RecorderConstants.BITTIUM_FAROS && Globals.FarosFiles.Any(s => s.ToLower().EndsWith(".edf")));
-                    if (_holterProcessed) clearForm();
+                    } while (saved && Globals.Holter == RecorderConstants.BITTIUM_FAROS && Globals.FarosFiles.Any(s => s.ToLower().EndsWith(".edf")));
+                    if (saved) clearForm();
                 }
                 catch (Exception ex)
                 {
