@@ -11,17 +11,8 @@ using Xunit;
 
 namespace Tests
 {
-    public class PatientScreenTests : IDisposable
+    public class PatientScreenTests : FormTest
     {
-        System.Windows.Forms.Timer timer;
-        frmPatientDetails form;
-
-        public void Dispose()
-        {
-            if (timer != null) timer.Dispose();
-            if (form != null) form.Dispose();
-        }
-
         internal static frmPatientDetails Fill(frmPatientDetails form, string first = "Anna", string id = "P-1")
         {
             Ui.Get<TextBox>(form, "txtFirstName").Text = first;

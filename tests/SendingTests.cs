@@ -10,15 +10,11 @@ using Xunit;
 
 namespace Tests
 {
-    public class SendingTests : IDisposable
+    public class SendingTests : FormTest
     {
-        System.Windows.Forms.Timer timer;
-        frmPatientDetails form;
-
-        public void Dispose()
+        public override void Dispose()
         {
-            if (timer != null) timer.Dispose();
-            if (form != null) form.Dispose();
+            base.Dispose();
             Globals.LatestVersion = 0;
             FormControls.UpdateBuildVersion("1");
         }

@@ -8,13 +8,11 @@ using Xunit;
 
 namespace Tests
 {
-    public class SettingsTests : IDisposable
+    public class SettingsTests : FormTest
     {
-        System.Windows.Forms.Timer timer;
-
-        public void Dispose()
+        public override void Dispose()
         {
-            if (timer != null) timer.Dispose();
+            base.Dispose();
             Globals.Proxy = null;
         }
 

@@ -137,6 +137,21 @@ namespace Tests
     }
 
     /// <summary>
+    /// A test that opens a form and may answer message boxes; both are disposed after it.
+    /// </summary>
+    public abstract class FormTest : IDisposable
+    {
+        protected System.Windows.Forms.Timer timer;
+        protected frmPatientDetails form;
+
+        public virtual void Dispose()
+        {
+            if (timer != null) timer.Dispose();
+            if (form != null) form.Dispose();
+        }
+    }
+
+    /// <summary>
     /// The local stand-in servers (stubs/servers.py) on a free port.
     /// </summary>
     public sealed class Servers : IDisposable
