@@ -207,7 +207,7 @@ namespace TransferApplication.Forms
             try
             {
                 await Task.Run(() => Globals.CheckForInternetConnection(Login.TransferServerURL));
-                await Task.Run(() => PatchManager.CheckPatch());
+                PatchManager.CheckPatch();
                 foreach (var file in files)
                     await ELMERAModules.SendFiles(file.Item1, file.Item2, Globals.SetToken());
             }

@@ -46,7 +46,9 @@ namespace TransferApplication.Helpers
                 if (login.Rows.Count == 0 || string.IsNullOrEmpty(login.Rows[0]["Password"].ToString())) return true;
                 DataTable parameters = qm.GetDataTablebyQuery(Constants.QUERY_LOGINPARAMETERS_SELECT.Replace(Constants.PARAM_LOGIN_PARAM_LOGINID, login.Rows[0]["Id"].ToString()), Globals.TransferAppDbPath);
                 if (parameters.Rows.Count == 0) return true;
-                SetSession(login.Rows[0], parameters.Rows[0]);
+                DataRow row = login.Rows[0];
+                SetSession(Convert.ToInt32(row["Id"]), row["InstituteServerUrl"].ToString(), row["TransferServerUrl"].ToString(), row["PatchServerUrl"].ToString(),
+                    row["RememberMe"].ToString().ToLower() == "true", parameters.Rows[0]);
                 return false;
             }
             catch (Exception ex)
@@ -81,9 +83,8 @@ namespace TransferApplication.Helpers
                 insert = insert.Replace("'@" + parameter.Key + "'", "'" + Escape(parameter.Value) + "'");
             if (!string.IsNullOrEmpty(languageId)) insert = insert.Replace("'@LanguageId'", "'" + Escape(languageId) + "'");
             qm.ExecuteQuery(insert, Globals.TransferAppDbPath);
-            login = qm.GetDataTablebyQuery("Select * from Login where Id = " + login.Rows[0]["Id"], Globals.TransferAppDbPath);
             DataTable parameters = qm.GetDataTablebyQuery(Constants.QUERY_LOGINPARAMETERS_SELECT.Replace(Constants.PARAM_LOGIN_PARAM_LOGINID, login.Rows[0]["Id"].ToString()), Globals.TransferAppDbPath);
-            SetSession(login.Rows[0], parameters.Rows[0]);
+            SetSession(Convert.ToInt32(login.Rows[0]["Id"]), licence.InstituteServerUrl, licence.TransferServerUrl, licence.PatchServerUrl, rememberMe, parameters.Rows[0]);
             ActivityLog.Insert(ActivityLog.LOGIN_TITLE, ActivityLog.LOGIN_DESCRIPTION + SiteId, false);
         }
 
@@ -97,13 +98,13 @@ namespace TransferApplication.Helpers
             return (value ?? string.Empty).Replace("'", "''");
         }
 
-        private static void SetSession(DataRow login, DataRow parameters)
+        private static void SetSession(int id, string instituteServerUrl, string transferServerUrl, string patchServerUrl, bool rememberMe, DataRow parameters)
         {
-            Id = Convert.ToInt32(login["Id"]);
-            InstituteServerURL = login["InstituteServerUrl"].ToString();
-            TransferServerURL = login["TransferServerUrl"].ToString();
-            PatchServerUrl = login["PatchServerUrl"].ToString();
-            _rememberMe = login["RememberMe"].ToString().ToLower() == "true";
+            Id = id;
+            InstituteServerURL = instituteServerUrl;
+            TransferServerURL = transferServerUrl;
+            PatchServerUrl = patchServerUrl;
+            _rememberMe = rememberMe;
             var member = new ELMERAMember
             {
                 SiteName = parameters["SiteName"].ToString(),
