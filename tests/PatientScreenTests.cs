@@ -48,20 +48,59 @@ namespace Tests
             Assert.Equal(Constants.FILESTATUS_PENDING.ToString(), row["Status"].ToString());
             Assert.Equal(Md5(data), row["Content_M_Signature"]);
             Assert.Equal("P-1", new SecurityManager.Security().Decrypt(row["Patient_M_Patient_id"].ToString()));
-            string apx = Path.Combine(Globals.OutBoxDirectory, row["FileName"].ToString());
-            using (var zip = ZipFile.OpenRead(apx))
-            {
-                var entries = zip.Entries.ToDictionary(e => Path.GetExtension(e.Name));
-                Func<ZipArchiveEntry, byte[]> read = e => { using (var s = e.Open()) using (var m = new MemoryStream()) { s.CopyTo(m); return m.ToArray(); } };
-                Assert.Equal(data, read(entries[".dat"]));
-                foreach (string line in new StreamReader(entries[".sig"].Open()).ReadToEnd().Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries))
-                    Assert.Equal(line.Split('=')[1], Md5(read(zip.GetEntry(line.Split('=')[0]))));
-                string xml = new StreamReader(entries[".xml"].Open()).ReadToEnd();
-                Assert.Contains("<manufacturers_model_name>MIT</manufacturers_model_name>", xml);
-                Assert.Contains("<signature>" + Md5(data) + "</signature>", xml);
-            }
+            var entries = Signed(row);
+            Assert.Equal(data, entries[".dat"]);
+            string xml = System.Text.Encoding.UTF8.GetString(entries[".xml"]);
+            Assert.Contains("<manufacturers_model_name>MIT</manufacturers_model_name>", xml);
+            Assert.Contains("<signature>" + Md5(data) + "</signature>", xml);
             Assert.Equal("", Ui.Get<TextBox>(form, "txtFirstName").Text);
             Assert.Equal(1, Ui.Get<DataGridView>(form, "dgvFileList").Rows.Count);
+        }
+
+        /// <summary>
+        /// The row's .apx by what follows the record's name, after checking each .sig line against the file it names.
+        /// </summary>
+        static System.Collections.Generic.Dictionary<string, byte[]> Signed(DataRow row)
+        {
+            using (var zip = ZipFile.OpenRead(Path.Combine(Globals.OutBoxDirectory, row["FileName"].ToString())))
+            {
+                Func<ZipArchiveEntry, byte[]> read = e => { using (var s = e.Open()) using (var m = new MemoryStream()) { s.CopyTo(m); return m.ToArray(); } };
+                int name = zip.Entries.Single(e => e.Name.EndsWith(".sig")).Name.Length - 4;
+                var entries = zip.Entries.ToDictionary(e => e.Name.Substring(name), read);
+                foreach (string line in System.Text.Encoding.UTF8.GetString(entries[".sig"]).Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries))
+                    Assert.Equal(line.Split('=')[1], Md5(read(zip.GetEntry(line.Split('=')[0]))));
+                return entries;
+            }
+        }
+
+        [Fact]
+        public void SaveMakesOneRecordForEachRecordingOnAFarosCard()
+        {
+            Site.Fresh();
+            string day = Path.Combine(Site.Import, "DATA", "20261201");
+            Directory.CreateDirectory(day);
+            Directory.CreateDirectory(Path.Combine(Site.Import, "SYS"));
+            File.WriteAllText(Path.Combine(Site.Import, "SYS", "FAROS.CFG"), "cfg");
+            File.WriteAllText(Path.Combine(Site.Import, "LOG"), "log");
+            var sources = new[] { "10-00-00", "12-00-00", "14-00-00" }.Select((name, n) =>
+            {
+                byte[] data = Enumerable.Range(0, 204900).Select(i => (byte)(i * (n + 3))).ToArray();
+                File.WriteAllBytes(Path.Combine(day, name + ".edf"), data);
+                return Md5(data);
+            }).ToList();
+            form = Fill(Ui.Open(new frmPatientDetails()));
+            Run(form, "btnSave_Click");
+            var rows = Site.Rows().Rows.Cast<DataRow>().ToList();
+            Assert.Equal(3, rows.Count);
+            foreach (DataRow row in rows)
+            {
+                var entries = Signed(row);
+                Assert.True(sources.Remove(Md5(entries[".edf"])));
+                Assert.Equal("cfg", System.Text.Encoding.UTF8.GetString(entries[".CFG"]));
+                Assert.Equal("log", System.Text.Encoding.UTF8.GetString(entries[""]));
+                Assert.True(entries.ContainsKey(".xml"));
+            }
+            Assert.Empty(Directory.EnumerateFileSystemEntries(Site.Import));
         }
 
         [Fact]
@@ -100,7 +139,7 @@ namespace Tests
             Assert.Equal(60, Globals.CaseHistory.Weight);
         }
 
-        static void AddRow(int status, string sent)
+        internal static void AddRow(int status, string sent)
         {
             var security = new SecurityManager.Security();
             Assert.True(new QueryManager().ExecuteQuery("Insert into tXmlData (Name_M_First_names,Name_M_Last_name,Patient_M_Patient_id,Patient_M_Patients_birth_date,Status,FileName,CreatedDatetime,SentDatetime) values ('" +

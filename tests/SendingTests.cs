@@ -45,6 +45,25 @@ namespace Tests
         }
 
         [Fact]
+        public void SendWithNoRowPickedSendsEveryPendingRow()
+        {
+            using (var servers = new Servers())
+            {
+                Site.Fresh(server: servers.Url);
+                PatientScreenTests.AddRow(Constants.FILESTATUS_SENT, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                form = Ui.Open(new frmPatientDetails());
+                foreach (int seed in new[] { 1, 7 })
+                {
+                    Site.MitRecording(seed);
+                    PatientScreenTests.Run(PatientScreenTests.Fill(form, id: "P-" + seed), "btnSave_Click");
+                }
+                PatientScreenTests.Run(form, "btnSendFiles_Click");
+                Assert.Equal(3, Site.Rows("Select * from tXmlData where Status = " + Constants.FILESTATUS_SENT).Rows.Count);
+                Assert.Equal(2, Directory.GetFiles(servers.Store).Length);
+            }
+        }
+
+        [Fact]
         public void SendPendingStoresTheServersRefusal()
         {
             using (var servers = new Servers())

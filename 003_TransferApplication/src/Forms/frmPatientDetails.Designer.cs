@@ -388,7 +388,6 @@ namespace TransferApplication.Forms
             this.dgvFileList.MultiSelect = true;
             this.dgvFileList.ReadOnly = true;
             this.dgvFileList.RowHeadersVisible = true;
-            this.dgvFileList.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgvFileList.Location = new System.Drawing.Point(450, 90);
             this.dgvFileList.Name = "dgvFileList";
             this.dgvFileList.Size = new System.Drawing.Size(430, 420);

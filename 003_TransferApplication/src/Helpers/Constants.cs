@@ -17,7 +17,7 @@ namespace TransferApplication.Helpers
 
 
         public static string PROTOCOL_SRADOC = "SRAdoc";
-        public static string FAROS_CFG = "SYS\\FAROS.CFG";
+        public static string FAROS_CFG = "SYS" + System.IO.Path.DirectorySeparatorChar + "FAROS.CFG";
         public static string FAROS_LOG = "LOG";
         public static string ELMERA_IMPORT_XML = "elmera_import.xml";
 

@@ -333,11 +333,11 @@ namespace TransferApplication.Helpers
                 // Check whether edf doesnot exists
                 if (Globals.FarosFiles.Count.Equals(0)) return false;
 
-                // Check whether EDF files exists
-                if (Globals.FarosFiles.Count.Equals(1))
+                // Each pass takes the first EDF file left, with the card's config and log file
                 {
-                    //Get the data directory location
-                    string dataDirLocation = Path.GetDirectoryName(Globals.FarosFiles[0].ToLower()).Split(new string[] { "data" }, StringSplitOptions.None)[0];
+                    //Get the data directory location (the part of the path before "data", in its own case)
+                    string edfDirectory = Path.GetDirectoryName(Globals.FarosFiles[0]);
+                    string dataDirLocation = edfDirectory.Substring(0, edfDirectory.ToLower().IndexOf("data"));
 
                     //Get the config file
                     if (File.Exists(dataDirLocation + Path.DirectorySeparatorChar + Constants.FAROS_CFG))
@@ -350,13 +350,8 @@ namespace TransferApplication.Helpers
                     // Compute Holter directory
                     Globals.HolterDirectory = Path.GetDirectoryName(Globals.FarosFiles[0]);
 
-                    // Assign edf files
-                    Globals.EDFFiles = Globals.FarosFiles;
-                }
-                else
-                {
-                    // Compute Holter directory
-                    Globals.HolterDirectory = bittiumDir;
+                    // Assign edf files: this EDF file and the files that are not EDF
+                    Globals.EDFFiles = Globals.FarosFiles.Where((s, i) => i == 0 || !s.ToLower().EndsWith(".edf")).ToList();
                 }
 
                 // Set Holter
@@ -1183,6 +1178,10 @@ namespace TransferApplication.Helpers
                     {
                         Globals.EDFFiles.Remove(files[0]);
                     }
+
+                    // The next pass takes the next EDF file from its own folder
+                    string nextEdf = Globals.FarosFiles.FirstOrDefault(s => s.ToLower().EndsWith(".edf"));
+                    if (nextEdf != null) { Globals.EDFFiles.Insert(0, nextEdf); Globals.HolterDirectory = Path.GetDirectoryName(nextEdf); }
 
                     // Get directory
                     string directory = Path.GetDirectoryName(files[0]);

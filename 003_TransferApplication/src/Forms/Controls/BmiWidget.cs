@@ -169,6 +169,8 @@ namespace TransferApplication.Forms.Controls
 
         private void txtHeight_KeyPress(object sender, KeyPressEventArgs e)
         {
+            // Digits only, as in the weight box
+            txtWeight_KeyPress(sender, e);
         }
 
         private void txtWeight_KeyPress(object sender, KeyPressEventArgs e)
