@@ -233,6 +233,23 @@ namespace Tests
         }
 
         [Fact]
+        public void SaveReadsAPicomedCardFromTheConfiguredDrive()
+        {
+            Site.Fresh();
+            string card = Path.Combine(Site.Root, "card");
+            Directory.CreateDirectory(card);
+            File.WriteAllBytes(Path.Combine(card, "ecg.dat"), Enumerable.Range(0, 4000000).Select(i => (byte)(1 + i % 250)).ToArray());
+            File.WriteAllBytes(Path.Combine(card, "rec.inf"), new byte[512]);
+            ApplicationParameters.Transact("False", "True", "", "", "", "", "14", Site.Root, "", card, Site.Import, "True");
+            form = Fill(Ui.Open(new frmPatientDetails()));
+            Run(form, "btnSave_Click");
+            DataRow row = Site.Rows().Rows.Cast<DataRow>().Single();
+            Assert.Equal("Picomed", row["Equipment_M_Manufacturers_model_name"]);
+            Assert.True(Signed(row).ContainsKey(".dat"));
+            Assert.Equal(1, File.ReadAllBytes(Path.Combine(card, "rec.inf"))[126]);
+        }
+
+        [Fact]
         public void CloseAsksFirstWhenTheFormHoldsData()
         {
             Site.Fresh();

@@ -96,7 +96,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ResetRebuildsAnEmptyDatabaseAndRemovesTheFolders()
+        public void ResetRebuildsAnEmptyDatabaseWhoseSettingsTheNextStartRestores()
         {
             Site.Fresh();
             ActivityLog.Insert("before reset", "", false);
@@ -105,6 +105,11 @@ namespace Tests
             Assert.Equal(0, Site.Rows("Select * from Login").Rows.Count);
             Assert.False(Directory.Exists(Globals.OutBoxDirectory) || Directory.Exists(Globals.SentDirectory) || Directory.Exists(Globals.TempDirectory));
             Assert.True(new Login().ShowLoginScreen());
+            // The next start
+            Assert.False(Globals.IsFirstTimeSetup());
+            ApplicationParameters.Initiate();
+            Assert.Equal(Site.Root, Site.Rows(Constants.QUERY_APPLICATION_PARAMETERS_SELECT).Rows.Cast<System.Data.DataRow>().Single()["ECGDirectory"]);
+            Assert.Equal(Site.Root, ApplicationParameters.ECGDirectory);
         }
     }
 }

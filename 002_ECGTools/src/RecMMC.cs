@@ -129,7 +129,8 @@ namespace ECGTools
         /// or a driver or REC.INF is already there.
         /// </summary>
         public void updateCard(string driveLetter) {
-            if (StringUtils.isDirectory(driveLetter + ":" + Path.DirectorySeparatorChar)) {
+            // Without drive letters (no volume separator ":") there is no Windows driver to update.
+            if (Path.VolumeSeparatorChar != ':' || StringUtils.isDirectory(driveLetter + ":" + Path.DirectorySeparatorChar)) {
                 return;
             }
             if (File.Exists(driveLetter + ":" + Path.DirectorySeparatorChar + "10302AP2.SYS")) {

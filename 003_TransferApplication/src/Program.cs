@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using TransferApplication.Helpers;
 using TransferApplication.Forms;
 using System.Threading;
+using System.IO;
 
 namespace TransferApplication
 {
@@ -22,6 +23,10 @@ namespace TransferApplication
             // The named mutex blocks a second instance; it stays owned for as long as Main is
             // running.
             var appMutex = new Mutex(true, "UniqueAppId", out createdNew);
+            // Mono keeps a named mutex inside one process, so a lock on one shared file held by
+            // another process counts too.
+            var appLock = new FileStream(Path.Combine(Path.GetTempPath(), "UniqueAppId.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            try { appLock.Lock(0, 1); } catch (IOException) { createdNew = false; }
             if (!createdNew)
             {
                 MessageBox.Show("Another instance is already running.");
@@ -57,6 +62,7 @@ namespace TransferApplication
             {
                 Application.Run(new frmPatientDetails());
             }
+            appLock.Dispose();
         }
 
         /// <summary>

@@ -274,6 +274,10 @@ namespace TransferApplication.Helpers
                 di.Delete(true);
                 di = new DirectoryInfo(Globals.TempDirectory);
                 di.Delete(true);
+
+                // The marker makes the next start restore the default settings of the rebuilt
+                // database (Globals.IsFirstTimeSetup).
+                File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar + Constants.FILE_DB_PATH, dbLoginfilePath + "#$#");
             }
             catch (Exception e)
             {

@@ -217,8 +217,9 @@ namespace TransferApplication.Helpers
             }
         }
         /// <summary>
-        /// Both the file listing and the ACL read must succeed. UnauthorizedAccessException, and a
-        /// platform without ACLs, map to false; other IO errors reach FillCombobox.
+        /// Both the file listing and the ACL read must succeed; where the platform has no ACLs, the
+        /// listing alone. UnauthorizedAccessException maps to false; other IO errors reach
+        /// FillCombobox.
         /// </summary>
         bool hasAccessToFolder(string folderPath)
         {
@@ -238,8 +239,8 @@ namespace TransferApplication.Helpers
             }
             catch (PlatformNotSupportedException)
             {
-                // No ACLs on this platform: the folder counts as not accessible.
-                return false;
+                // No ACLs on this platform: the files were listed, so the folder is accessible.
+                return true;
             }
         }
     public static void removeErrorOnLabel(Label label)
