@@ -348,7 +348,7 @@ namespace TransferApplication.Helpers
                         Globals.FarosFiles.Add((dataDirLocation + Path.DirectorySeparatorChar + Constants.FAROS_LOG));
 
                     // Compute Holter directory
-                    Globals.HolterDirectory = Path.GetDirectoryName(Globals.FarosFiles[0]);
+                    Globals.HolterDirectory = edfDirectory;
 
                     // Assign edf files: this EDF file and the files that are not EDF
                     Globals.EDFFiles = Globals.FarosFiles.Where((s, i) => i == 0 || !s.ToLower().EndsWith(".edf")).ToList();
