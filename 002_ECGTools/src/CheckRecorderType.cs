@@ -167,8 +167,7 @@ namespace ECGTools
                 && (File.Exists(fullCoreFilenameWithoutExtension + ".header")
                 || File.Exists(fullCoreFilenameWithoutExtension + ".hea")))
             {
-                // Needs a signal file (.1 or .dat) and a header file together; the returned array
-                // from checkMITFormat has only three entries, not four.
+                // Needs a signal file (.1 or .dat) and a header file together.
                 return checkMITFormat(fullCoreFilenameWithoutExtension);
             }
             else if (File.Exists(fullCoreFilenameWithoutExtension + ".dcm"))
@@ -568,12 +567,10 @@ namespace ECGTools
             return false;
         }
 
-        // returns 0:Recordertype, 1: Manufacturer, 2: Format
+        // returns 0:Recordertype, 1: Manufacturer, 2: Format, 3: input file (null)
         private static String[] checkMITFormat(String coreName)
         {
-            // Three entries only: index 0 recorder type, 1 manufacturer, 2 format, with no input
-            // file slot.
-            String[] res = new String[3];
+            String[] res = new String[4];
 
             String[] headerTypes = { ".hea",
                                        ".header",

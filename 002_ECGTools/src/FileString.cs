@@ -106,10 +106,9 @@ namespace ECGTools
             if (fullFilename == null)
                 return null;
 
-            // Uses the last dot anywhere, so a dot in a directory name with none in the file name
-            // yields text after that directory dot.
+            // A dot only in a directory name is no file extension.
             int begSub = fullFilename.LastIndexOf(".") + 1;
-            if (begSub <= 0)
+            if (begSub <= 0 || begSub <= fullFilename.LastIndexOf(Path.DirectorySeparatorChar))
                 return null; // no dot -> no file extension
 
 
@@ -122,9 +121,7 @@ namespace ECGTools
 
         public static Boolean isAbsoluteFilename(String fullFilename)
         {
-            // Only looks for a separator, so a relative path such as "sub\file" also counts as
-            // absolute.
-            if (fullFilename.Contains(Path.DirectorySeparatorChar.ToString()))
+            if (Path.IsPathRooted(fullFilename))
             {
                 return true;
             }

@@ -369,9 +369,9 @@ namespace ECGTools
             }
             else if (directorySeparatorFound)
             {
-                // The second argument of Substring is a length, not an end index, so this takes
-                // LastIndexOf characters starting just after the first separator.
-                string directory = nameToFind.Substring(nameToFind.IndexOf(Path.DirectorySeparatorChar) + 1, nameToFind.LastIndexOf(Path.DirectorySeparatorChar));
+                // The text between the first and the last separator.
+                int start = nameToFind.IndexOf(Path.DirectorySeparatorChar) + 1;
+                string directory = nameToFind.Substring(start, nameToFind.LastIndexOf(Path.DirectorySeparatorChar) - start);
 
                 for (int i = 0; i < allFilesOnCard.Length; i++)
                 {
@@ -522,6 +522,7 @@ namespace ECGTools
                         foundXMLHint = true;
                         break;
                     }
+                    counter++;
                 }
             }
             if (foundXMLHint)

@@ -28,9 +28,9 @@ namespace ECGTools
                     line = sr.ReadLine(); // Read the first and only line. Which contains all the data.
 
                     string[] columns = line.Split(new string[] { delimiter }, StringSplitOptions.None);
-                    // A negative value or a count beyond the available values means copying
+                    // Zero or negative minutes or a count beyond the available values means copying
                     // everything.
-                    if (numValues > columns.Length || numValues < 0) 
+                    if (numValues > columns.Length || numValues <= 0) 
                         numValues = columns.Length;
 
                     using (StreamWriter mywriter = new StreamWriter(dest, false, Encoding.GetEncoding("ISO-8859-1")))

@@ -21,8 +21,8 @@ namespace ECGTools
 			if (minutes <= 0) amount = Int32.MaxValue;
 			else amount = ((long)minutes * 60 * 4 * sps);
 
-			using(FileStream sourceFile = new FileStream(src, System.IO.FileMode.Open))
-			using(FileStream destFile = new FileStream(dest, System.IO.FileMode.OpenOrCreate))
+			using(FileStream sourceFile = new FileStream(src, System.IO.FileMode.Open, FileAccess.Read))
+			using(FileStream destFile = new FileStream(dest, System.IO.FileMode.Create))
 			{
 				destMac = new MacOutputStream(destFile);
 				long bytesCopied = 0;
@@ -42,7 +42,7 @@ namespace ECGTools
             
             byte[] buffer = new byte[0x5c];
             int length = 0;
-            using (FileStream fileStream = new FileStream(iniFilename, FileMode.Open))
+            using (FileStream fileStream = new FileStream(iniFilename, FileMode.Open, FileAccess.Read))
             {
                 fileStream.Read(buffer, 0, 0x5c); // Hole die ersten 92 Bytes
             }

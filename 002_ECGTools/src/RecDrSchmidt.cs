@@ -27,8 +27,8 @@ namespace ECGTools
                 } else {
                     maxLength = Int32.MaxValue;
                 }
-                MacOutputStream mos = new MacOutputStream (new FileStream (dest, FileMode.Create));
-                using (FileStream fis = new FileStream(src, FileMode.Open)) {
+                using (MacOutputStream mos = new MacOutputStream (new FileStream (dest, FileMode.Create)))
+                using (FileStream fis = new FileStream(src, FileMode.Open, FileAccess.Read)) {
                     long length = 0;
 
                     int c;
@@ -44,8 +44,8 @@ namespace ECGTools
                             mos.Write(buffer, 0, c);
                         }
                     }
+                    return mos.hash();
                 }
-                return mos.hash();
             } catch (Exception e) {
                 throw e;
             }

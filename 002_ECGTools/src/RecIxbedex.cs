@@ -74,7 +74,7 @@ namespace ECGTools
             int lastECGBlock = 0;
 
             byte[] buffer = new byte[0x8000];
-            using (FileStream src = new FileStream(fileName, FileMode.Open))
+            using (FileStream src = new FileStream(fileName, FileMode.Open, FileAccess.Read))
             {
                 length = src.Read(buffer, 0, 512);
                 // The sample rate is stored as four ASCII digits at offset 32, and one leading
@@ -131,6 +131,7 @@ namespace ECGTools
                         firstECGBlock = extractUnsigned16(buffer[i * 512 + 504], buffer[i * 512 + 505]) & 0xffff;
                         if (firstECGBlock != lastECGBlock)
                         {
+                            length = i * 512;
                             found = false;
                         }
                         // The two-hour limit in bytes, 2*3600*sr*4*512/500. For example, sr = 250
@@ -172,7 +173,7 @@ namespace ECGTools
 
             byte[] buffer = new byte[0x800 * 3];
             using (FileStream destFile = new FileStream(dest, FileMode.Create))
-            using (FileStream srcFile = new FileStream(src, FileMode.Open))
+            using (FileStream srcFile = new FileStream(src, FileMode.Open, FileAccess.Read))
             {
                 MacOutputStream destMac = new MacOutputStream(destFile);
 
@@ -192,9 +193,9 @@ namespace ECGTools
 
                 if (minutes > 0)
                 {
-                    // For example, 10 minutes at a rate of 250 gives 10*60*512*8/(1000/250) =
-                    // 614,400 bytes. A rate above 1000 makes the divisor 0.
-                    bytesRequired = (minutes * 60L * 512 * 8) / (1000 / samplerate20Bytes);
+                    // For example, 10 minutes at a rate of 250 gives 10*60*512*8*250/1000 =
+                    // 614,400 bytes.
+                    bytesRequired = (minutes * 60L * 512 * 8 * samplerate20Bytes) / 1000;
                     length = 0;
                     int sequenceNumber = 0;
                     int newSequenceNumber = 0;
@@ -232,6 +233,7 @@ namespace ECGTools
                             lastECGBlock = extractUnsigned16(buffer[i * 512 + 504], buffer[i * 512 + 505]) & 0xffff;
                             if (samplerate != lastECGBlock)
                             {
+                                length = i * 512;
                                 found = false;
                             }
                             if (!found)

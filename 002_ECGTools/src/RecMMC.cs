@@ -30,7 +30,7 @@ namespace ECGTools
         /// </summary>
         public static byte[] copyECGwithMac(string src, string dest, int minutes, int samplesPerSecond, bool untilEndOfFile) {
             byte[] b;
-            using (FileStream fis = new FileStream(src, FileMode.Open)) {
+            using (FileStream fis = new FileStream(src, FileMode.Open, FileAccess.Read)) {
                 // calculate max. length
                 long packagesToRemove = 0;
                 long maxLength = Int64.MaxValue;
@@ -89,7 +89,7 @@ namespace ECGTools
             bool moreThanTwoHours = false;
             long totalBytes = 0;
             if (samplesPerSecond == 0) samplesPerSecond = 150;
-            using (FileStream fis = new FileStream(fileName, FileMode.Open)) {
+            using (FileStream fis = new FileStream(fileName, FileMode.Open, FileAccess.Read)) {
                 int c;
                 byte[] buffer = new byte[32768];
                 while ((c = fis.Read(buffer, 0, buffer.Length)) > 0) {
@@ -125,12 +125,12 @@ namespace ECGTools
         }
 
         /// <summary>
-        /// Copies the card driver file to the card root unless the drive letter path is a directory
-        /// or a driver or REC.INF is already there.
+        /// Copies the card driver file to the card root unless the drive letter path is not a
+        /// directory or a driver or REC.INF is already there.
         /// </summary>
         public void updateCard(string driveLetter) {
             // Without drive letters (no volume separator ":") there is no Windows driver to update.
-            if (Path.VolumeSeparatorChar != ':' || StringUtils.isDirectory(driveLetter + ":" + Path.DirectorySeparatorChar)) {
+            if (Path.VolumeSeparatorChar != ':' || !StringUtils.isDirectory(driveLetter + ":" + Path.DirectorySeparatorChar)) {
                 return;
             }
             if (File.Exists(driveLetter + ":" + Path.DirectorySeparatorChar + "10302AP2.SYS")) {
@@ -142,13 +142,13 @@ namespace ECGTools
                 return;
             }
             // Relative path, resolved against the process working directory.
-            using (FileStream fis = new FileStream ("com/ixbedexmedical/res/pico/10302AP2.SYS", FileMode.Open)) {
-                FileStream fos = null;
+            using (FileStream fis = new FileStream ("com/ixbedexmedical/res/pico/10302AP2.SYS", FileMode.Open, FileAccess.Read)) {
                 byte[] buffer = new byte[1024];
-                fos = new FileStream(driveLetter + ":" + Path.DirectorySeparatorChar + "10302AP2.SYS", FileMode.Create);
-                int c;
-                while ((c = fis.Read(buffer, 0, buffer.Length)) > 0) {
-                    fos.Write(buffer, 0, c);
+                using (FileStream fos = new FileStream(driveLetter + ":" + Path.DirectorySeparatorChar + "10302AP2.SYS", FileMode.Create)) {
+                    int c;
+                    while ((c = fis.Read(buffer, 0, buffer.Length)) > 0) {
+                        fos.Write(buffer, 0, c);
+                    }
                 }
             }
         }

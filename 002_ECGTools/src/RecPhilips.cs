@@ -13,18 +13,16 @@ namespace ECGTools
         /// </summary>
         public static Dictionary<string, string> getPDIProperties(string filename) {
             Dictionary<string, string> properties = new Dictionary<string, string>();
-            // Opens with write access although the file is only read, so a read-only file fails to
-            // open.
-            using (StreamReader br = new StreamReader(new FileStream(filename, FileMode.Open, FileAccess.ReadWrite), Encoding.UTF8)) {
+            using (StreamReader br = new StreamReader(new FileStream(filename, FileMode.Open, FileAccess.Read), Encoding.UTF8)) {
                 String line = string.Empty;
                 while ((line = br.ReadLine()) != null) {
                     String[] split = line.Split(',');
                     // String.Split never returns null or an empty array, so this branch does not
-                    // run; an empty line yields key "".
+                    // run; an empty line yields key "". A repeated key keeps its last value.
                     if (split == null || split.Length == 0) {
                         continue;
-                    } else if (split.Length == 1) properties.Add(split [0], "");
-                    else properties.Add(split [0], split [1]);
+                    } else if (split.Length == 1) properties[split [0]] = "";
+                    else properties[split [0]] = split [1];
                 }
             }
 

@@ -118,8 +118,8 @@ namespace ECGTools
 			
 				// Reading and writing happen in 32 KB blocks; the hash is taken over exactly the
 				// bytes written to the destination.
-				using (var srcFile = new FileStream(src, FileMode.Open, FileAccess.ReadWrite))
-				using (var destFile = new MacOutputStream(new FileStream(dest, FileMode.OpenOrCreate, FileAccess.ReadWrite))) {
+				using (var srcFile = new FileStream(src, FileMode.Open, FileAccess.Read))
+				using (var destFile = new MacOutputStream(new FileStream(dest, FileMode.Create, FileAccess.ReadWrite))) {
 
 					int statusOut;
 					long totalTransfer = 0;
@@ -194,8 +194,8 @@ namespace ECGTools
 		/// </summary>
 		public byte[] copyECGwithMac(int minutes) {
 
-			using (var srcFile = new FileStream(srcDatFilename, FileMode.Open, FileAccess.ReadWrite))
-			using (var destFile = new MacOutputStream(new FileStream(destDatFilename, FileMode.OpenOrCreate, FileAccess.ReadWrite))) {
+			using (var srcFile = new FileStream(srcDatFilename, FileMode.Open, FileAccess.Read))
+			using (var destFile = new MacOutputStream(new FileStream(destDatFilename, FileMode.Create, FileAccess.ReadWrite))) {
 
 				int statusOut;
 				long totalTransfer = 0;
@@ -312,7 +312,7 @@ namespace ECGTools
 			totalBytesWithData = 0;
 
 			int samplesPerSecond = 125;
-			using (FileStream fis = new FileStream(srcDatFilename, FileMode.Open)) {
+			using (FileStream fis = new FileStream(srcDatFilename, FileMode.Open, FileAccess.Read)) {
 				// readInf must run first; it leaves the stream at offset 512, where checkSize
 				// starts counting packets.
 				samplesPerSecond = readInf(fis);

@@ -91,7 +91,7 @@ namespace ECGTools
         public static readonly float SENSITIVITY_15_MILLIS_16_BITS = 2.28881835937500e-04f;
         public static readonly float SENSITIVITY_20_MILLIS_12_BITS = 0.0048828125f;
         public static readonly float SENSITIVITY_20_MILLIS_16_BITS = 0.000305175781250000f;
-        public static readonly float SENSITIVITY_40_MILLIS_16_BITS = 0.0012207031f;
+        public static readonly float SENSITIVITY_40_MILLIS_16_BITS = 6.103515625e-4f;
         public static readonly float SENSITIVITY_400_MILLIS_16_BITS = 0.00633333f;
         public static readonly float SENSITIVITY_236_MILLIS_16_BITS = 0.003633f;
         public static readonly float SENSITIVITY_23_MILLIS_16_BITS = 0.00167f;

@@ -213,7 +213,7 @@ namespace ECGTools
                 {
                     datfile[2] = "50/mV";
                 }
-                if (datfile.Length >= 5)
+                if (datfile.Length >= 5 && datfile[4] != String.Empty)
                     _middleOfRange = Int32.Parse(datfile[4]);
 
                 string[] gainSplit = datfile[2].Split('/');
@@ -321,9 +321,9 @@ namespace ECGTools
             {
                 if (_bitsAllocated == 212)
                 {
-                    // Format 212 packs two 12-bit samples in three bytes, so this counts one
-                    // channel pair: 1 minute at 500 sps gives 90000 bytes.
-                    countBytes = 3L * minutes * 60L * _sps;
+                    // Format 212 packs two 12-bit samples in three bytes: 1 minute at 500 sps
+                    // with 2 channels gives 90000 bytes.
+                    countBytes = 3L * _noOfChannels * minutes * 60L * _sps / 2;
                 }
                 else if (_bitsAllocated == 16 || _bitsAllocated == 61)
                 {
@@ -333,14 +333,15 @@ namespace ECGTools
                 }
                 else if (_bitsAllocated == 80)
                 {
-                    countBytes = (long) _noOfChannels * 2 * minutes * 60 * _sps;
+                    // One byte per sample per channel.
+                    countBytes = (long) _noOfChannels * minutes * 60 * _sps;
                 }
                 else
                 {
                     countBytes = (long) int.MaxValue; // Read everything.
                 }
             }
-            using (FileStream fis = new FileStream(src, FileMode.Open))
+            using (FileStream fis = new FileStream(src, FileMode.Open, FileAccess.Read))
 			{
 				using (FileStream fos = new FileStream(dest, FileMode.Create))
 				{
@@ -364,7 +365,7 @@ namespace ECGTools
 					}
 					else
 					{
-						_noOfSamples = (int)(bytes / (_noOfChannels * 2));
+						_noOfSamples = (int)(bytes / (_noOfChannels * (_bitsAllocated == 80 ? 1 : 2)));
 					}
 
 					hash = protectedFIS.hash();
