@@ -36,6 +36,17 @@ namespace Tests
             Assert.True(Directory.Exists(Path.Combine(Site.Root, "outbox")) && Directory.Exists(Globals.TempDirectory));
             Assert.Null(Globals.Proxy);
             Assert.Single(Site.Rows(Constants.QUERY_APPLICATION_PARAMETERS_SELECT).Rows.Cast<System.Data.DataRow>());
+            // Empty columns load as their defaults.
+            Assert.True(new QueryManager().ExecuteQuery("Update ApplicationParameters set IsProxy = NULL, CleanupInterval = NULL, ImportDirectory = ''", Globals.TransferAppDbPath));
+            ApplicationParameters.Initiate();
+            Assert.False(ApplicationParameters.IsProxy);
+            Assert.Equal("", ApplicationParameters.ImportDirectory);
+        }
+
+        [Fact]
+        public void DecodeTurnsEscapesIntoCharactersAndLeavesOtherBackslashesAlone()
+        {
+            Assert.Equal("Müller in C:\\users\\x", Globals.DecodeEncodedNonAsciiCharacters("M\\u00fcller in C:\\users\\x"));
         }
 
         [Fact]
@@ -65,6 +76,13 @@ namespace Tests
             Assert.Contains("new", kept);
             Assert.DoesNotContain("old", kept);
             Assert.Equal(0, Site.Rows("Select * from tArchiveActivityLog").Rows.Count);
+            // Folder cleanup keeps files younger than the interval.
+            File.WriteAllText(Path.Combine(Site.Root, "old"), "");
+            File.WriteAllText(Path.Combine(Site.Root, "new"), "");
+            File.SetLastAccessTime(Path.Combine(Site.Root, "old"), DateTime.Now.AddDays(-20));
+            LocalFileSystem.cleanDirectory(Site.Root, 14);
+            Assert.False(File.Exists(Path.Combine(Site.Root, "old")));
+            Assert.True(File.Exists(Path.Combine(Site.Root, "new")));
         }
     }
 }

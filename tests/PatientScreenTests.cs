@@ -42,12 +42,14 @@ namespace Tests
         {
             Site.Fresh();
             byte[] data = Site.MitRecording();
-            form = Fill(Ui.Open(new frmPatientDetails()));
+            form = Fill(Ui.Open(new frmPatientDetails()), id: "P-1$7");
             Run(form, "btnSave_Click");
             DataRow row = Site.Rows().Rows.Cast<DataRow>().Single();
             Assert.Equal(Constants.FILESTATUS_PENDING.ToString(), row["Status"].ToString());
             Assert.Equal(Md5(data), row["Content_M_Signature"]);
-            Assert.Equal("P-1", new SecurityManager.Security().Decrypt(row["Patient_M_Patient_id"].ToString()));
+            Assert.Equal("P-1$7", new SecurityManager.Security().Decrypt(row["Patient_M_Patient_id"].ToString()));
+            // The file is named after the subject part of the ID, before the '$'.
+            Assert.StartsWith("P-1.", row["FileName"].ToString());
             var entries = Signed(row);
             Assert.Equal(data, entries[".dat"]);
             string xml = System.Text.Encoding.UTF8.GetString(entries[".xml"]);
@@ -137,6 +139,11 @@ namespace Tests
             Assert.True(Ui.Get<RadioButton>(form, "rbtnFeMale").Checked);
             Assert.Equal("04/03/1980", Ui.Get<MaskedTextBox>(form, "mtxtDob").Text);
             Assert.Equal(60, Globals.CaseHistory.Weight);
+            File.WriteAllText(Path.Combine(Site.Import, Constants.ELMERA_IMPORT_XML), "<ELMERA xmlns=\"urn:x\"><Patient_M><first_names>Max</first_names></Patient_M>" +
+                "<PatientStudy_M><patients_size>17x</patients_size></PatientStudy_M></ELMERA>");
+            Ui.Click(form, "btnImport_Click");
+            Assert.Equal(Globals.TransaltionKeyValue["UnabletoImport"], seen.Last());
+            Assert.Equal(2, seen.Count);
         }
 
         internal static void AddRow(int status, string sent)
@@ -220,6 +227,47 @@ namespace Tests
             DataRow row = Site.Rows().Rows.Cast<DataRow>().Single();
             Assert.Equal(SecurityManager.IdEncoder.getEncodedString("A123456789"), row["Patient_M_Other_id"]);
             Assert.Equal(Constants.ixbedexProtocolName_V2_PHYS_AND_24, row["ClinicalTrialSubject_M_Clinical_trial_protocol_name"]);
+        }
+
+        [Fact]
+        public void MedicalHistoryTakesOnlyChosenAnswersAndSizesInRange()
+        {
+            Site.Fresh();
+            Globals.CaseHistory = null;
+            using (var history = Ui.Open(new frmAnamneseBowBesV()))
+            {
+                Func<string, string, ComboBox> combo = (panel, name) => Ui.Get<ComboBox>(Ui.Get<Panel>(history, panel), name);
+                var bmi = Ui.Get<Panel>(history, "bmiWidget");
+                Ui.Get<TextBox>(bmi, "txtHeight").Text = "50";
+                Ui.Get<TextBox>(bmi, "txtWeight").Text = "80";
+                Assert.Equal("", Ui.Get<Label>(bmi, "lblBMIValue").Text);
+                Ui.Get<TextBox>(bmi, "txtHeight").Text = "180";
+                Ui.Get<TextBox>(bmi, "txtWeight").Text = "81";
+                Assert.Equal("25", Ui.Get<Label>(bmi, "lblBMIValue").Text);
+                Ui.Get<TextBox>(history, "txtInsuranceNumber").Text = "A123456789";
+                Ui.Click(history, "btnToNo_Click");
+                // Typed text selects no item: the answer is still missing.
+                foreach (var panel in new[] { "rauchen", "khk" })
+                {
+                    combo(panel, "cmbfirst").SelectedIndex = -1;
+                    combo(panel, "cmbfirst").Text = "vielleicht";
+                }
+                Ui.Click(history, "btnAccept_Click");
+                Assert.True(Ui.Get<Label>(history, "lblErrorMessage").Visible);
+                foreach (var panel in new[] { Ui.Get<Panel>(history, "rauchen"), Ui.Get<Panel>(history, "khk") })
+                {
+                    Assert.Equal("Red", Ui.Get<Label>(panel, "lblFirstCombo").ForeColor.Name);
+                    Assert.Null(panel.GetType().GetMethod("value").Invoke(panel, null));
+                }
+                combo("rauchen", "cmbfirst").SelectedItem = "Nein";
+                combo("khk", "cmbfirst").SelectedItem = "Nein";
+                combo("arterielleHypertonie", "cmbfirst").SelectedItem = "Ja";
+                combo("arterielleHypertonie", "cmbSecond").SelectedIndex = 1;
+                Ui.Click(history, "btnAccept_Click");
+                var codes = Globals.CaseHistory.DiagnosisCodes;
+                Assert.Equal(28, codes.Count);
+                Assert.Equal(27, codes.Count(c => c.Code_value == "Nein"));
+            }
         }
 
         [Fact]

@@ -18,6 +18,9 @@ namespace Tests
                 var elmera = Ui.Get<ECGTools.ELMERA>(form, "ELMERAConfig");
                 elmera.Equipment_M = new ECGTools.Equipment_M { Manufacturer = "Acme", Manufacturers_model_name = "Acme X" };
                 elmera.InstitutionAddress_M.Kkh_id = "K1";
+                // Missing modules and a missing diagnosis sequence are saved as empty.
+                elmera.Medical_M = null;
+                elmera.PatientStudy_M = new ECGTools.PatientStudy_M { Admitting_diagnosis_code_sequence = null };
                 var data = form.saveXmlToDictionary(new Dictionary<string, string>(), elmera);
                 string sql = form.findAndReplace(data).Replace("@FileName", "f_SiteA.apx").Replace("@CreatedDatetime", "").Replace("@SentDatetime", "");
                 Assert.True(new QueryManager().ExecuteQuery(sql, Globals.TransferAppDbPath));
@@ -26,6 +29,8 @@ namespace Tests
             Assert.Equal("Acme", row["Equipment_M_Manufacturer"]);
             Assert.Equal("Acme X", row["Equipment_M_Manufacturers_model_name"]);
             Assert.Equal("K1", row["InstitutionAddress_M_Kkh_id"]);
+            Assert.Equal("", row["Medical_M_Patient_state"]);
+            Assert.Equal("", row["PatientStudy_M_Admitting_diagnosis_code_sequence"]);
         }
 
         [Fact]

@@ -19,10 +19,10 @@ namespace Tests
             FormControls.UpdateBuildVersion("1");
         }
 
-        DataRow Saved()
+        DataRow Saved(string id = "P-1")
         {
             Site.MitRecording(Environment.TickCount);
-            form = PatientScreenTests.Fill(Ui.Open(new frmPatientDetails()));
+            form = PatientScreenTests.Fill(Ui.Open(new frmPatientDetails()), id: id);
             PatientScreenTests.Run(form, "btnSave_Click");
             return Site.Rows().Rows.Cast<DataRow>().Single();
         }
@@ -97,16 +97,21 @@ namespace Tests
         public void ReimportMakesAnApxAPendingRowAgain()
         {
             Site.Fresh();
-            DataRow row = Saved();
+            DataRow row = Saved("O'N-1");
             string apx = Path.Combine(Site.Root, row["FileName"].ToString());
             File.Move(Path.Combine(Globals.OutBoxDirectory, row["FileName"].ToString()), apx);
             new QueryManager().ExecuteQuery("Delete from tXmlData", Globals.TransferAppDbPath);
-            form.GetType().GetMethod("setFileStatus", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { new[] { apx } });
+            // An .apx without the record's patient details is not imported and stays where it is.
+            string empty = Path.Combine(Site.Root, "empty_SiteA.apx");
+            using (var zip = ZipFile.Open(empty, ZipArchiveMode.Create)) zip.CreateEntry("empty_SiteA.xml");
+            form.GetType().GetMethod("setFileStatus", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { new[] { apx, empty } });
             Ui.Get<ComboBox>(form, "cmbGridViewFilter").SelectedIndex = 1;
             Ui.Get<ComboBox>(form, "cmbGridViewFilter").SelectedIndex = 0;
+            Assert.Equal(row["FileName"], Site.Rows().Rows.Cast<DataRow>().Single()["FileName"]);
             Assert.Equal(Constants.FILESTATUS_PENDING.ToString(), Site.Rows().Rows[0]["Status"].ToString());
             Assert.True(File.Exists(Path.Combine(Globals.OutBoxDirectory, row["FileName"].ToString())));
-            Assert.Equal("P-1", Ui.Get<DataGridView>(form, "dgvFileList").Rows[0].Cells["PatientId"].Value);
+            Assert.True(File.Exists(empty));
+            Assert.Equal("O'N-1", Ui.Get<DataGridView>(form, "dgvFileList").Rows[0].Cells["PatientId"].Value);
         }
 
         [Fact]

@@ -5,7 +5,7 @@ INSERT INTO zLanguage VALUES (1,'en','English'),(2,'de','Deutsch');
 CREATE TABLE mcomponents (Id INTEGER PRIMARY KEY, ComponentName TEXT);
 CREATE TABLE mcomponentsbylanguage (ComponentId INTEGER, LanguageId INTEGER, ComponentText TEXT);
 INSERT INTO mcomponents VALUES (1,'UnabletoImport');
-INSERT INTO mcomponentsbylanguage VALUES (1,1,'No import file was found.'),(1,2,'Es wurde keine Importdatei gefunden.');
+INSERT INTO mcomponentsbylanguage VALUES (1,1,'The import file was not found or could not be read.'),(1,2,'Die Importdatei wurde nicht gefunden oder konnte nicht gelesen werden.');
 INSERT INTO mcomponents VALUES (2,'btnActivityLog');
 INSERT INTO mcomponentsbylanguage VALUES (2,1,'Activity log'),(2,2,'Aktivitätsprotokoll');
 INSERT INTO mcomponents VALUES (3,'btnMsgCancel');

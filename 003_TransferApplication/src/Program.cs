@@ -20,8 +20,8 @@ namespace TransferApplication
         static void Main()
         {
             Boolean createdNew;
-            // The named mutex blocks a second instance; it stays owned for as long as Main is
-            // running.
+            // The named mutex blocks a second instance; it is kept alive, and so owned, for as long
+            // as Main is running.
             var appMutex = new Mutex(true, "UniqueAppId", out createdNew);
             // Mono keeps a named mutex inside one process, so a lock on one shared file held by
             // another process counts too.
@@ -63,6 +63,7 @@ namespace TransferApplication
                 Application.Run(new frmPatientDetails());
             }
             appLock.Dispose();
+            GC.KeepAlive(appMutex);
         }
 
         /// <summary>

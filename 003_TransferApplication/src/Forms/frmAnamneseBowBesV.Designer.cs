@@ -97,12 +97,12 @@ namespace TransferApplication.Forms
             icd = new ComboPanel("ICD mit hohem Stim. anteil", new Point(578, 106));
             loopEventRecorder = new ComboPanel("Loop-Event-Recorder", new Point(578, 136));
             pavk = new MultiComboPanel("pAVK", "Stadium", new string[] { "I-IIa", "IIb-III", "IV" }, new Point(578, 166));
-            arterielleHypertonie = new MultiComboPanel("arterielle Hypertonie", "RR-Einstellung", new string[] { "Nein", "Ja" }, new Point(578, 196));
-            hyperlipoproteinaemie = new MultiComboPanel("Hyperlipoproteinämie", "Therapie", new string[] { "Nein", "Ja" }, new Point(578, 226));
+            arterielleHypertonie = new MultiComboPanel("arterielle Hypertonie", "RR-Einstellung", new string[] { "keine", "Ja" }, new Point(578, 196));
+            hyperlipoproteinaemie = new MultiComboPanel("Hyperlipoproteinämie", "Therapie", new string[] { "keine", "Ja" }, new Point(578, 226));
             diabetesMellitus = new MultiComboPanel("Diabetes mellitus", "BZ-Einstellung", new string[] { "Orale Antidiabetika", "Insulintherapie", "Sonstige" }, new Point(578, 256));
-            niereninsuffizienz = new MultiComboPanel("Niereninsuffizienz", "GFR in ml/min", new string[] { "Stadium I >89", "Stadium II 89-60", "Stadium III 59-30", "Stadium IV 29-15", "Stadium V >15" }, new Point(578, 286));
+            niereninsuffizienz = new MultiComboPanel("Niereninsuffizienz", "GFR in ml/min", new string[] { "Stadium I >89", "Stadium II 89-60", "Stadium III 59-30", "Stadium IV 29-15", "Stadium V <15" }, new Point(578, 286));
             copd = new MultiComboPanel("COPD", "Schweregrad", new string[] { "GOLD I", "GOLD II", "GOLD III", "GOLD IV", "FEV1-Wert" }, new Point(578, 316));
-            osas = new MultiComboPanel("OSAS", "nächtl. Beatm.", new string[] { "Nein", "Ja" }, new Point(578, 346));
+            osas = new MultiComboPanel("OSAS", "nächtl. Beatm.", new string[] { "keine", "Ja" }, new Point(578, 346));
             manifesteHypertonie = new ComboPanel("manifeste Hyperthyreose", new Point(578, 376));
             schilddruesenHormonsub = new ComboPanel("Schilddrüsenhormonsub.", new Point(578, 406));
             leistungssport = new ComboPanel("Leistungsport", new Point(578, 436));

@@ -122,7 +122,7 @@ namespace TransferApplication.Forms
                 {
                     lblErrorMessage.Visible = false;
                     string output = string.Empty;
-                    Bitmap bmp = ShowBackdrop();
+                    using (Bitmap bmp = ShowBackdrop())
                     using (Panel p = new Panel())
                     {
                         p.Location = new Point(0, 0);
@@ -276,26 +276,32 @@ namespace TransferApplication.Forms
         {
             try
             {
-                System.Diagnostics.Process process = new System.Diagnostics.Process();
-                System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
-                startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-                startInfo.RedirectStandardOutput = true;
-                startInfo.UseShellExecute = false;
-                startInfo.CreateNoWindow = true;
-                startInfo.FileName = "C:\\WINDOWS\\system32\\xcopy.exe";
-                startInfo.Arguments = "\"" + sourcePath + "\" \"" + destinationPath + "\" /E /I";
-                process.StartInfo = startInfo;
-                process.Start();
-                process.WaitForExit();
-                if (process.ExitCode != 0)
+                using (System.Diagnostics.Process process = new System.Diagnostics.Process())
                 {
-                    throw new Exception(process.StandardOutput.ReadToEnd());
+                    System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
+                    startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+                    startInfo.RedirectStandardOutput = true;
+                    startInfo.UseShellExecute = false;
+                    startInfo.CreateNoWindow = true;
+                    startInfo.FileName = "C:\\WINDOWS\\system32\\xcopy.exe";
+                    startInfo.Arguments = "\"" + sourcePath + "\" \"" + destinationPath + "\" /E /I";
+                    process.StartInfo = startInfo;
+                    process.Start();
+                    // Read before waiting, or a full output pipe blocks xcopy and the wait forever.
+                    string output = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                    if (process.ExitCode != 0)
+                    {
+                        throw new Exception(output);
+                    }
+                    process.Close();
                 }
-                process.Close();
             }
             catch (Exception ex)
             {
+                // The settings are not saved over a failed move.
                 ExceptionHandler.logError(ex);
+                throw;
             }
         }
 
@@ -345,7 +351,7 @@ namespace TransferApplication.Forms
 
                     if (confirmresult == DialogResult.Yes)
                     {
-                        Bitmap bmp = ShowBackdrop();
+                        using (Bitmap bmp = ShowBackdrop())
                         using (Panel p = new Panel())
                         {
                             p.Location = new Point(0, 0);
@@ -364,7 +370,10 @@ namespace TransferApplication.Forms
                             }
                             catch (Exception ex)
                             {
+                                // A failed reset is reported below instead of restarting.
                                 ExceptionHandler.logError(ex);
+                                this.Enabled = true;
+                                throw;
                             }
                             finally
                             {
@@ -415,7 +424,7 @@ namespace TransferApplication.Forms
 
         private void pbProxy_Click(object sender, EventArgs e)
         {
-            Bitmap bmp = showBackdrop();
+            using (Bitmap bmp = showBackdrop())
             using (Panel p = new Panel())
             {
                 p.Location = new Point(0, 0);

@@ -87,15 +87,15 @@ namespace TransferApplication.Forms
                     Globals.CaseHistory = new ECGTools.CaseHistory();
                     if (_xmlTformFileData.Contains("<patients_size>"))
                     {
-                        // Convert.ToInt32 throws on a non-numeric or fractional value, which skips
-                        // the weight and the success log entry.
+                        // A non-numeric value throws, which skips the weight and the success log
+                        // entry; a decimal weight is rounded to whole kilograms.
                         if (_xmlFileData.PatientStudy_M.patients_size.Value != null && _xmlFileData.PatientStudy_M.patients_size.Value != string.Empty)
-                            Globals.CaseHistory.Height = Convert.ToInt32(_xmlFileData.PatientStudy_M.patients_size.Value);
+                            Globals.CaseHistory.Height = Convert.ToDouble(_xmlFileData.PatientStudy_M.patients_size.Value, CultureInfo.InvariantCulture);
                     }
                     if (_xmlTformFileData.Contains("<patients_weight>"))
                     {
                         if (_xmlFileData.PatientStudy_M.patients_weight.Value != null && _xmlFileData.PatientStudy_M.patients_weight.Value != string.Empty)
-                            Globals.CaseHistory.Weight = Convert.ToInt32(_xmlFileData.PatientStudy_M.patients_weight.Value);
+                            Globals.CaseHistory.Weight = Convert.ToInt32(Convert.ToDouble(_xmlFileData.PatientStudy_M.patients_weight.Value, CultureInfo.InvariantCulture));
                     }
 
                     ActivityLog.Insert("Import data ", "Data imported succesfully.", false);
@@ -105,8 +105,9 @@ namespace TransferApplication.Forms
             }
             catch (Exception ex)
             {
-                // Errors are only logged; fields filled before the failure keep their new values.
+                // Fields filled before the failure keep their new values, so the user is told.
                 ExceptionHandler.logError(ex);
+                frmMessageBox.Show(Globals.TransaltionKeyValue["UnabletoImport"]);
             }
         }
     }

@@ -50,7 +50,7 @@ namespace TransferApplication.Forms
             // The backdrop bitmap is painted on a panel that covers the whole client area while
             // the password dialog is open. Disposing the panel at the end of the using block also
             // removes it from the form's Controls.
-            var bmp = showBackdrop();
+            using (var bmp = showBackdrop())
             using (var p = new Panel())
             {
                 // the panel will be the entire size of the form
@@ -101,7 +101,7 @@ namespace TransferApplication.Forms
             frmWaitWindow frm = null;
             try
             {
-                var bmp = showBackdrop();
+                using (var bmp = showBackdrop())
                 using (var p = new Panel())
                 {
                     // the panel will be the entire size of the form
@@ -298,7 +298,7 @@ namespace TransferApplication.Forms
                                     " and SentDateTime >= (Select LastLogInDate from Login where Id = " + TransferApplication.Helpers.Login.Id.ToString() + ") ) order by SentDateTime desc";
 
             else if (Convert.ToInt32(cmbGridViewFilter.SelectedValue) == 81)    // Send files today
-                _filterCriteria = " where [Status] =  " + TransferApplication.Helpers.Constants.FILESTATUS_SENT.ToString() + " and date(SentDateTime) = date('now') order by SentDateTime desc";
+                _filterCriteria = " where [Status] =  " + TransferApplication.Helpers.Constants.FILESTATUS_SENT.ToString() + " and date(SentDateTime) = date('now','localtime') order by SentDateTime desc";
 
             else if (Convert.ToInt32(cmbGridViewFilter.SelectedValue) == 82)    // All Send files
                 _filterCriteria = " where [Status] =  " + TransferApplication.Helpers.Constants.FILESTATUS_SENT.ToString() + " order by SentDateTime desc";
@@ -592,6 +592,8 @@ namespace TransferApplication.Forms
                 {
                     frmMessageBox.Show(TransferApplication.Helpers.Globals.TransaltionKeyValue["msgInavlidCommentsLength"], string.Empty);
                     richtxtComments.Text = string.Empty;
+                    e.SuppressKeyPress = true;
+                    e.Handled = true;
                 }
             }
 

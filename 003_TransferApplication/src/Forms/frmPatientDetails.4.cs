@@ -401,9 +401,10 @@ namespace TransferApplication.Forms
                             object objElmeraItem = new object();
                             if (!param.Contains(key))
                             {
-                                if (dctElmera[key] == null && key != "Xmlns" && key != "Xsi" && key != "SchemaLocation")
-                                    objElmeraItem = Activator.CreateInstance(Type.GetType(key));
-                                else if (string.IsNullOrEmpty(dctElmera[key].ToString()))
+                                // A missing module counts as an empty one of its own type.
+                                if (dctElmera[key] == null && key != "Xmlns" && key != "Xsi" && key != "SchemaLocation" && elmera.GetType().GetProperty(key).PropertyType != typeof(string))
+                                    objElmeraItem = Activator.CreateInstance(elmera.GetType().GetProperty(key).PropertyType);
+                                else if (string.IsNullOrEmpty(Convert.ToString(dctElmera[key])))
                                 {
                                     xmlData.Add(elmera.GetType().Name + "_" + key, string.Empty);
                                 }
@@ -430,7 +431,7 @@ namespace TransferApplication.Forms
                                         else
                                         {
                                             object objItem = Activator.CreateInstance(prop.PropertyType);
-                                            objItem = prop.GetValue(objElmeraItem, null);
+                                            objItem = prop.GetValue(objElmeraItem, null) ?? objItem;
 
                                             if (objItem.GetType().Name == "Admitting_diagnosis_code_sequence")
                                             {

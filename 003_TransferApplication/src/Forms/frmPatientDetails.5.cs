@@ -33,7 +33,7 @@ namespace TransferApplication.Forms
                     // A message starting "NA_File" fails without a dialog. Any other "NA_" message
                     // shows only the text between the first and second underscore, so
                     // "NA_Missing_x" shows "Missing".
-                    if (processedHolter.ErrorMessage.StartsWith("NA_File"))
+                    if (processedHolter.ErrorMessage != null && processedHolter.ErrorMessage.StartsWith("NA_File"))
                         return false;
                     else if (!String.IsNullOrEmpty(processedHolter.ErrorMessage) && processedHolter.ErrorMessage.StartsWith("NA_") && processedHolter.ErrorMessage.Split('_')[1] != null)
                         Globals.ShowError(processedHolter.ErrorMessage.Split('_')[1].ToString());

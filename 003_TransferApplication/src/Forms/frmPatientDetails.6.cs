@@ -107,7 +107,8 @@ namespace TransferApplication.Forms
                 return;
             }
             frmWaitWindow frm = null;
-            using (var p = new Panel { Location = new Point(0, 0), Size = this.ClientRectangle.Size, BackgroundImage = showBackdrop() })
+            using (var bmp = showBackdrop())
+            using (var p = new Panel { Location = new Point(0, 0), Size = this.ClientRectangle.Size, BackgroundImage = bmp })
             {
                 this.Controls.Add(p);
                 p.BringToFront();

@@ -54,6 +54,7 @@ namespace TransferApplication.Forms
             catch (Exception ex)
             {
                 ExceptionHandler.logError(ex);
+                throw;
             }
             finally
             {
@@ -89,13 +90,13 @@ namespace TransferApplication.Forms
                     _xmlData["Patient_M_Patients_sex"] = _security.Encrypt(sex);
 
                     string query = findAndReplace(_xmlData);
-                    query = query.Replace("@FileName", currFileName);
+                    query = query.Replace("'@FileName'", "@FileName");
                     query = query.Replace("@SentDatetime", string.Empty);
                     query = query.Replace("@CreatedDatetime", Utils.FormatDateTime(DateTime.Now, Constants.DATEFORMAT_SQLITE_STORAGE));
 
                     QueryManager queryManager = new QueryManager();
-                    if (!queryManager.ExecuteQuery(query, Globals.TransferAppDbPath))
-                        ExceptionHandler.logError(new Exception("Apx not Re-imported : " + currFileName));
+                    if (!queryManager.ExecuteQuery(query, Globals.TransferAppDbPath, new System.Data.SQLite.SQLiteParameter("@FileName", currFileName)))
+                        throw new Exception("Apx not Re-imported : " + currFileName);
                     else ActivityLog.Insert("Re-import files", "File: " + currFileName + " imported succesfully.", false);
 
 

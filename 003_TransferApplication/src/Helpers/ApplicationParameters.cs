@@ -91,21 +91,21 @@ namespace TransferApplication.Helpers
                 {
                     return;
                 }
-                // A missing column value makes the flag false; text other than "True" or "False"
-                // throws.
-                IsProxy = dt.Rows[0]["IsProxy"] != null && Convert.ToBoolean(dt.Rows[0]["IsProxy"].ToString());
-                CleanUp = dt.Rows[0]["DataCleanUp"] != null && Convert.ToBoolean(dt.Rows[0]["DataCleanUp"]);
+                // A missing column value (database null) makes the flag false; text other than
+                // "True" or "False" throws.
+                IsProxy = dt.Rows[0]["IsProxy"] != DBNull.Value && Convert.ToBoolean(dt.Rows[0]["IsProxy"].ToString());
+                CleanUp = dt.Rows[0]["DataCleanUp"] != DBNull.Value && Convert.ToBoolean(dt.Rows[0]["DataCleanUp"]);
                 ProxyUserName = dt.Rows[0]["ProxyUserName"] == null ? string.Empty : dt.Rows[0]["ProxyUserName"].ToString();
                 ProxyPassword = dt.Rows[0]["ProxyPassword"] == null ? string.Empty : dt.Rows[0]["ProxyPassword"].ToString();
                 ProxyHost = dt.Rows[0]["ProxyHost"] == null ? string.Empty : dt.Rows[0]["ProxyHost"].ToString();
                 // When the column value is null, the cleanup interval falls back to "14".
-                CleanupInterval = dt.Rows[0]["CleanupInterval"] == null ? "14" : dt.Rows[0]["CleanupInterval"].ToString();
+                CleanupInterval = dt.Rows[0]["CleanupInterval"] == DBNull.Value ? "14" : dt.Rows[0]["CleanupInterval"].ToString();
                 ECGDirectory = dt.Rows[0]["ECGDirectory"] == null ? string.Empty : dt.Rows[0]["ECGDirectory"].ToString();
                 Version_Update = dt.Rows[0]["Version_Update"] == null ? string.Empty : dt.Rows[0]["Version_Update"].ToString();
                 ProxyPort = dt.Rows[0]["ProxyPort"] == null ? string.Empty : dt.Rows[0]["ProxyPort"].ToString();
                 DriveLetter = dt.Rows[0]["DriveLetter"] == null ? string.Empty : dt.Rows[0]["DriveLetter"].ToString();
                 ImportDirectory = dt.Rows[0]["ImportDirectory"] == null ? string.Empty : dt.Rows[0]["ImportDirectory"].ToString();
-                AutoUpdate = dt.Rows[0]["AutoUpdate"] != null && Convert.ToBoolean(dt.Rows[0]["AutoUpdate"]);
+                AutoUpdate = dt.Rows[0]["AutoUpdate"] != DBNull.Value && Convert.ToBoolean(dt.Rows[0]["AutoUpdate"]);
                 // The proxy is rebuilt on every load so a change to IsProxy takes effect without
                 // restarting.
                 if (IsProxy)
@@ -123,7 +123,7 @@ namespace TransferApplication.Helpers
                 {
                     // The import directory is created here even though it is a separate setting
                     // from the ECG directory.
-                    if (!Directory.Exists(ImportDirectory))
+                    if (!string.IsNullOrEmpty(ImportDirectory) && !Directory.Exists(ImportDirectory))
                         Directory.CreateDirectory(ImportDirectory);
                     // The temp path ends with a separator, unlike the other folders, so callers
                     // can append file names directly.

@@ -603,7 +603,7 @@ namespace TransferApplication.Helpers
                 int index = clinicalTrialSubjectId.IndexOf('$');
                 // An ID without '$', or with '$' as its first character, is returned unchanged.
                 if (index > 0)
-                    return clinicalTrialSubjectId.Substring(0, index - 1);
+                    return clinicalTrialSubjectId.Substring(0, index);
             }
             catch (Exception ex)
             {

@@ -32,9 +32,11 @@ namespace TransferApplication.Helpers
             // streams, so their files can be deleted.
             GC.Collect();          //garabage collection for file delete
             GC.WaitForPendingFinalizers();
-            // Only top-level files are removed; subfolders stay untouched.
+            // Only top-level files last accessed cleanupInterval or more days ago are removed;
+            // subfolders stay untouched.
             foreach(var file in fileSytem.GetFiles())
             {
+                if (file.LastAccessTime > DateTime.Now.AddDays(-cleanupInterval)) continue;
                 // Clearing attributes first lets read-only files be deleted, since FileInfo.Delete
                 // throws on a read-only file.
                 file.Attributes = FileAttributes.Normal;

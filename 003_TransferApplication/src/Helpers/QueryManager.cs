@@ -24,13 +24,14 @@ namespace TransferApplication.Helpers
         /// True when the SQL ran; failures go to the error file only, since the activity log
         /// itself writes through this method.
         /// </summary>
-        public bool ExecuteQuery(string sql, string db)
+        public bool ExecuteQuery(string sql, string db, params SQLiteParameter[] parameters)
         {
             try
             {
                 using (var connection = Open(db))
                 using (var command = new SQLiteCommand(sql, connection))
                 {
+                    command.Parameters.AddRange(parameters);
                     command.ExecuteNonQuery();
                     return true;
                 }

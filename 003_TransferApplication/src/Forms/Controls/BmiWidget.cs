@@ -187,7 +187,7 @@ namespace TransferApplication.Forms.Controls
         /// </summary>
         private void CalculateBMI()
         {
-            if ((txtHeight.Text != string.Empty) && (this.txtWeight.Text != string.Empty))
+            if (isValidHeight() && isValidWeight())
             {
                 var b = this.weight() / Math.Pow(this.height() / 100, 2);
 

@@ -62,7 +62,8 @@ namespace TransferApplication.Forms.Controls
 
         public bool validate()
         {
-            var Result = cmbfirst.Text != "---";
+            // Typed text selects no item, so only a chosen answer counts.
+            var Result = cmbfirst.SelectedItem != null && (string)cmbfirst.SelectedItem != "---";
             if (!Result)
             {
                 this.lblFirstCombo.ForeColor = System.Drawing.Color.Red;

@@ -69,7 +69,7 @@ namespace TransferApplication.Forms.Controls
         private void Combo_KeyPress(object sender, EventArgs e)
         {
             string selection = (string)cmbfirst.SelectedItem;
-            if (selection.Equals("Ja"))
+            if ("Ja".Equals(selection))
             {
                 this.cmbSecond.Visible = true;
                 this.lblSecondCombo.Visible = true;
@@ -94,7 +94,7 @@ namespace TransferApplication.Forms.Controls
         /// </summary>
         public string value()
         {
-            if (cmbfirst.SelectedItem.Equals("---") || cmbfirst.SelectedItem.Equals("Nein"))
+            if (cmbfirst.SelectedItem == null || cmbfirst.SelectedItem.Equals("---") || cmbfirst.SelectedItem.Equals("Nein"))
             {
                 return (string)cmbfirst.SelectedItem;
             }
@@ -117,15 +117,15 @@ namespace TransferApplication.Forms.Controls
 
         public bool validate()
         {
-            var Result = cmbfirst.Text != "---";
+            var Result = cmbfirst.SelectedItem != null && (string)cmbfirst.SelectedItem != "---";
             // The follow-up is required only after "Ja".
             bool result2 = true;
             if (Result)
             {
                 this.lblFirstCombo.ForeColor = System.Drawing.Color.SteelBlue;
-                if (cmbfirst.Text == "Ja")
+                if ((string)cmbfirst.SelectedItem == "Ja")
                 {
-                    if (cmbSecond.Text == "---")
+                    if (cmbSecond.SelectedItem == null || (string)cmbSecond.SelectedItem == "---")
                     {
                         result2 = false;
                     }
