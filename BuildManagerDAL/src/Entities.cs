@@ -57,7 +57,7 @@ namespace BuildManagerDAL
             /// The file name and the stream travel together. This type does not open or close the
             /// stream.
             /// </summary>
-            public System.IO.Stream Content { get; set; }
+            public Stream Content { get; set; }
 
         }
 
