@@ -10,7 +10,7 @@ namespace ECGTools
         {
             int x1 = buffer0 & 0xFF;
             int x2 = buffer1 & 0xFF;
-            return bigEndian ? ((x1 << (8 * 1)) | (x2)) : ((x2 << (8 * 1)) | (x1));
+            return bigEndian ? ((x1 << 8) | (x2)) : ((x2 << 8) | (x1));
         } // end extractUnsigned16
 
         /// <summary>
@@ -24,14 +24,13 @@ namespace ECGTools
             long x2 = buffer1 & 0xFF;
             long x3 = buffer2 & 0xFF;
             long x4 = buffer3 & 0xFF;
-            return bigEndian ? (((((x1 << (8 * 1)) | (x2)) << (8 * 1)) | (x3)) <<
-        (8 * 1)) | (x4) : (((((x4 << (8 * 1)) | x3) << (8 * 1)) | x2) << (8 * 1)) | (x1);
+            return bigEndian ? (((((x1 << 8) | (x2)) << 8) | (x3)) <<
+        8) | (x4) : (((((x4 << 8) | x3) << 8) | x2) << 8) | (x1);
         } // end extractUnsigned32
 
         public static int extractUnsigned8(byte buffer)
         {
-            int x1 = buffer & 0xFF;
-            return x1;
+            return buffer & 0xFF;
         } // end extractUnsigned8
     }
 }

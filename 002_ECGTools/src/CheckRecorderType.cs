@@ -438,7 +438,7 @@ namespace ECGTools
             }
             else // check g1
             {
-                cmpStr = Encoding.UTF8.GetString(buffer, 244, 8).ToString();
+                cmpStr = Encoding.UTF8.GetString(buffer, 244, 8);
                 if (!cmpStr.Equals("1       "))
                 {
                     return false;

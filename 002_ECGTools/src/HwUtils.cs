@@ -379,11 +379,11 @@ namespace ECGTools
                     {
                         string[] eachFile = Directory.GetFiles(allFilesOnCard[i]);
 
-                        for (int ee = 0; ee < eachFile.Length; ee++)
+                        for (int j = 0; j < eachFile.Length; j++)
                         {
-                            if (StringUtils.getAbsolutePath(eachFile[ee]).ToLower().Contains(nameToFind.ToLower()))
+                            if (StringUtils.getAbsolutePath(eachFile[j]).ToLower().Contains(nameToFind.ToLower()))
                             {
-                                return StringUtils.getAbsolutePath(eachFile[ee]);
+                                return StringUtils.getAbsolutePath(eachFile[j]);
                             }
                         }
                     }
@@ -445,7 +445,7 @@ namespace ECGTools
             
                         
 			var JOT = findActualFilename(allFilesOnCard, RecorderConstants.jotatecFiles[0]);
-            var AFG = findActualFilename(allFilesOnCard, RecorderConstants.drSchmidtFiles[0]);
+            var DR_SCHMIDT = findActualFilename(allFilesOnCard, RecorderConstants.drSchmidtFiles[0]);
            
 
             var APX = findActualFilename(allFilesOnCard, RecorderConstants.apxExchangeFiles[0]);
@@ -456,24 +456,24 @@ namespace ECGTools
             var XML = findActualFilename(allFilesOnCard, RecorderConstants.xmlFiles[0]);
             var GEN_DAT = findActualFilename(allFilesOnCard, RecorderConstants.generalDatFiles[0]);
 
-            var APO = findActualFilename(allFilesOnCard, RecorderConstants.ixbedexFiles[0]);
+            var IXBEDEX = findActualFilename(allFilesOnCard, RecorderConstants.ixbedexFiles[0]);
             var VX3Plus = findActualFilename(allFilesOnCard, RecorderConstants.datrixVx3PlusImportFiles[0]);
 
-            var AFG2 = findActualFilename(allFilesOnCard, RecorderConstants.drSchmidtFiles2[0]);
+            var DR_SCHMIDT_2 = findActualFilename(allFilesOnCard, RecorderConstants.drSchmidtFiles2[0]);
             var EDF = findActualFilename(allFilesOnCard, RecorderConstants.edfFiles[0]);
             var EPATCH = findActualFilename(allFilesOnCard, RecorderConstants.ePatchFiles[0]);
             
             if (SDcheck == null && ELMERA == null && MMM == null &&
                 ISHNE == null && CUS == null && BRA == null && HUN == null && VH == null &&
-                DATRIX == null && GEM == null && JOT == null && AFG == null && APX == null && DATRIX_2 == null && TELMED == null && XML == null && GEN_DAT == null &&
-                APO == null && VX3Plus == null && AFG2 == null && EDF == null && EPATCH == null)
+                DATRIX == null && GEM == null && JOT == null && DR_SCHMIDT == null && APX == null && DATRIX_2 == null && TELMED == null && XML == null && GEN_DAT == null &&
+                IXBEDEX == null && VX3Plus == null && DR_SCHMIDT_2 == null && EDF == null && EPATCH == null)
             {
                 return -1; // Invalid card!
             }
 
             // The check looks at the read-only flag of foo.cfg. cardDirectory is concatenated
             // directly, so it must end with a separator.
-            if (SDcheck != null || APO != null)
+            if (SDcheck != null || IXBEDEX != null)
             { // Picomed has no physical write protection; thus a SD card will be always writeable. But, we need write access to
               // the recorder card to prevent manipulation. Therefore we use the foo.cfg trick.
                 if (checkIfCardIsWriteProtected(cardDirectory + "foo.cfg"))

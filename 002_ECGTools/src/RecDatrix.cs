@@ -23,8 +23,8 @@ namespace ECGTools
             if (minutes <= 0) amount = Int32.MaxValue;
 			else amount = ((long)BLOCK_SIZE * minutes * 60 * 128 * 22 / 21) + HEADER_SIZE;
 
-			using(FileStream sourceFile = new FileStream(src, System.IO.FileMode.Open, FileAccess.Read))
-			using(FileStream destFile = new FileStream(dest, System.IO.FileMode.Create))
+			using(FileStream sourceFile = new FileStream(src, FileMode.Open, FileAccess.Read))
+			using(FileStream destFile = new FileStream(dest, FileMode.Create))
 			{
 				destMac = new MacOutputStream(destFile);
 				long totalDataRead = 0;

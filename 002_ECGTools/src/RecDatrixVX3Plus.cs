@@ -21,8 +21,8 @@ namespace ECGTools
 			if (minutes <= 0) amount = Int32.MaxValue;
 			else amount = ((long)minutes * 60 * 4 * sps);
 
-			using(FileStream sourceFile = new FileStream(src, System.IO.FileMode.Open, FileAccess.Read))
-			using(FileStream destFile = new FileStream(dest, System.IO.FileMode.Create))
+			using(FileStream sourceFile = new FileStream(src, FileMode.Open, FileAccess.Read))
+			using(FileStream destFile = new FileStream(dest, FileMode.Create))
 			{
 				destMac = new MacOutputStream(destFile);
 				long bytesCopied = 0;

@@ -19,11 +19,10 @@ namespace ECGTools
         public byte[] copyECGwithMac(string src, string dest, int minutes) {
             try {
                 long maxLength;
-                int packagesToRemove = HEADER_LENGTH;
                 if (minutes > 0) {
                     // Bytes per minute = 60 * 200 samples * 512 / 112; e.g. 1 minute adds 12000 *
                     // 512 / 112 = 54857 bytes on top of the header.
-                    maxLength = packagesToRemove + minutes * 60L * I_SAMPLE_200 * PACKET_LENGTH / SAMPLES_PER_PACKET;
+                    maxLength = HEADER_LENGTH + minutes * 60L * I_SAMPLE_200 * PACKET_LENGTH / SAMPLES_PER_PACKET;
                 } else {
                     maxLength = Int32.MaxValue;
                 }
@@ -40,7 +39,7 @@ namespace ECGTools
                         // Skipping is per whole buffer: the first buffer whose running total
                         // reaches HEADER_LENGTH is written in full, including any header bytes it
                         // holds.
-                        if (length >= packagesToRemove) {
+                        if (length >= HEADER_LENGTH) {
                             mos.Write(buffer, 0, c);
                         }
                     }

@@ -26,8 +26,8 @@ namespace ECGTools
 			if (minutes <= 0) amount = Int32.MaxValue;
 			else amount = ((long)minutes * 60 * sps * 2 * noOfChannels);
 
-			using(FileStream sourceFile = new FileStream(src, System.IO.FileMode.Open, FileAccess.Read))
-			using(FileStream destFile = new FileStream(dest, System.IO.FileMode.Create))
+			using(FileStream sourceFile = new FileStream(src, FileMode.Open, FileAccess.Read))
+			using(FileStream destFile = new FileStream(dest, FileMode.Create))
 			{
 				destMac = new MacOutputStream(destFile);
 				sourceFile.Seek(HEADER_SIZE , SeekOrigin.Begin);
@@ -60,9 +60,9 @@ namespace ECGTools
 			if (minutes <= 0) amount = Int32.MaxValue;
 			else amount = ((minutes * 60 * sps * 2) * noOfChannels);
 
-			using(FileStream sourceFile1 = new FileStream(src1, System.IO.FileMode.Open, FileAccess.Read))
-			using(FileStream sourceFile2 = new FileStream(src2, System.IO.FileMode.Open, FileAccess.Read))
-			using(FileStream destFile = new FileStream(dest, System.IO.FileMode.Create))
+			using(FileStream sourceFile1 = new FileStream(src1, FileMode.Open, FileAccess.Read))
+			using(FileStream sourceFile2 = new FileStream(src2, FileMode.Open, FileAccess.Read))
+			using(FileStream destFile = new FileStream(dest, FileMode.Create))
 			{
 				destMac = new MacOutputStream(destFile);
 				sourceFile1.Seek(HEADER_SIZE, SeekOrigin.Begin);
@@ -110,10 +110,10 @@ namespace ECGTools
 			if (minutes <= 0) amount = Int32.MaxValue;
 			else amount = ((minutes * 60 * sps * 2) * noOfChannels);
 
-			using(FileStream sourceFile1 = new FileStream(src1, System.IO.FileMode.Open, FileAccess.Read))
-			using(FileStream sourceFile2 = new FileStream(src2, System.IO.FileMode.Open, FileAccess.Read))
-			using(FileStream sourceFile3 = new FileStream(src3, System.IO.FileMode.Open, FileAccess.Read))
-			using(FileStream destFile = new FileStream(dest, System.IO.FileMode.Create))
+			using(FileStream sourceFile1 = new FileStream(src1, FileMode.Open, FileAccess.Read))
+			using(FileStream sourceFile2 = new FileStream(src2, FileMode.Open, FileAccess.Read))
+			using(FileStream sourceFile3 = new FileStream(src3, FileMode.Open, FileAccess.Read))
+			using(FileStream destFile = new FileStream(dest, FileMode.Create))
 			{
 				destMac = new MacOutputStream(destFile);
 				sourceFile1.Seek(HEADER_SIZE, SeekOrigin.Begin);

@@ -70,8 +70,8 @@ namespace ECGTools
             int length;
             long totalBytes = 0;
             int samplerate = 0;
-            int firstECGBlock = 0;
-            int lastECGBlock = 0;
+            int currentBlockId = 0;
+            int blockId = 0;
 
             byte[] buffer = new byte[0x8000];
             using (FileStream src = new FileStream(fileName, FileMode.Open, FileAccess.Read))
@@ -86,10 +86,10 @@ namespace ECGTools
                 }
                 samplerate = Int32.Parse(strSR);
                 patientId = Encoding.UTF8.GetString(buffer, 19, 5);
-                lastECGBlock += 65536 - 1;
+                blockId += 65536 - 1;
                 // The five ASCII digits at offset 19 are what each block's ID must equal. The
                 // assignment on the line before is overwritten by this one.
-                lastECGBlock = Int32.Parse(patientId);
+                blockId = Int32.Parse(patientId);
                 length = 0;
                 int sequenceNumber = 0;
                 int newSequenceNumber = 0;
@@ -110,7 +110,7 @@ namespace ECGTools
                             sequenceNumber--;
                         }
 
-                        firstECGBlock = extractUnsigned16(buffer[504], buffer[505]) & 0xffff;
+                        currentBlockId = extractUnsigned16(buffer[504], buffer[505]) & 0xffff;
                     }
                     // One read is 64 blocks of 512 bytes. A short final read still walks all 64
                     // entries, using stale buffer data.
@@ -128,8 +128,8 @@ namespace ECGTools
                         }
                         sequenceNumber = newSequenceNumber;
 
-                        firstECGBlock = extractUnsigned16(buffer[i * 512 + 504], buffer[i * 512 + 505]) & 0xffff;
-                        if (firstECGBlock != lastECGBlock)
+                        currentBlockId = extractUnsigned16(buffer[i * 512 + 504], buffer[i * 512 + 505]) & 0xffff;
+                        if (currentBlockId != blockId)
                         {
                             length = i * 512;
                             found = false;
@@ -166,8 +166,8 @@ namespace ECGTools
             long bytesRequired = Int64.MaxValue;
             int length;
             long totalBytes = 0;
-            int samplerate = 0;
-            int lastECGBlock = 0;
+            int blockId = 0;
+            int currentBlockId = 0;
             byte[] mac;
 
 
@@ -185,17 +185,17 @@ namespace ECGTools
                 {
                     strSR = strSR.Substring(1);
                 }
-                int samplerate20Bytes = Int32.Parse(strSR);
+                int samplerate = Int32.Parse(strSR);
                 strSR = Encoding.UTF8.GetString(buffer, 19, 5);
                 // The value at offset 19 becomes the block ID that every block must match.
-                samplerate = Int32.Parse(strSR);
-                samplerate &= 0xffff;
+                blockId = Int32.Parse(strSR);
+                blockId &= 0xffff;
 
                 if (minutes > 0)
                 {
                     // For example, 10 minutes at a rate of 250 gives 10*60*512*8*250/1000 =
                     // 614,400 bytes.
-                    bytesRequired = (minutes * 60L * 512 * 8 * samplerate20Bytes) / 1000;
+                    bytesRequired = (minutes * 60L * 512 * 8 * samplerate) / 1000;
                     length = 0;
                     int sequenceNumber = 0;
                     int newSequenceNumber = 0;
@@ -230,8 +230,8 @@ namespace ECGTools
                                 sequenceNumber = newSequenceNumber;
                             }
                             
-                            lastECGBlock = extractUnsigned16(buffer[i * 512 + 504], buffer[i * 512 + 505]) & 0xffff;
-                            if (samplerate != lastECGBlock)
+                            currentBlockId = extractUnsigned16(buffer[i * 512 + 504], buffer[i * 512 + 505]) & 0xffff;
+                            if (blockId != currentBlockId)
                             {
                                 length = i * 512;
                                 found = false;

@@ -32,7 +32,7 @@ namespace ECGTools
             byte[] b;
             using (FileStream fis = new FileStream(src, FileMode.Open, FileAccess.Read)) {
                 // calculate max. length
-                long packagesToRemove = 0;
+                long bytesWritten = 0;
                 long maxLength = Int64.MaxValue;
 
                 using (FileStream fos = new FileStream(dest, FileMode.Create)) {
@@ -67,11 +67,11 @@ namespace ECGTools
                         }
                         mos.Write(buffer, 0, c);
 
-                        packagesToRemove += c;
+                        bytesWritten += c;
 
                         // Checked after writing, so the output can exceed maxLength by up to one
                         // 32768-byte buffer.
-                        if (packagesToRemove > maxLength) {
+                        if (bytesWritten > maxLength) {
                             break;
                         }
                     }

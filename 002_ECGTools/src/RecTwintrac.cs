@@ -121,7 +121,7 @@ namespace ECGTools
 				using (var srcFile = new FileStream(src, FileMode.Open, FileAccess.Read))
 				using (var destFile = new MacOutputStream(new FileStream(dest, FileMode.Create, FileAccess.ReadWrite))) {
 
-					int statusOut;
+					int bytesRead;
 					long totalTransfer = 0;
 
 					/* 4 channels x sampling rate x 61 seconds per minute */
@@ -135,14 +135,14 @@ namespace ECGTools
 					}
 
 					byte[] buffer = new byte[32768]; 
-					while ((statusOut = srcFile.Read(buffer, 0, buffer.Length)) > 0) {
+					while ((bytesRead = srcFile.Read(buffer, 0, buffer.Length)) > 0) {
 
 						int cntr = 0;
 						if (!untilEndOfFile) {
 							/* detect an erased block */
 							for (int i=0; i<250; i++) {
 								if (buffer[i] == 0x00 ||
-								   (buffer[i] & (byte) 0xFF) == (byte) 0xFF) {
+								   (buffer[i] & 0xFF) == 0xFF) {
 									cntr++;
 								}
 							}
@@ -151,8 +151,8 @@ namespace ECGTools
 							}
 						}
 
-						destFile.Write(buffer, 0, statusOut);
-						totalTransfer += statusOut;
+						destFile.Write(buffer, 0, bytesRead);
+						totalTransfer += bytesRead;
 
 						// The cap is tested after the write, so the output can exceed the maximum
 						// by up to one 32 KB block.
@@ -162,8 +162,7 @@ namespace ECGTools
 					}
 
 					// Taken only after the last write, so the hash covers the whole copied output.
-					byte[] hash = destFile.hash();
-					return hash;
+					return destFile.hash();
 				}
 
 			}
@@ -197,7 +196,7 @@ namespace ECGTools
 			using (var srcFile = new FileStream(srcDatFilename, FileMode.Open, FileAccess.Read))
 			using (var destFile = new MacOutputStream(new FileStream(destDatFilename, FileMode.Create, FileAccess.ReadWrite))) {
 
-				int statusOut;
+				int bytesRead;
 				long totalTransfer = 0;
 
 				/* 2 bytes per sample x channels x sampling rate x seconds in (minutes + 2) */
@@ -212,18 +211,17 @@ namespace ECGTools
 				}
 
 				byte[] buffer = new byte[32768]; 
-				while ((statusOut = srcFile.Read(buffer, 0, buffer.Length)) > 0) {
+				while ((bytesRead = srcFile.Read(buffer, 0, buffer.Length)) > 0) {
 
-					destFile.Write(buffer, 0, statusOut);
-					totalTransfer += statusOut;
+					destFile.Write(buffer, 0, bytesRead);
+					totalTransfer += bytesRead;
 
 					if (totalTransfer > maximum) {
 						break;
 					}
 				}
 
-				byte[] hash = destFile.hash();
-				return hash;
+				return destFile.hash();
 			}
 		}
 
@@ -237,7 +235,6 @@ namespace ECGTools
 			int size=512;
 			int i = 0;
 			try {
-			    int length = RecTwintrac.PACKET_LENGTH;
 			    byte[] b = new byte[22];
 			    while (true) {
 			    	int read = fis.Read(b, 0, 22);
@@ -255,7 +252,7 @@ namespace ECGTools
 			    	i++;
 			    	// Skips the rest of the 8192-byte packet so the next read lands on the next
 			    	// tag.
-			    	fis.Position += RecTwintrac.PACKET_LENGTH - 22;
+			    	fis.Position += PACKET_LENGTH - 22;
 			    }
 
 			} catch (FileNotFoundException) {
@@ -263,7 +260,7 @@ namespace ECGTools
 			}
 
 			// For example, three packets with tags 0, 1 and 2 give 3 * 8192 = 24,576 bytes.
-			size = i * RecTwintrac.PACKET_LENGTH;
+			size = i * PACKET_LENGTH;
 
 			return size;
 		}
@@ -278,7 +275,7 @@ namespace ECGTools
 			int value2 = buffer2 & 0xff;
 			int value3 = buffer3 & 0xff;
 
-			return (int) (bigEndian ? 
+			return (bigEndian ? 
 				((((((value0 << 8) | value1 ) << 8) | value2) << 8) | value3) :  
 				((((((value3 << 8) | value2 ) << 8) | value1) << 8) | value0)); 
 		}

@@ -316,7 +316,7 @@ namespace ECGTools
             long countBytes;
             // Zero or negative minutes copies the whole file.
             if (minutes <= 0)
-                countBytes = (long) int.MaxValue; // Read everything.
+                countBytes = int.MaxValue; // Read everything.
             else
             {
                 if (_bitsAllocated == 212)
@@ -338,7 +338,7 @@ namespace ECGTools
                 }
                 else
                 {
-                    countBytes = (long) int.MaxValue; // Read everything.
+                    countBytes = int.MaxValue; // Read everything.
                 }
             }
             using (FileStream fis = new FileStream(src, FileMode.Open, FileAccess.Read))
