@@ -54,11 +54,11 @@ namespace Tests
         {
             Globals.ElmeraMemberInstance = new ELMERAMember { Language = "2" };
             new FormControls().FillTranslationDictionary();
-            Assert.Equal("Abbrechen", Globals.TransaltionKeyValue["btnMsgCancel"]);
-            Assert.Contains("@Server", Globals.TransaltionKeyValue["msgServerNotAvailable"]);
+            Assert.Equal("Abbrechen", Globals.TranslationKeyValue["btnMsgCancel"]);
+            Assert.Contains("@Server", Globals.TranslationKeyValue["msgServerNotAvailable"]);
             Globals.ElmeraMemberInstance.Language = "1";
             new FormControls().FillTranslationDictionary();
-            Assert.Equal("Cancel", Globals.TransaltionKeyValue["btnMsgCancel"]);
+            Assert.Equal("Cancel", Globals.TranslationKeyValue["btnMsgCancel"]);
             new FormControls().FillBuildParametersDictionary();
             Assert.Equal("1", Globals.BuildParameters["Version"]);
         }

@@ -26,7 +26,7 @@ namespace Tests
             Ui.Answer(out timer, "No");
             Assert.Equal(DialogResult.No, frmMessageBox.Show("remove?", "", frmMessageBox.enumMessageIcon.Question, frmMessageBox.enumMessageButton.YesNo, "Yes", "No"));
             timer.Dispose();
-            Ui.Answer(out timer, Globals.TransaltionKeyValue["btnMsgOK"]);
+            Ui.Answer(out timer, Globals.TranslationKeyValue["btnMsgOK"]);
             Assert.Equal(DialogResult.OK, frmMessageBox.Show("saved"));
             timer.Dispose();
         }
@@ -59,7 +59,7 @@ namespace Tests
                 Ui.Pump(() => settingsOpened || password != "admin");
                 timer.Dispose();
                 Assert.True(password == "admin" == settingsOpened, password);
-                Assert.Equal(password == "admin" ? "" : Globals.TransaltionKeyValue["msgInvalidPassword"], error);
+                Assert.Equal(password == "admin" ? "" : Globals.TranslationKeyValue["msgInvalidPassword"], error);
             }
             owner.Dispose();
         }

@@ -18,7 +18,7 @@ namespace Tests
             Assert.Equal(Constants.DATEFORMAT_ENGLISH, member.DateFormat);
             Assert.Equal(Constants.MASKINGDATEFORMAT_ENGLISH, member.MaskingDateFormat);
             Assert.Equal("http://127.0.0.1:9/", Login.TransferServerURL);
-            Assert.Equal("Cancel", Globals.TransaltionKeyValue["btnMsgCancel"]);
+            Assert.Equal("Cancel", Globals.TranslationKeyValue["btnMsgCancel"]);
             Login.UpdatePassword();
             Assert.True(new Login().ShowLoginScreen());
         }
@@ -34,7 +34,7 @@ namespace Tests
             Assert.Equal("", Ui.Get<Label>(form, "lblErrorMessage").Text);
             Ui.Get<TextBox>(form, "txtPassword").Text = "secret";
             Ui.Click(form, "btnLogin_Click");
-            Assert.Equal(Globals.TransaltionKeyValue["msgLicenceNotVerified"], Ui.Get<Label>(form, "lblErrorMessage").Text);
+            Assert.Equal(Globals.TranslationKeyValue["msgLicenceNotVerified"], Ui.Get<Label>(form, "lblErrorMessage").Text);
             Assert.Equal(0, Site.Rows("Select * from Login where FilePath = '/lic/other.lic'").Rows.Count);
             Assert.True(form.Visible);
             form.Dispose();

@@ -111,14 +111,14 @@ namespace Tests
             Site.Fresh();
             form = Fill(Ui.Open(new frmPatientDetails()), first: "");
             Run(form, "btnSave_Click");
-            Assert.Equal(Globals.TransaltionKeyValue["lblErrorMessage"], Ui.Get<Label>(form, "lblErrorMessage").Text);
+            Assert.Equal(Globals.TranslationKeyValue["lblErrorMessage"], Ui.Get<Label>(form, "lblErrorMessage").Text);
             Ui.Get<TextBox>(form, "txtFirstName").Text = "Anna";
             Ui.Get<MaskedTextBox>(form, "mtxtDob").Text = "31/02/1970";
             Run(form, "btnSave_Click");
             Assert.True(Ui.Get<PictureBox>(form, "pbDobError").Visible);
             Ui.Get<MaskedTextBox>(form, "mtxtDob").Text = "01/02/1970";
             Run(form, "btnSave_Click");
-            Assert.Equal(Globals.TransaltionKeyValue["msgInsertCard"], Ui.Get<Label>(form, "lblErrorMessage").Text);
+            Assert.Equal(Globals.TranslationKeyValue["msgInsertCard"], Ui.Get<Label>(form, "lblErrorMessage").Text);
             Assert.Equal(0, Site.Rows().Rows.Count);
         }
 
@@ -129,7 +129,7 @@ namespace Tests
             form = Ui.Open(new frmPatientDetails());
             var seen = Ui.Answer(out timer);
             Ui.Click(form, "btnImport_Click");
-            Assert.Equal(new[] { Globals.TransaltionKeyValue["UnabletoImport"] }, seen);
+            Assert.Equal(new[] { Globals.TranslationKeyValue["UnabletoImport"] }, seen);
             File.WriteAllText(Path.Combine(Site.Import, Constants.ELMERA_IMPORT_XML), "<ELMERA xmlns=\"urn:x\"><Patient_M><first_names>Eva</first_names><last_name>Roth</last_name>" +
                 "<patient_id>X-9</patient_id><patients_sex>F</patients_sex><patients_birth_date>1980-03-04</patients_birth_date></Patient_M>" +
                 "<PatientStudy_M><patients_size>170</patients_size><patients_weight>60</patients_weight></PatientStudy_M></ELMERA>");
@@ -142,7 +142,7 @@ namespace Tests
             File.WriteAllText(Path.Combine(Site.Import, Constants.ELMERA_IMPORT_XML), "<ELMERA xmlns=\"urn:x\"><Patient_M><first_names>Max</first_names></Patient_M>" +
                 "<PatientStudy_M><patients_size>17x</patients_size></PatientStudy_M></ELMERA>");
             Ui.Click(form, "btnImport_Click");
-            Assert.Equal(Globals.TransaltionKeyValue["UnabletoImport"], seen.Last());
+            Assert.Equal(Globals.TranslationKeyValue["UnabletoImport"], seen.Last());
             Assert.Equal(2, seen.Count);
         }
 
@@ -182,7 +182,7 @@ namespace Tests
             var grid = Ui.Get<DataGridView>(form, "dgvFileList");
             grid.ClearSelection();
             Ui.Click(form, "btnRemove_Click");
-            Assert.Equal(new[] { Globals.TransaltionKeyValue["msgSelectRemoveFiles"] }, seen);
+            Assert.Equal(new[] { Globals.TranslationKeyValue["msgSelectRemoveFiles"] }, seen);
             AddRow(73, "");
             Ui.Get<ComboBox>(form, "cmbGridViewFilter").SelectedIndex = 1;
             Ui.Get<ComboBox>(form, "cmbGridViewFilter").SelectedIndex = 0;
@@ -190,7 +190,7 @@ namespace Tests
             File.WriteAllText(file, "apx");
             grid.Rows[0].Selected = true;
             Ui.Click(form, "btnRemove_Click");
-            Assert.Equal(Globals.TransaltionKeyValue["msgRecordDeleteSuccess"], seen.Last());
+            Assert.Equal(Globals.TranslationKeyValue["msgRecordDeleteSuccess"], seen.Last());
             Assert.Equal(0, Site.Rows().Rows.Count);
             Assert.False(File.Exists(file));
             Assert.Equal(0, grid.Rows.Count);
@@ -302,9 +302,9 @@ namespace Tests
         {
             Site.Fresh();
             form = Fill(Ui.Open(new frmPatientDetails()));
-            var seen = Ui.Answer(out timer, Globals.TransaltionKeyValue["btnMsgNo"]);
+            var seen = Ui.Answer(out timer, Globals.TranslationKeyValue["btnMsgNo"]);
             Ui.Click(form, "pbClose_Click");
-            Assert.Equal(new[] { Globals.TransaltionKeyValue["msgExit"] }, seen);
+            Assert.Equal(new[] { Globals.TranslationKeyValue["msgExit"] }, seen);
             Assert.True(form.Visible);
         }
     }

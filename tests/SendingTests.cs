@@ -89,7 +89,7 @@ namespace Tests
             Saved();
             var seen = Ui.Answer(out timer);
             PatientScreenTests.Run(form, "btnSendFiles_Click");
-            Assert.Equal(Globals.TransaltionKeyValue["msgSendingFailed"] + " " + Globals.TransaltionKeyValue["msgServerNotAvailable"].Replace("@Server", "http://127.0.0.1:9/"), seen.Single());
+            Assert.Equal(Globals.TranslationKeyValue["msgSendingFailed"] + " " + Globals.TranslationKeyValue["msgServerNotAvailable"].Replace("@Server", "http://127.0.0.1:9/"), seen.Single());
             Assert.Equal(Constants.FILESTATUS_PENDING.ToString(), Site.Rows().Rows[0]["Status"].ToString());
         }
 
@@ -124,7 +124,7 @@ namespace Tests
                 var seen = Ui.Answer(out timer);
                 Ui.Click(form, "pbCheckInternetConnection_Click");
                 Ui.Pump(() => seen.Count > 0);
-                Assert.Equal(Globals.TransaltionKeyValue["msgInternetConnection"].Replace("@Server", servers.Url), seen[0]);
+                Assert.Equal(Globals.TranslationKeyValue["msgInternetConnection"].Replace("@Server", servers.Url), seen[0]);
             }
         }
 
@@ -143,7 +143,7 @@ namespace Tests
                 Login.PatchServerUrl = newer.Url;
                 PatchManager.CheckPatch();
                 PatchManager.CheckPatch();
-                Assert.Equal(Globals.TransaltionKeyValue["msgPatchAvailable"] + " 2", seen.Single());
+                Assert.Equal(Globals.TranslationKeyValue["msgPatchAvailable"] + " 2", seen.Single());
                 Assert.Equal(2, Globals.LatestVersion);
                 Login.PatchServerUrl = "http://127.0.0.1:9/";
                 PatchManager.CheckPatch();

@@ -28,7 +28,7 @@ namespace Tests
                 var seen = Ui.Answer(out timer);
                 Ui.Click(form, "btnAccept_Click");
                 Ui.Pump(() => seen.Count > 0);
-                Assert.Equal(Globals.TransaltionKeyValue["msgDataSavedSuccess"], seen.Single());
+                Assert.Equal(Globals.TranslationKeyValue["msgDataSavedSuccess"], seen.Single());
             }
             Assert.Equal("9", ApplicationParameters.CleanupInterval);
             Assert.Equal(import, Site.Rows(Constants.QUERY_APPLICATION_PARAMETERS_SELECT).Rows[0]["ImportDirectory"]);
@@ -67,7 +67,7 @@ namespace Tests
                 form.Controls["txtProxyHost"].Text = "127.0.0.1";
                 form.Controls["txtProxyPort"].Text = "80a";
                 Ui.Click(form, "btnAccept_Click");
-                Assert.Equal(Globals.TransaltionKeyValue["lblErrorMessage"], form.Controls["lblErrorMessage"].Text);
+                Assert.Equal(Globals.TranslationKeyValue["lblErrorMessage"], form.Controls["lblErrorMessage"].Text);
                 Assert.False(ApplicationParameters.IsProxy);
                 form.Controls["txtProxyPort"].Text = "3128";
                 Ui.Answer(out timer);

@@ -20,7 +20,7 @@ namespace TransferApplication.Forms
             ClientSize = new Size(784, 444);
             Controls.AddRange(new Control[] { dgvActivityLog, btnExport });
             new FormControls().Translate(this);
-            Text = Globals.TransaltionKeyValue["btnActivityLog"];
+            Text = Globals.TranslationKeyValue["btnActivityLog"];
             _log = ActivityLog.Retrieve();
             dgvActivityLog.DataSource = _log;
             dgvActivityLog.DataBindingComplete += (s, e) =>

@@ -263,14 +263,14 @@ namespace TransferApplication.Forms
             // message only appears once every panel validates.
             if (noOferrors > 0)
             {
-                lblErrorMessage.Text = Globals.TransaltionKeyValue["lblErrorMessage"];
+                lblErrorMessage.Text = Globals.TranslationKeyValue["lblErrorMessage"];
                 return false;
             }
 
             else if (txtInsuranceNumber.Text.Trim().Length < 8)
             {
                 FormControls.setErrorOnLabel(lblInsuranceNumber);
-                lblErrorMessage.Text = Globals.TransaltionKeyValue["lblInsuranceNumberError"];
+                lblErrorMessage.Text = Globals.TranslationKeyValue["lblInsuranceNumberError"];
                 return false;
             }
             else
@@ -288,9 +288,9 @@ namespace TransferApplication.Forms
 
         private void ConfirmClosing()
         {
-            var result = frmMessageBox.Show(Globals.TransaltionKeyValue["msgResetPopup"],
-                Globals.TransaltionKeyValue["lblInsuranceContract"], frmMessageBox.enumMessageIcon.Question,
-                frmMessageBox.enumMessageButton.YesNo, Globals.TransaltionKeyValue["btnMsgYes"], Globals.TransaltionKeyValue["btnMsgNo"]);
+            var result = frmMessageBox.Show(Globals.TranslationKeyValue["msgResetPopup"],
+                Globals.TranslationKeyValue["lblInsuranceContract"], frmMessageBox.enumMessageIcon.Question,
+                frmMessageBox.enumMessageButton.YesNo, Globals.TranslationKeyValue["btnMsgYes"], Globals.TranslationKeyValue["btnMsgNo"]);
             if (result == DialogResult.Yes)
             {
                 // Quit, the close icon and Escape all discard the whole case history, including

@@ -34,7 +34,7 @@ namespace TransferApplication.Forms
         {
             this.CenterToParent();
             new FormControls().Translate(this);
-            lblTitle.Text = this.Text = Globals.TransaltionKeyValue["msgApplication"];
+            lblTitle.Text = this.Text = Globals.TranslationKeyValue["msgApplication"];
             lblErrorMessage.Visible = false; //set to false
             if (_isDefaults) SetDefaults(); else FillForm();
         }
@@ -131,7 +131,7 @@ namespace TransferApplication.Forms
                         this.Controls.Add(p);
                         p.BringToFront();
 
-                        frmWaitWindow frm = new frmWaitWindow(Globals.TransaltionKeyValue["msglSettingupApplication"], false);
+                        frmWaitWindow frm = new frmWaitWindow(Globals.TranslationKeyValue["msglSettingupApplication"], false);
                         frm.StartPosition = FormStartPosition.CenterScreen;
                         this.Enabled = false;
                         frm.Show();
@@ -150,7 +150,7 @@ namespace TransferApplication.Forms
                                 txtCleanUpInterval.Text,txtEcgDirectory.Text, ApplicationParameters.Version_Update,driveLetter , txtImportDirectory.Text,
                                 rbtnAutoYes.Checked.ToString()));
 
-                            frmMessageBox.Show(Globals.TransaltionKeyValue["msgDataSavedSuccess"]);
+                            frmMessageBox.Show(Globals.TranslationKeyValue["msgDataSavedSuccess"]);
                             if (frm != null)
                                 frm.Close();
 
@@ -161,9 +161,9 @@ namespace TransferApplication.Forms
                             this.Enabled = true;
                             
                             if (ex.Message.StartsWith("msg"))
-                                Globals.ShowError(Globals.TransaltionKeyValue[ex.Message].Replace(Constants.PARAM_SERVER, Login.InstituteServerURL));
+                                Globals.ShowError(Globals.TranslationKeyValue[ex.Message].Replace(Constants.PARAM_SERVER, Login.InstituteServerURL));
                             else
-                                Globals.ShowError(Globals.TransaltionKeyValue["msgContactAdministrator"]);   
+                                Globals.ShowError(Globals.TranslationKeyValue["msgContactAdministrator"]);   
                            
                         }
                         finally
@@ -250,7 +250,7 @@ namespace TransferApplication.Forms
             //Grant all users access to the ECG directory
             try
             {
-                DirectorySecurity sec = System.IO.Directory.GetAccessControl(directory);
+                DirectorySecurity sec = Directory.GetAccessControl(directory);
                 SecurityIdentifier everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
                 sec.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.ReadData | FileSystemRights.WriteData | FileSystemRights.AppendData |
                                                           FileSystemRights.ReadExtendedAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.ExecuteFile |
@@ -345,9 +345,9 @@ namespace TransferApplication.Forms
             {
                 try
                 {
-                     DialogResult confirmresult = frmMessageBox.Show(Globals.TransaltionKeyValue["msgResetDBConfirmation"],
+                     DialogResult confirmresult = frmMessageBox.Show(Globals.TranslationKeyValue["msgResetDBConfirmation"],
                         string.Empty, frmMessageBox.enumMessageIcon.Question,
-                        frmMessageBox.enumMessageButton.YesNo, Globals.TransaltionKeyValue["btnMsgOK"], Globals.TransaltionKeyValue["btnMsgCancel"], string.Empty);
+                        frmMessageBox.enumMessageButton.YesNo, Globals.TranslationKeyValue["btnMsgOK"], Globals.TranslationKeyValue["btnMsgCancel"], string.Empty);
 
                     if (confirmresult == DialogResult.Yes)
                     {
@@ -360,7 +360,7 @@ namespace TransferApplication.Forms
                             this.Controls.Add(p);
                             p.BringToFront();
 
-                            frmWaitWindow frm = new frmWaitWindow(Globals.TransaltionKeyValue["msgResettingDatabase"], false);
+                            frmWaitWindow frm = new frmWaitWindow(Globals.TranslationKeyValue["msgResettingDatabase"], false);
                             frm.StartPosition = FormStartPosition.CenterScreen;
                             this.Enabled = false;
                             frm.Show();
@@ -381,7 +381,7 @@ namespace TransferApplication.Forms
                             }
 
                         }
-                        frmMessageBox.Show(Globals.TransaltionKeyValue["msgResetDb"]);
+                        frmMessageBox.Show(Globals.TranslationKeyValue["msgResetDb"]);
                         List<Form> openForms = new List<Form>();
 
                         foreach (Form f in Application.OpenForms)
@@ -400,9 +400,9 @@ namespace TransferApplication.Forms
                 {
 
                     ExceptionHandler.logError(ex);
-                    frmMessageBox.Show(Globals.TransaltionKeyValue["msgContactAdministrator"], string.Empty,
+                    frmMessageBox.Show(Globals.TranslationKeyValue["msgContactAdministrator"], string.Empty,
                         frmMessageBox.enumMessageIcon.Error, frmMessageBox.enumMessageButton.OK,
-                        Globals.TransaltionKeyValue["btnMsgOK"]);
+                        Globals.TranslationKeyValue["btnMsgOK"]);
                 }
             }
             catch (Exception ex)
@@ -472,7 +472,7 @@ namespace TransferApplication.Forms
 
         private void pbProxy_MouseHover(object sender, EventArgs e)
         {
-            tooltip.SetToolTip((PictureBox)sender, Globals.TransaltionKeyValue["ttlProxy"]);
+            tooltip.SetToolTip((PictureBox)sender, Globals.TranslationKeyValue["ttlProxy"]);
         }
 
         private void btnActivityLog_Click(object sender, EventArgs e)
@@ -486,7 +486,7 @@ namespace TransferApplication.Forms
 
         private void pbActivityLog_MouseHover(object sender, EventArgs e)
         {
-            tooltip.SetToolTip((PictureBox)sender, Globals.TransaltionKeyValue["btnActivityLog"]);
+            tooltip.SetToolTip((PictureBox)sender, Globals.TranslationKeyValue["btnActivityLog"]);
         }
 
         private void pictureBox3_Click(object sender, EventArgs e)
@@ -496,7 +496,7 @@ namespace TransferApplication.Forms
 
         private void pictureBox3_MouseHover(object sender, EventArgs e)
         {
-            tooltip.SetToolTip((PictureBox)sender, Globals.TransaltionKeyValue["msgRefreshDrives"]);
+            tooltip.SetToolTip((PictureBox)sender, Globals.TranslationKeyValue["msgRefreshDrives"]);
         }
 
         private void cmbDriveLetter_Click(object sender, EventArgs e)

@@ -48,7 +48,7 @@ namespace TransferApplication.Forms
             catch (Exception ex)
             {
                 string text;
-                lblErrorMessage.Text = Globals.TransaltionKeyValue.TryGetValue(ex.Message, out text) ? text : ex.Message;
+                lblErrorMessage.Text = Globals.TranslationKeyValue.TryGetValue(ex.Message, out text) ? text : ex.Message;
                 ExceptionHandler.logError(ex);
             }
         }

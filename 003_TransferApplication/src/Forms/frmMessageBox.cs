@@ -36,7 +36,7 @@ namespace TransferApplication.Forms
         private static string Translation(string key)
         {
             string text;
-            return Globals.TransaltionKeyValue.TryGetValue(key, out text) ? text : "OK";
+            return Globals.TranslationKeyValue.TryGetValue(key, out text) ? text : "OK";
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace TransferApplication.Forms
             DataTable dt = new QueryManager().GetDataTablebyQuery(Constants.QUERY_ADMIN_PASSWORD_SELECT, "TransferAppSysDB.sqlite");
             if (txtPassword.Text == string.Empty || dt.Rows.Count == 0 || txtPassword.Text != dt.Rows[0]["Value"].ToString())
             {
-                lblErrorMessage.Text = Globals.TransaltionKeyValue["msgInvalidPassword"];
+                lblErrorMessage.Text = Globals.TranslationKeyValue["msgInvalidPassword"];
                 return;
             }
             // The password dialog closes first; the settings then open from the owner's message

@@ -24,21 +24,21 @@ namespace TransferApplication.Forms
                 // This line reads ElmeraMemberInstance.DateFormat, so it must run before the instance
                 // is cleared a few lines below; moving it later would throw and send the user to
                 // the catch path.
-                var strLog = "LoggedOut " + Environment.NewLine + "SiteId :" + TransferApplication.Helpers.Login.SiteId + " at " + Utils.FormatDateTime(DateTime.Now, TransferApplication.Helpers.Globals.ElmeraMemberInstance.DateFormat);
-                TransferApplication.Helpers.ActivityLog.Insert("Session end", strLog, false);
-                TransferApplication.Helpers.Login.UpdatePassword();
+                var strLog = "LoggedOut " + Environment.NewLine + "SiteId :" + Login.SiteId + " at " + Utils.FormatDateTime(DateTime.Now, Globals.ElmeraMemberInstance.DateFormat);
+                ActivityLog.Insert("Session end", strLog, false);
+                Login.UpdatePassword();
                 // Clearing the member instance ends the session state; every later read of
                 // ElmeraMemberInstance in this form assumes a logged-in user and would fail after
                 // this point.
-                TransferApplication.Helpers.Globals.ElmeraMemberInstance = null;
-                TransferApplication.Helpers.PatchManager.CheckPatch();
+                Globals.ElmeraMemberInstance = null;
+                PatchManager.CheckPatch();
                 (new frmLogin()).Show();
              }
             catch (Exception errObj)
             {
                 // Even when a logout step fails, the login form is still shown, because the form
                 // was already hidden and would otherwise leave no visible window.
-                TransferApplication.Helpers.ExceptionHandler.logError(errObj);
+                ExceptionHandler.logError(errObj);
                 (new frmLogin()).Show();
             }
         }
@@ -113,7 +113,7 @@ namespace TransferApplication.Forms
                     this.Controls.Add(p);
                     p.BringToFront();
 
-                    frm = new frmWaitWindow(TransferApplication.Helpers.Globals.TransaltionKeyValue["msglTestingInternetConnection"], false);
+                    frm = new frmWaitWindow(Globals.TranslationKeyValue["msglTestingInternetConnection"], false);
                     frm.StartPosition = FormStartPosition.CenterScreen;
                     // The form is disabled while the wait window is shown so no other action can
                     // start during the check; the finally block always re-enables it.
@@ -123,17 +123,17 @@ namespace TransferApplication.Forms
                     // The await sits inside the using block so the backdrop panel stays until the
                     // check finishes, and the check runs off the UI thread so the wait window can
                     // still paint.
-                    await Task.Run(() => TransferApplication.Helpers.Globals.CheckForInternetConnection(TransferApplication.Helpers.Login.InstituteServerURL));
+                    await Task.Run(() => Globals.CheckForInternetConnection(Login.InstituteServerURL));
                 }
                 // The success message is shown only when the check returns without throwing; the
                 // server URL replaces the placeholder in the translated text.
-                frmMessageBox.Show(Globals.TransaltionKeyValue["msgInternetConnection"].Replace(Constants.PARAM_SERVER, TransferApplication.Helpers.Login.InstituteServerURL), Globals.TransaltionKeyValue["ttlNote"]);
+                frmMessageBox.Show(Globals.TranslationKeyValue["msgInternetConnection"].Replace(Constants.PARAM_SERVER, Login.InstituteServerURL), Globals.TranslationKeyValue["ttlNote"]);
             }
             catch(Exception errObj)
             {
                 // The exception message is used as a key into the translation table, so the check
                 // is expected to throw with a message that is a known key.
-                TransferApplication.Helpers.Globals.ShowError(TransferApplication.Helpers.Globals.TransaltionKeyValue[errObj.Message].Replace(TransferApplication.Helpers.Constants.PARAM_SERVER, TransferApplication.Helpers.Login.InstituteServerURL));
+                Globals.ShowError(Globals.TranslationKeyValue[errObj.Message].Replace(Constants.PARAM_SERVER, Login.InstituteServerURL));
             }
             finally
             {
@@ -146,61 +146,61 @@ namespace TransferApplication.Forms
         // ToolTip events
         private void pbMinimize_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((PictureBox)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["msgMinimize"]);
+            this.tooltip.SetToolTip((PictureBox)sender, Globals.TranslationKeyValue["msgMinimize"]);
         }
         private void pbClose_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((PictureBox)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["msgExit"]);
+            this.tooltip.SetToolTip((PictureBox)sender, Globals.TranslationKeyValue["msgExit"]);
         }
         private void pbApplicationParameters_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((PictureBox)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["msgApplication"]);
+            this.tooltip.SetToolTip((PictureBox)sender, Globals.TranslationKeyValue["msgApplication"]);
         }
         private void pbCheckInternetConnection_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((PictureBox)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["btnTestConn"]);
+            this.tooltip.SetToolTip((PictureBox)sender, Globals.TranslationKeyValue["btnTestConn"]);
         }
         private void pbLogout_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((PictureBox)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["msgChangeUser"]);
+            this.tooltip.SetToolTip((PictureBox)sender, Globals.TranslationKeyValue["msgChangeUser"]);
         }
         private void pbInfo_MouseEnter(object sender, EventArgs e)
         {
             Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
-            string strVersion = TransferApplication.Helpers.Globals.TransaltionKeyValue["tooltpHelpELMERA"] + Environment.NewLine + "v" + version.Major + "." + version.Minor + "." + version.Build;
+            string strVersion = Globals.TranslationKeyValue["tooltpHelpELMERA"] + Environment.NewLine + "v" + version.Major + "." + version.Minor + "." + version.Build;
             this.tooltip.SetToolTip((PictureBox)sender, strVersion);
         }
         private void pbResetHolter_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((PictureBox)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["tooltipResetHolter"]);
+            this.tooltip.SetToolTip((PictureBox)sender, Globals.TranslationKeyValue["tooltipResetHolter"]);
         }
         private void btnSave_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((Button)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["tooltipbtnSave"]);
+            this.tooltip.SetToolTip((Button)sender, Globals.TranslationKeyValue["tooltipbtnSave"]);
         }
         private void btnSaveSend_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((Button)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["tooltipbtnSaveSend"]);
+            this.tooltip.SetToolTip((Button)sender, Globals.TranslationKeyValue["tooltipbtnSaveSend"]);
         }
         private void btnRemove_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((Button)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["tooltipbtnRemove"]);
+            this.tooltip.SetToolTip((Button)sender, Globals.TranslationKeyValue["tooltipbtnRemove"]);
         }
         private void btnSendFiles_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((Button)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["tooltipbtnSend"]);
+            this.tooltip.SetToolTip((Button)sender, Globals.TranslationKeyValue["tooltipbtnSend"]);
         }
         private void btnResend_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((Button)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["tooltipbtnReimport"]);
+            this.tooltip.SetToolTip((Button)sender, Globals.TranslationKeyValue["tooltipbtnReimport"]);
         }
         private void pbAnamneseError_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((PictureBox)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["lblAnamneseError"]);
+            this.tooltip.SetToolTip((PictureBox)sender, Globals.TranslationKeyValue["lblAnamneseError"]);
         }
         private void pbDobError_MouseEnter(object sender, EventArgs e)
         {
-            this.tooltip.SetToolTip((PictureBox)sender, TransferApplication.Helpers.Globals.TransaltionKeyValue["msgInvalidDate"]);
+            this.tooltip.SetToolTip((PictureBox)sender, Globals.TranslationKeyValue["msgInvalidDate"]);
         }
 
         // on value change method of dateTimePiker
@@ -219,7 +219,7 @@ namespace TransferApplication.Forms
             }
             catch (Exception errObj)
             {
-                TransferApplication.Helpers.ExceptionHandler.logError(errObj);
+                ExceptionHandler.logError(errObj);
             }
         }
 
@@ -233,30 +233,30 @@ namespace TransferApplication.Forms
         {
             // Any change of protocol drops the stored case history, so the medical history has to
             // be entered again for the new protocol.
-            TransferApplication.Helpers.Globals.CaseHistory = null;
+            Globals.CaseHistory = null;
             // Index 0 and any text without a '/' mean no protocol that needs medical history: the
             // history button is hidden, nothing is checked in the popup, and both IV and COPD
             // flags are cleared.
             if (cmbProtocolName.SelectedIndex == 0 || cmbProtocolName.Text.Split('/').Length <= 1)
             {
                 lblInsuranceContract.Visible = btnMedicalHistory.Visible = false;
-                TransferApplication.Helpers.Globals.ValidatePopup = TransferApplication.Helpers.Constants.VALIDATENOTHING;
-                TransferApplication.Helpers.Globals.IsUseIV = TransferApplication.Helpers.Globals.IsCOPDIncluded = false;
+                Globals.ValidatePopup = Constants.VALIDATENOTHING;
+                Globals.IsUseIV = Globals.IsCOPDIncluded = false;
             }
             else
             {
-                TransferApplication.Helpers.Globals.IsUseIV = true;
+                Globals.IsUseIV = true;
                 // The part after the first '/' picks COPD; for "X/GALDARO" the segment is
                 // "GALDARO" and COPD is included. The comparison is exact and case-sensitive.
                 if(cmbProtocolName.Text.Split('/')[1].Equals("GALDARO"))
-                    TransferApplication.Helpers.Globals.IsCOPDIncluded =  true;
+                    Globals.IsCOPDIncluded =  true;
                 else
-                    TransferApplication.Helpers.Globals.IsCOPDIncluded = false;
+                    Globals.IsCOPDIncluded = false;
                 lblInsuranceContract.Visible = btnMedicalHistory.Visible = true;
                 // The button may have been disabled elsewhere, so it is enabled again whenever a
                 // protocol with a '/' is chosen.
                 btnMedicalHistory.Enabled = true;
-                TransferApplication.Helpers.Globals.ValidatePopup = TransferApplication.Helpers.Constants.VALIDATEEVERYTHING;
+                Globals.ValidatePopup = Constants.VALIDATEEVERYTHING;
             }
         }
 
@@ -268,7 +268,7 @@ namespace TransferApplication.Forms
             {
                 // An empty box gets the translated placeholder in grey. Other code compares the
                 // text to this same placeholder to treat it as no comment.
-                richtxtComments.Text = TransferApplication.Helpers.Globals.TransaltionKeyValue["msgCommentsNullText"];
+                richtxtComments.Text = Globals.TranslationKeyValue["msgCommentsNullText"];
                 richtxtComments.ForeColor = System.Drawing.SystemColors.GrayText;
             }
         }
@@ -278,7 +278,7 @@ namespace TransferApplication.Forms
         {
             // The placeholder is cleared only when the text matches it exactly, so a real comment
             // equal to that text would also be cleared.
-            if (richtxtComments.Text == TransferApplication.Helpers.Globals.TransaltionKeyValue["msgCommentsNullText"])
+            if (richtxtComments.Text == Globals.TranslationKeyValue["msgCommentsNullText"])
             {
                 richtxtComments.Text = string.Empty;
                 richtxtComments.ForeColor = System.Drawing.SystemColors.WindowText;
@@ -293,15 +293,15 @@ namespace TransferApplication.Forms
             // For 80, pending and error rows are always listed, plus sent rows whose SentDateTime
             // falls between this user's LastLogInDate and the current local time.
             if (Convert.ToInt32(cmbGridViewFilter.SelectedValue) == 80)     // Pending and Error files or files sent since the last login of the current user
-                _filterCriteria = " where Status in ( " + TransferApplication.Helpers.Constants.FILESTATUS_PENDING.ToString() + "," + TransferApplication.Helpers.Constants.FILESTATUS_ERROR.ToString() + " ) OR Id " +
-                                    "in (Select Id from tXmlData where Status = " + TransferApplication.Helpers.Constants.FILESTATUS_SENT.ToString() + " and SentDateTime <= datetime('now','localtime') " +
-                                    " and SentDateTime >= (Select LastLogInDate from Login where Id = " + TransferApplication.Helpers.Login.Id.ToString() + ") ) order by SentDateTime desc";
+                _filterCriteria = " where Status in ( " + Constants.FILESTATUS_PENDING.ToString() + "," + Constants.FILESTATUS_ERROR.ToString() + " ) OR Id " +
+                                    "in (Select Id from tXmlData where Status = " + Constants.FILESTATUS_SENT.ToString() + " and SentDateTime <= datetime('now','localtime') " +
+                                    " and SentDateTime >= (Select LastLogInDate from Login where Id = " + Login.Id.ToString() + ") ) order by SentDateTime desc";
 
             else if (Convert.ToInt32(cmbGridViewFilter.SelectedValue) == 81)    // Send files today
-                _filterCriteria = " where [Status] =  " + TransferApplication.Helpers.Constants.FILESTATUS_SENT.ToString() + " and date(SentDateTime) = date('now','localtime') order by SentDateTime desc";
+                _filterCriteria = " where [Status] =  " + Constants.FILESTATUS_SENT.ToString() + " and date(SentDateTime) = date('now','localtime') order by SentDateTime desc";
 
             else if (Convert.ToInt32(cmbGridViewFilter.SelectedValue) == 82)    // All Send files
-                _filterCriteria = " where [Status] =  " + TransferApplication.Helpers.Constants.FILESTATUS_SENT.ToString() + " order by SentDateTime desc";
+                _filterCriteria = " where [Status] =  " + Constants.FILESTATUS_SENT.ToString() + " order by SentDateTime desc";
             bindGrid();
         }
 
@@ -313,7 +313,7 @@ namespace TransferApplication.Forms
             // An empty mask is not an error; only a partly or fully typed date is checked.
             if (String.IsNullOrEmpty(dobValue.Trim()))
                 return;
-            DateTime enteredDob = TransferHelper.Utils.ValidateDateTime(mtxtDob.Text, TransferApplication.Helpers.Globals.ElmeraMemberInstance.DateFormat);
+            DateTime enteredDob = TransferHelper.Utils.ValidateDateTime(mtxtDob.Text, Globals.ElmeraMemberInstance.DateFormat);
             TimeSpan tsDob = DateTime.Now - enteredDob;
             // ValidateDateTime returns DateTime.MinValue when the text does not parse, and that
             // value is treated as invalid.
@@ -334,9 +334,9 @@ namespace TransferApplication.Forms
                 // If a case history exists and the date differs from the reference, the history is
                 // dropped because it was built for the earlier age, and the new date becomes the
                 // reference.
-                if (TransferApplication.Helpers.Globals.CaseHistory != null && dtoldDOB != dtDobValue)
+                if (Globals.CaseHistory != null && dtoldDOB != dtDobValue)
                 {// Reset anamnese popup if found editing DOB
-                    TransferApplication.Helpers.Globals.CaseHistory = null;
+                    Globals.CaseHistory = null;
                     dtoldDOB = dtDobValue;
                 }
             }
@@ -590,7 +590,7 @@ namespace TransferApplication.Forms
                 // length with what is already in the box; too long a paste clears the whole box.
                 if (cbText.Length > 250)
                 {
-                    frmMessageBox.Show(TransferApplication.Helpers.Globals.TransaltionKeyValue["msgInavlidCommentsLength"], string.Empty);
+                    frmMessageBox.Show(Globals.TranslationKeyValue["msgInavlidCommentsLength"], string.Empty);
                     richtxtComments.Text = string.Empty;
                     e.SuppressKeyPress = true;
                     e.Handled = true;
@@ -611,12 +611,12 @@ namespace TransferApplication.Forms
                 // Age comes from the last valid birth date; for ID "A12" and age 45 the title
                 // reads "A12, 45 " followed by the translated years word.
                 int intAge = Utils.CalculateAge(dtDobValue);
-                TransferApplication.Helpers.Globals.Age = intAge;
-                TransferApplication.Helpers.Globals.PopupFormTitle = txtIdNumber.Text + ", " + intAge.ToString() + " " + Globals.TransaltionKeyValue["lblYears"];
+                Globals.Age = intAge;
+                Globals.PopupFormTitle = txtIdNumber.Text + ", " + intAge.ToString() + " " + Globals.TranslationKeyValue["lblYears"];
             }
             catch (Exception ex)
             {
-                TransferApplication.Helpers.ExceptionHandler.logError(ex);
+                ExceptionHandler.logError(ex);
                 // The error is logged and then rethrown, so callers must handle it too.
                 throw ex;
             }
@@ -650,7 +650,7 @@ namespace TransferApplication.Forms
             {
                 // A failing step is logged and the build stops; the config is still returned with
                 // the modules set so far, so callers get no error signal.
-                TransferApplication.Helpers.ExceptionHandler.logError(errObj);
+                ExceptionHandler.logError(errObj);
             }
             return _elmeraConfig;
         }
@@ -681,13 +681,13 @@ namespace TransferApplication.Forms
                 string comments = FormControls.getText("richtxtComments", this);
                 // The placeholder text counts as no comment; other text loses tabs, line feeds and
                 // carriage returns.
-                if (comments == TransferApplication.Helpers.Globals.TransaltionKeyValue["msgCommentsNullText"])
+                if (comments == Globals.TranslationKeyValue["msgCommentsNullText"])
                     patient_M.Patient_comments = string.Empty;
                 else
                     patient_M.Patient_comments = Regex.Replace(comments, @"\t|\n|\r", "");
                 // The birth date is re-parsed from the mask text in the user's format and stored
                 // in the fixed SQLite short-date format before encryption.
-                patient_M.Patients_birth_date = _security.Encrypt(Utils.ValidateDateTime(FormControls.getText("mtxtDob", this), TransferApplication.Helpers.Globals.ElmeraMemberInstance.DateFormat).ToString(Constants.DATEFORMAT_SQLITE_SHORTDATE_STORAGE));
+                patient_M.Patients_birth_date = _security.Encrypt(Utils.ValidateDateTime(FormControls.getText("mtxtDob", this), Globals.ElmeraMemberInstance.DateFormat).ToString(Constants.DATEFORMAT_SQLITE_SHORTDATE_STORAGE));
                 // When neither radio button is checked, the female constant is stored.
                 patient_M.Patients_sex = rbtnMale.Checked ? _security.Encrypt(Constants.SEX_MALE) : rbtnFeMale.Checked ? _security.Encrypt(Constants.SEX_FEMALE) : _security.Encrypt(Constants.SEX_FEMALE);
 
@@ -701,7 +701,7 @@ namespace TransferApplication.Forms
             }
             catch (Exception errObj)
             {
-                TransferApplication.Helpers.ExceptionHandler.logError(errObj);
+                ExceptionHandler.logError(errObj);
             }
             return patient_M;
         }
@@ -714,27 +714,27 @@ namespace TransferApplication.Forms
             {
                 clinicalTrialSubject_M.Clinical_trial_sponsor_name = Constants.ixbedexSponsor;
                 // Setting Phass2 Protocol ID and name;
-                if (TransferApplication.Helpers.ELMERAMember.isClinicVersion())
+                if (ELMERAMember.isClinicVersion())
                 {
                     clinicalTrialSubject_M.Clinical_trial_protocol_id = Constants.ixbedexProtocolID_V2_CLINIC;
                     clinicalTrialSubject_M.Clinical_trial_protocol_name = Constants.ixbedexProtocolName_V2_CLINIC;
                 }
-                else if (TransferApplication.Helpers.ELMERAMember.isBasicVersion())
+                else if (ELMERAMember.isBasicVersion())
                 {
                     clinicalTrialSubject_M.Clinical_trial_protocol_id = Constants.ixbedexProtocolID_V2_PHARM;
                     clinicalTrialSubject_M.Clinical_trial_protocol_name = Constants.ixbedexProtocolName_V2_PHARM;
                 }
-                else if (TransferApplication.Helpers.ELMERAMember.isGalrodorVersion())
+                else if (ELMERAMember.isGalrodorVersion())
                 {
                     clinicalTrialSubject_M.Clinical_trial_protocol_id = Constants.ixbedexProtocolID_V2_CLINIC_A;
                     clinicalTrialSubject_M.Clinical_trial_protocol_name = Constants.ixbedexProtocolName_V2_CLINIC_A;
                 }
-                else if (TransferApplication.Helpers.ELMERAMember.isELMERA24Version())
+                else if (ELMERAMember.isELMERA24Version())
                 {
                     clinicalTrialSubject_M.Clinical_trial_protocol_id = Constants.ixbedexProtocolID_V2_24;
                     clinicalTrialSubject_M.Clinical_trial_protocol_name = Constants.ixbedexProtocolName_V2_24;
                 }
-                else if (TransferApplication.Helpers.ELMERAMember.isPhysAndELMERA24Version())
+                else if (ELMERAMember.isPhysAndELMERA24Version())
                 {
                     clinicalTrialSubject_M.Clinical_trial_protocol_id = Constants.ixbedexProtocolID_V2_PHYS_AND_24;
                     clinicalTrialSubject_M.Clinical_trial_protocol_name = Constants.ixbedexProtocolName_V2_PHYS_AND_24;
@@ -750,12 +750,12 @@ namespace TransferApplication.Forms
                 // The reading ID comes from the generator created in setELMERAComposite, so this
                 // method depends on that having run first.
                 clinicalTrialSubject_M.Clinical_trial_subject_reading_id = UIDGenerator.getNewPatientUID("");
-                clinicalTrialSubject_M.Clinical_trial_site_id = TransferApplication.Helpers.Globals.ElmeraMemberInstance.SiteID;
-                clinicalTrialSubject_M.Clinical_trial_site_name = TransferApplication.Helpers.Globals.ElmeraMemberInstance.SiteName;
+                clinicalTrialSubject_M.Clinical_trial_site_id = Globals.ElmeraMemberInstance.SiteID;
+                clinicalTrialSubject_M.Clinical_trial_site_name = Globals.ElmeraMemberInstance.SiteName;
             }
             catch (Exception errObj)
             {
-                TransferApplication.Helpers.ExceptionHandler.logError(errObj);
+                ExceptionHandler.logError(errObj);
             }
             return clinicalTrialSubject_M;
         }
@@ -770,12 +770,12 @@ namespace TransferApplication.Forms
                 medical.Contrast_allergies = string.Empty;
                 medical.Medical_alerts = string.Empty;
                 medical.Patient_state = string.Empty;
-                medical.Pregnancy_status =TransferApplication.Helpers.Constants.PREGNANCY_STATUS.ToString();
+                medical.Pregnancy_status =Constants.PREGNANCY_STATUS.ToString();
                 medical.Special_needs = string.Empty;
             }
             catch (Exception errObj)
             {
-                TransferApplication.Helpers.ExceptionHandler.logError(errObj);
+                ExceptionHandler.logError(errObj);
             }
             return medical;
         }
@@ -792,7 +792,7 @@ namespace TransferApplication.Forms
             }
             catch (Exception errObj)
             {
-                TransferApplication.Helpers.ExceptionHandler.logError(errObj);
+                ExceptionHandler.logError(errObj);
             }
             return study_M;
         }
@@ -816,7 +816,7 @@ namespace TransferApplication.Forms
                 {
                     series_M.Protocol_name = "elmera_galdaro_besv";
                 }
-                else if (cmbProtocolName.Visible && cmbProtocolName.Text.ToString().ToLower().Equals(TransferApplication.Helpers.Constants.PROTOCOL_SRADOC.ToLower()))
+                else if (cmbProtocolName.Visible && cmbProtocolName.Text.ToString().ToLower().Equals(Constants.PROTOCOL_SRADOC.ToLower()))
                 {
                     series_M.Protocol_name = Constants.ELMERA_DOC;
                 }
@@ -824,19 +824,19 @@ namespace TransferApplication.Forms
                 {
                     series_M.Protocol_name = Constants.ELMERA_24;
                 }
-                else if (TransferApplication.Helpers.ELMERAMember.isBasicVersion())
+                else if (ELMERAMember.isBasicVersion())
                 {
                     series_M.Protocol_name = Constants.ELMERA_SCREEN;
                 }
-                else if (TransferApplication.Helpers.ELMERAMember.isELMERA24Version())
+                else if (ELMERAMember.isELMERA24Version())
                 {
                     series_M.Protocol_name = Constants.ELMERA_24;
                 }
-                else if (TransferApplication.Helpers.ELMERAMember.isClinicVersion())
+                else if (ELMERAMember.isClinicVersion())
                 {
                     series_M.Protocol_name = Constants.ELMERA_CLINIC;
                 }
-                else if (TransferApplication.Helpers.ELMERAMember.isGalrodorVersion())
+                else if (ELMERAMember.isGalrodorVersion())
                 {
                     series_M.Protocol_name = Constants.ELMERA_CLINIC_A;
                 }
@@ -862,7 +862,7 @@ namespace TransferApplication.Forms
                     series_M.Series_comment = Constants.TEST_ACQUISITION;
                 }
                 // Demo mode overrides any special instruction chosen above.
-                if (TransferApplication.Helpers.ELMERAMember.isDemo() )
+                if (ELMERAMember.isDemo() )
                 {
                     series_M.Series_comment = Constants.DEMO_APP;
                 }
@@ -872,7 +872,7 @@ namespace TransferApplication.Forms
             }
             catch (Exception errObj)
             {
-                TransferApplication.Helpers.ExceptionHandler.logError(errObj);
+                ExceptionHandler.logError(errObj);
             }
             return series_M;
         }
@@ -887,15 +887,15 @@ namespace TransferApplication.Forms
                 // logged-in member, so a null member ends in the catch with a partly filled
                 // module.
                 equipment_M.Device_serial_number = string.Empty;
-                equipment_M.Institutional_department_name = TransferApplication.Helpers.Globals.ElmeraMemberInstance.Department;
-                equipment_M.Institution_name = TransferApplication.Helpers.Globals.ElmeraMemberInstance.InstituteName;
+                equipment_M.Institutional_department_name = Globals.ElmeraMemberInstance.Department;
+                equipment_M.Institution_name = Globals.ElmeraMemberInstance.InstituteName;
                 equipment_M.Manufacturer = Constants.MANUFACTURER;
                 equipment_M.Manufacturers_model_name = Constants.MANUFACTURER_MODEL;
                 equipment_M.Software_versions = Constants.SOFTWARE_VERSION;
             }
             catch (Exception errObj)
             {
-                TransferApplication.Helpers.ExceptionHandler.logError(errObj);
+                ExceptionHandler.logError(errObj);
             }
 
             return equipment_M;

@@ -101,13 +101,13 @@ namespace TransferApplication.Forms
                     ActivityLog.Insert("Import data ", "Data imported succesfully.", false);
 
                 }
-                else frmMessageBox.Show(Globals.TransaltionKeyValue["UnabletoImport"]);
+                else frmMessageBox.Show(Globals.TranslationKeyValue["UnabletoImport"]);
             }
             catch (Exception ex)
             {
                 // Fields filled before the failure keep their new values, so the user is told.
                 ExceptionHandler.logError(ex);
-                frmMessageBox.Show(Globals.TransaltionKeyValue["UnabletoImport"]);
+                frmMessageBox.Show(Globals.TranslationKeyValue["UnabletoImport"]);
             }
         }
     }

@@ -49,7 +49,7 @@ namespace TransferApplication.Forms
         {
             var formControls = new FormControls();
             formControls.Translate(this);
-            SetErroMessage(string.Empty);
+            SetErrorMessage(string.Empty);
             lblTitle.Text = this.Text = "SRAtransfer - " + Globals.ElmeraMemberInstance.SiteName;
             formControls.FillCombobox(cmbSpecialInstructions);
             formControls.FillCombobox(cmbProtocolName);
@@ -80,10 +80,10 @@ namespace TransferApplication.Forms
             pbAnamneseError.Visible = Globals.ValidatePopup == Constants.VALIDATEEVERYTHING && Globals.CaseHistory == null;
             if (!valid || pbDobError.Visible || pbAnamneseError.Visible)
             {
-                SetErroMessage(Globals.TransaltionKeyValue["lblErrorMessage"]);
+                SetErrorMessage(Globals.TranslationKeyValue["lblErrorMessage"]);
                 return false;
             }
-            SetErroMessage(string.Empty);
+            SetErrorMessage(string.Empty);
             return true;
         }
 
@@ -102,7 +102,7 @@ namespace TransferApplication.Forms
             }
             catch (Exception ex)
             {
-                SetErroMessage(ex.Message);
+                SetErrorMessage(ex.Message);
                 _saveandsend = false;
                 return;
             }
@@ -112,7 +112,7 @@ namespace TransferApplication.Forms
             {
                 this.Controls.Add(p);
                 p.BringToFront();
-                frm = new frmWaitWindow(Globals.TransaltionKeyValue["msgProcessingFiles"], false);
+                frm = new frmWaitWindow(Globals.TranslationKeyValue["msgProcessingFiles"], false);
                 frm.StartPosition = FormStartPosition.CenterScreen;
                 this.Enabled = false;
                 frm.Show();
@@ -138,7 +138,7 @@ namespace TransferApplication.Forms
                 catch (Exception ex)
                 {
                     ExceptionHandler.logError(ex);
-                    Globals.ShowError(Globals.TransaltionKeyValue["msgContactAdministrator"]);
+                    Globals.ShowError(Globals.TranslationKeyValue["msgContactAdministrator"]);
                 }
                 finally
                 {
@@ -163,8 +163,8 @@ namespace TransferApplication.Forms
 
         private void pbClose_Click(object sender, EventArgs e)
         {
-            if (checkIsDirty() && frmMessageBox.Show(Globals.TransaltionKeyValue["msgExit"], Globals.TransaltionKeyValue["ttlNote"], frmMessageBox.enumMessageIcon.Question,
-                    frmMessageBox.enumMessageButton.YesNo, Globals.TransaltionKeyValue["btnMsgYes"], Globals.TransaltionKeyValue["btnMsgNo"]) != DialogResult.Yes)
+            if (checkIsDirty() && frmMessageBox.Show(Globals.TranslationKeyValue["msgExit"], Globals.TranslationKeyValue["ttlNote"], frmMessageBox.enumMessageIcon.Question,
+                    frmMessageBox.enumMessageButton.YesNo, Globals.TranslationKeyValue["btnMsgYes"], Globals.TranslationKeyValue["btnMsgNo"]) != DialogResult.Yes)
                 return;
             Application.Exit();
         }
@@ -185,7 +185,7 @@ namespace TransferApplication.Forms
             }
             catch (Exception ex)
             {
-                SetErroMessage(ex.Message);
+                SetErrorMessage(ex.Message);
             }
         }
 
@@ -201,7 +201,7 @@ namespace TransferApplication.Forms
             if (dgvFileList.SelectedRows.Count == 0)
                 files = _sqlManager.GetDataTablebyQuery(Constants.QUERY_SELECT_XMLDATA_ERROR_PENDING, Globals.TransferAppDbPath).AsEnumerable()
                     .Select(r => Tuple.Create(r["Id"].ToString(), r["FileName"].ToString())).ToList();
-            var frm = new frmWaitWindow(Globals.TransaltionKeyValue["msgSendLoading"], false);
+            var frm = new frmWaitWindow(Globals.TranslationKeyValue["msgSendLoading"], false);
             frm.StartPosition = FormStartPosition.CenterScreen;
             this.Enabled = false;
             frm.Show();
@@ -216,8 +216,8 @@ namespace TransferApplication.Forms
             {
                 ExceptionHandler.logError(ex);
                 string message;
-                if (Globals.TransaltionKeyValue.TryGetValue(ex.Message, out message))
-                    Globals.ShowError(Globals.TransaltionKeyValue["msgSendingFailed"] + " " + message.Replace(Constants.PARAM_SERVER, Login.TransferServerURL));
+                if (Globals.TranslationKeyValue.TryGetValue(ex.Message, out message))
+                    Globals.ShowError(Globals.TranslationKeyValue["msgSendingFailed"] + " " + message.Replace(Constants.PARAM_SERVER, Login.TransferServerURL));
             }
             finally
             {

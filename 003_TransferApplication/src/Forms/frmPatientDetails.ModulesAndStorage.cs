@@ -19,9 +19,9 @@ namespace TransferApplication.Forms
 
     public partial class frmPatientDetails : Form
     {
-        public ECGTools.InstitutionAddress_M setInstituteAddressData()
+        public InstitutionAddress_M setInstituteAddressData()
         {
-            ECGTools.InstitutionAddress_M ontituteAddressdata = new ECGTools.InstitutionAddress_M();
+            InstitutionAddress_M ontituteAddressdata = new InstitutionAddress_M();
             #region "InstituteAddress_M"
             try
             {
@@ -74,9 +74,9 @@ namespace TransferApplication.Forms
             }
         }
 
-        public ECGTools.Content_M setContentModuleData()
+        public Content_M setContentModuleData()
         {
-            ECGTools.Content_M contentData = new ECGTools.Content_M();
+            Content_M contentData = new Content_M();
             #region "Content_M"
             try
             {
@@ -86,7 +86,7 @@ namespace TransferApplication.Forms
                 contentData.Extension = string.Empty;
                 contentData.Instance_number = string.Empty;
                 contentData.Mime_type = Constants.MIMETYPE;
-                ECGTools.Referenced_content_sequence refContentSeq = new ECGTools.Referenced_content_sequence();
+                Referenced_content_sequence refContentSeq = new Referenced_content_sequence();
                 refContentSeq.Referenced_sop_instance_uid = string.Empty;
                 contentData.Referenced_content_sequence = refContentSeq;
                 contentData.Signature = string.Empty;
@@ -101,9 +101,9 @@ namespace TransferApplication.Forms
             return contentData;
         }
 
-        public ECGTools.PatientStudy_M setPatientStudyData()
+        public PatientStudy_M setPatientStudyData()
         {
-            ECGTools.PatientStudy_M patientStudyData = new ECGTools.PatientStudy_M();
+            PatientStudy_M patientStudyData = new PatientStudy_M();
             #region "PatientStudy_M"
             try
             {
@@ -115,8 +115,8 @@ namespace TransferApplication.Forms
 
                 if (Globals.CaseHistory != null)
                 {
-                    ECGTools.Admitting_diagnosis_code_sequence diagnosisCodeSeq = new ECGTools.Admitting_diagnosis_code_sequence();
-                    diagnosisCodeSeq.Code_Sequence_Macro_M = Globals.CaseHistory.DiagnosisCodes != null ? Globals.CaseHistory.DiagnosisCodes : new List<ECGTools.Code_Sequence_Macro_M>();
+                    Admitting_diagnosis_code_sequence diagnosisCodeSeq = new Admitting_diagnosis_code_sequence();
+                    diagnosisCodeSeq.Code_Sequence_Macro_M = Globals.CaseHistory.DiagnosisCodes != null ? Globals.CaseHistory.DiagnosisCodes : new List<Code_Sequence_Macro_M>();
                     patientStudyData.Admitting_diagnosis_code_sequence = diagnosisCodeSeq;
                 }
 
@@ -129,12 +129,12 @@ namespace TransferApplication.Forms
             return patientStudyData;
         }
 
-        private void computeDiagnosisCodes(string recId, List<ECGTools.Code_Sequence_Macro_M> listDiagnosisCodes)
+        private void computeDiagnosisCodes(string recId, List<Code_Sequence_Macro_M> listDiagnosisCodes)
         {
             string lstDiagnosisCodes = string.Empty;
             try
             {
-                foreach (ECGTools.Code_Sequence_Macro_M cd in listDiagnosisCodes)
+                foreach (Code_Sequence_Macro_M cd in listDiagnosisCodes)
                 {
                     int codeId;
                     if (!int.TryParse(Convert.ToString(cd.Code_value), out codeId))
@@ -147,9 +147,9 @@ namespace TransferApplication.Forms
                     string remarks = dt.Rows[0][1].ToString().Replace("'", "''");
 
                     if (lstDiagnosisCodes == string.Empty)
-                        lstDiagnosisCodes = lstDiagnosisCodes + "Select " + recId + "," + dt.Rows[0][0] + ",'" + remarks + "'" + ",'" + ECGTools.Code.APX + "','" + ECGTools.Code.V1 + "'";
+                        lstDiagnosisCodes = lstDiagnosisCodes + "Select " + recId + "," + dt.Rows[0][0] + ",'" + remarks + "'" + ",'" + Code.APX + "','" + Code.V1 + "'";
                     else
-                        lstDiagnosisCodes = lstDiagnosisCodes + "UNION Select " + recId + "," + dt.Rows[0][0] + ",'" + remarks + "'" + ",'" + ECGTools.Code.APX + "','" + ECGTools.Code.V1 + "'";
+                        lstDiagnosisCodes = lstDiagnosisCodes + "UNION Select " + recId + "," + dt.Rows[0][0] + ",'" + remarks + "'" + ",'" + Code.APX + "','" + Code.V1 + "'";
                 }
 
                 // A history whose codes are all text has nothing to insert.
@@ -165,13 +165,13 @@ namespace TransferApplication.Forms
             }
         }
 
-        public void saveXmlToSQLite(ECGTools.ELMERA elmeraComposite)
+        public void saveXmlToSQLite(ELMERA elmeraComposite)
         {
             int Id = 0;
-            TransferApplication.Helpers.QueryManager _queryManager = new TransferApplication.Helpers.QueryManager();
+            QueryManager _queryManager = new QueryManager();
             try
             {
-                Globals.LoadingText = Globals.TransaltionKeyValue["msgProcessingFiles"];
+                Globals.LoadingText = Globals.TranslationKeyValue["msgProcessingFiles"];
                 _xmlData = saveXmlToDictionary(_xmlData, elmeraComposite);
                 string xmlQuery = findAndReplace(_xmlData);
                 xmlQuery = xmlQuery.Replace("@SentDatetime", string.Empty);
@@ -186,15 +186,15 @@ namespace TransferApplication.Forms
 
                         #region "Convert XML Data back to UI and Set all necessary constants prior to process"
                         var elmeraDataCollection = (from row in dtRecID.AsEnumerable()
-                                                 select new ECGTools.ELMERA()
+                                                 select new ELMERA()
                                                  {
-                                                     Patient_M = new ECGTools.Patient_M()
+                                                     Patient_M = new Patient_M()
                                                      {
                                                          Other_id = row.Field<string>("Patient_M_Other_id"),
                                                          Patients_birth_date = "1800-01-01",
-                                                         Patients_name = new ECGTools.Patients_name
+                                                         Patients_name = new Patients_name
                                                          {
-                                                             Name_M = new ECGTools.Name_M
+                                                             Name_M = new Name_M
                                                              {
                                                                  Last_name = "Anonymous",
                                                                  First_names = "Anonymous"
@@ -204,7 +204,7 @@ namespace TransferApplication.Forms
                                                          Patient_comments = row.Field<string>("Patient_M_Patient_comments"),
                                                          Patient_id = _security.Decrypt(row.Field<string>("Patient_M_Patient_id"))
                                                      },
-                                                     ClinicalTrialSubject_M = new ECGTools.ClinicalTrialSubject_M()
+                                                     ClinicalTrialSubject_M = new ClinicalTrialSubject_M()
                                                      {
                                                          Clinical_trial_sponsor_name = row.Field<string>("ClinicalTrialSubject_M_Clinical_trial_sponsor_name"),
                                                          Clinical_trial_protocol_id = row.Field<string>("ClinicalTrialSubject_M_Clinical_trial_protocol_id"),
@@ -214,7 +214,7 @@ namespace TransferApplication.Forms
                                                          Clinical_trial_subject_id = row.Field<string>("ClinicalTrialSubject_M_Clinical_trial_subject_id"),
                                                          Clinical_trial_subject_reading_id = row.Field<string>("ClinicalTrialSubject_M_Clinical_trial_subject_reading_id")
                                                      },
-                                                     Content_M = new ECGTools.Content_M()
+                                                     Content_M = new Content_M()
                                                      {
                                                          Acquisition_date_time = Utils.FormatDateTime(Utils.ValidateDateTime(row.Field<string>("Content_M_Acquisition_date_time"), Constants.XMLDATEDISPLAYFORMAT), Constants.XMLDATEDISPLAYFORMAT),
                                                          Content_date_time = Utils.FormatDateTime(Utils.ValidateDateTime(row.Field<string>("Content_M_Content_date_time"), Constants.XMLDATEDISPLAYFORMAT), Constants.XMLDATEDISPLAYFORMAT),
@@ -222,7 +222,7 @@ namespace TransferApplication.Forms
                                                          Extension = row.Field<string>("Content_M_Extension"),
                                                          Instance_number = row.Field<string>("Content_M_Instance_number"),
                                                          Mime_type = row.Field<string>("Content_M_Mime_type"),
-                                                         Referenced_content_sequence = new ECGTools.Referenced_content_sequence
+                                                         Referenced_content_sequence = new Referenced_content_sequence
                                                          {
                                                              Referenced_sop_instance_uid = row.Field<string>("Referenced_content_sequence_Referenced_sop_instance_uid"),
                                                          },
@@ -230,7 +230,7 @@ namespace TransferApplication.Forms
                                                          Sop_class_uid = row.Field<string>("Content_M_Sop_class_uid"),
                                                          Sop_instance_uid = row.Field<string>("Content_M_Sop_instance_uid"),
                                                      },
-                                                     Equipment_M = new ECGTools.Equipment_M()
+                                                     Equipment_M = new Equipment_M()
                                                      {
                                                          Manufacturer = row.Field<string>("Equipment_M_Manufacturer"),
                                                          Institution_name = row.Field<string>("Equipment_M_Institution_name"),
@@ -239,7 +239,7 @@ namespace TransferApplication.Forms
                                                          Device_serial_number = row.Field<string>("Equipment_M_Device_serial_number"),
                                                          Software_versions = row.Field<string>("Equipment_M_Software_versions")
                                                      },
-                                                     InstitutionAddress_M = new ECGTools.InstitutionAddress_M()
+                                                     InstitutionAddress_M = new InstitutionAddress_M()
                                                      {
                                                          Street = row.Field<string>("InstitutionAddress_M_Street"),
                                                          City = row.Field<string>("InstitutionAddress_M_City"),
@@ -260,7 +260,7 @@ namespace TransferApplication.Forms
                                                          External_id = row.Field<string>("InstitutionAddress_M_External_id"),
                                                          TimezoneId = row.Field<string>("InstitutionAddress_M_TimezoneId")
                                                      },
-                                                     Medical_M = new ECGTools.Medical_M()
+                                                     Medical_M = new Medical_M()
                                                      {
                                                          Medical_alerts = row.Field<string>("Medical_M_Medical_alerts"),
                                                          Contrast_allergies = row.Field<string>("Medical_M_Contrast_allergies"),
@@ -269,19 +269,19 @@ namespace TransferApplication.Forms
                                                          Special_needs = row.Field<string>("Medical_M_Special_needs"),
                                                          Patient_state = row.Field<string>("Medical_M_Patient_state")
                                                      },
-                                                     PatientStudy_M = new ECGTools.PatientStudy_M()
+                                                     PatientStudy_M = new PatientStudy_M()
                                                      {
                                                          Patients_age = row.Field<string>("PatientStudy_M_Patients_age"),
                                                          Patients_size = row.Field<string>("PatientStudy_M_Patients_size"),
                                                          Patients_weight = row.Field<string>("PatientStudy_M_Patients_weight"),
                                                          Patients_occupation = row.Field<string>("PatientStudy_M_Patients_occupation"),
                                                          Smoking_status = row.Field<string>("PatientStudy_M_Smoking_status"),
-                                                         Admitting_diagnosis_code_sequence = new ECGTools.Admitting_diagnosis_code_sequence()
+                                                         Admitting_diagnosis_code_sequence = new Admitting_diagnosis_code_sequence()
                                                          {
 
                                                          }
                                                      },
-                                                     Series_M = new ECGTools.Series_M()
+                                                     Series_M = new Series_M()
                                                      {
                                                          Series_instance_uid = row.Field<string>("Series_M_Series_instance_uid"),
                                                          Modality = row.Field<string>("Series_M_Modality"),
@@ -289,13 +289,13 @@ namespace TransferApplication.Forms
                                                          Protocol_name = row.Field<string>("Series_M_Protocol_name"),
                                                          Series_comment = row.Field<string>("Series_M_Series_comment")
                                                      },
-                                                     Study_M = new ECGTools.Study_M()
+                                                     Study_M = new Study_M()
                                                      {
                                                          Study_instance_uid = row.Field<string>("Study_M_Study_instance_uid"),
-                                                         Study_date = Utils.FormatDateTime(Utils.ValidateDateTime(row.Field<string>("Study_M_Study_date"), ECGTools.RecorderConstants.DATEFORMAT_STUDY_DATE), ECGTools.RecorderConstants.DATEFORMAT_STUDY_DATE),
+                                                         Study_date = Utils.FormatDateTime(Utils.ValidateDateTime(row.Field<string>("Study_M_Study_date"), RecorderConstants.DATEFORMAT_STUDY_DATE), RecorderConstants.DATEFORMAT_STUDY_DATE),
                                                          Study_description = row.Field<string>("Study_M_Study_description")
                                                      },
-                                                     Waveform_M = new ECGTools.Waveform_M()
+                                                     Waveform_M = new Waveform_M()
                                                      {
 
                                                      }
@@ -304,12 +304,12 @@ namespace TransferApplication.Forms
 
                         elmeraDataCollection.PatientStudy_M.Admitting_diagnosis_code_sequence = elmeraComposite.PatientStudy_M.Admitting_diagnosis_code_sequence;
 
-                        bool isSucess = false;
+                        bool isSuccess = false;
                         Task<bool> task = copyRecordingFiles(elmeraDataCollection, Id);
                         task.Wait();
-                        isSucess = task.Result;
+                        isSuccess = task.Result;
 
-                        if (!_holterProcessed && !isSucess)
+                        if (!_holterProcessed && !isSuccess)
                         {
                             string sqlQuery = Constants.QUERY_GRIDVIEW_DELETE_ID.Replace(Constants.PARAM_ID, Id.ToString());
                             _queryManager.ExecuteQuery(sqlQuery, Globals.TransferAppDbPath);
@@ -324,7 +324,7 @@ namespace TransferApplication.Forms
                                 Globals.CheckForInternetConnection(Login.TransferServerURL);
                                 Globals.TokenSource = new CancellationTokenSource();
                                 CancellationToken ct = Globals.TokenSource.Token;
-                                Globals.LoadingText = Globals.TransaltionKeyValue["msgSendLoading"];
+                                Globals.LoadingText = Globals.TranslationKeyValue["msgSendLoading"];
 
                                 PatchManager.CheckPatch();
                                 using (FileStream fs = new FileStream(Globals.OutBoxDirectory + Path.DirectorySeparatorChar + _destfileName + Constants.FILE_EXTENSION_APX, FileMode.Open))
@@ -351,8 +351,8 @@ namespace TransferApplication.Forms
                                 ExceptionHandler.logError(ex);
                                 if (ex.Message.StartsWith("msg"))
                                 {
-                                    string message = Globals.TransaltionKeyValue[ex.Message].Replace(Constants.PARAM_SERVER, Login.TransferServerURL);
-                                    Globals.ShowError(Globals.TransaltionKeyValue["msgSendingFailed"] + " " + message);
+                                    string message = Globals.TranslationKeyValue[ex.Message].Replace(Constants.PARAM_SERVER, Login.TransferServerURL);
+                                    Globals.ShowError(Globals.TranslationKeyValue["msgSendingFailed"] + " " + message);
                                 }
                             }
                             finally
@@ -501,11 +501,11 @@ namespace TransferApplication.Forms
                 dgvFileList.Columns["FileName"].Visible = false;
                 dgvFileList.Columns["StatusId"].Visible = false;
                 dgvFileList.Columns["Id"].Visible = false;
-                dgvFileList.Columns["Status"].HeaderText = Globals.TransaltionKeyValue["headerStatus"].ToString();
-                dgvFileList.Columns["PatientId"].HeaderText = Globals.TransaltionKeyValue["headerFileName"].ToString();
-                dgvFileList.Columns["PatientName"].HeaderText = Globals.TransaltionKeyValue["headerPatientName"].ToString();
-                dgvFileList.Columns["DateOfBirth"].HeaderText = Globals.TransaltionKeyValue["headerDOB"].ToString();
-                dgvFileList.Columns["CreationDate"].HeaderText = Globals.TransaltionKeyValue["headerCreationDate"].ToString();
+                dgvFileList.Columns["Status"].HeaderText = Globals.TranslationKeyValue["headerStatus"].ToString();
+                dgvFileList.Columns["PatientId"].HeaderText = Globals.TranslationKeyValue["headerFileName"].ToString();
+                dgvFileList.Columns["PatientName"].HeaderText = Globals.TranslationKeyValue["headerPatientName"].ToString();
+                dgvFileList.Columns["DateOfBirth"].HeaderText = Globals.TranslationKeyValue["headerDOB"].ToString();
+                dgvFileList.Columns["CreationDate"].HeaderText = Globals.TranslationKeyValue["headerCreationDate"].ToString();
 
                 if (dtNotes.Rows.Count == 0)
                 {
@@ -547,7 +547,7 @@ namespace TransferApplication.Forms
 
         private void setConfiguration()
         {
-            ELMERAConfig = new ECGTools.ELMERA();
+            ELMERAConfig = new ELMERA();
             ELMERAConfig.ClinicalTrialSubject_M = new ClinicalTrialSubject_M();
             ELMERAConfig.Content_M = new Content_M();
             ELMERAConfig.Equipment_M = new Equipment_M();

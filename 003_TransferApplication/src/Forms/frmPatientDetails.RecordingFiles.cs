@@ -22,8 +22,8 @@ namespace TransferApplication.Forms
             {
                 ProcessedHolter processedHolter;
 
-                TransferApplication.Helpers.Holter holter = new TransferApplication.Helpers.Holter();
-                Globals.LoadingText = Globals.TransaltionKeyValue["msgReading"] + " " + Globals.HolterDirectory;
+                Holter holter = new Holter();
+                Globals.LoadingText = Globals.TranslationKeyValue["msgReading"] + " " + Globals.HolterDirectory;
                 processedHolter = holter.processHolterFiles(elmeraComposite, _justOneHour, _maybeOneOrMoreHours);
 
                 if (!processedHolter.IsProcessed)
@@ -38,7 +38,7 @@ namespace TransferApplication.Forms
                     else if (!String.IsNullOrEmpty(processedHolter.ErrorMessage) && processedHolter.ErrorMessage.StartsWith("NA_") && processedHolter.ErrorMessage.Split('_')[1] != null)
                         Globals.ShowError(processedHolter.ErrorMessage.Split('_')[1].ToString());
                     else
-                        Globals.ShowError(Globals.TransaltionKeyValue["msgContactAdministrator"]);
+                        Globals.ShowError(Globals.TranslationKeyValue["msgContactAdministrator"]);
 
                     return false;
                 }
@@ -111,7 +111,7 @@ namespace TransferApplication.Forms
                         {
                             calc = 99;
                         }
-                        Globals.LoadingText = Globals.TransaltionKeyValue["msgGenerating"] + calc.ToString() + " % ";
+                        Globals.LoadingText = Globals.TranslationKeyValue["msgGenerating"] + calc.ToString() + " % ";
                     };
                     zip.Save(zipFileName);
                 }
@@ -187,7 +187,7 @@ namespace TransferApplication.Forms
             {
                 calc = 99;
             }
-            Globals.LoadingText = Globals.TransaltionKeyValue["msgSendLoading"] + " " + calc.ToString() + " %";
+            Globals.LoadingText = Globals.TranslationKeyValue["msgSendLoading"] + " " + calc.ToString() + " %";
         }
 
         private void m_oWorker_DoWork(object sender, DoWorkEventArgs e)
@@ -221,7 +221,7 @@ namespace TransferApplication.Forms
                    || rbtnMale.Checked || rbtnFeMale.Checked
                    || !(mtxtDob.Text.Trim().Equals("/  /") || mtxtDob.Text.Trim().Equals(".  .")) // Added the second msk should it get back to "." when clicked on.
                    || !txtIdNumber.Text.Trim().Equals(string.Empty)
-                   || !(richtxtComments.Text.Trim().Equals(string.Empty) || richtxtComments.Text.Trim().Equals(Globals.TransaltionKeyValue["msgCommentsNullText"]))
+                   || !(richtxtComments.Text.Trim().Equals(string.Empty) || richtxtComments.Text.Trim().Equals(Globals.TranslationKeyValue["msgCommentsNullText"]))
                    || (cmbProtocolName.Visible && !cmbProtocolName.Text.Trim().Equals("---")));
         }
 
@@ -262,7 +262,7 @@ namespace TransferApplication.Forms
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
-        private void SetErroMessage(string errormessage)
+        private void SetErrorMessage(string errormessage)
         {
             lblErrorMessage.Text = errormessage;
         }

@@ -128,7 +128,7 @@ namespace TransferApplication.Forms
         {
             if (dgvFileList.SelectedRows.Count > 0)
             {
-                DialogResult result = frmMessageBox.Show(Globals.TransaltionKeyValue["msgConfirmRemoveFiles"], Globals.TransaltionKeyValue["ttlNote"], frmMessageBox.enumMessageIcon.Question, frmMessageBox.enumMessageButton.YesNo, Globals.TransaltionKeyValue["btnMsgYes"], Globals.TransaltionKeyValue["btnMsgNo"]);
+                DialogResult result = frmMessageBox.Show(Globals.TranslationKeyValue["msgConfirmRemoveFiles"], Globals.TranslationKeyValue["ttlNote"], frmMessageBox.enumMessageIcon.Question, frmMessageBox.enumMessageButton.YesNo, Globals.TranslationKeyValue["btnMsgYes"], Globals.TranslationKeyValue["btnMsgNo"]);
                 if (result == DialogResult.Yes)
                 {
                     foreach (DataGridViewRow row in dgvFileList.SelectedRows)
@@ -144,13 +144,13 @@ namespace TransferApplication.Forms
                             ActivityLog.Insert("Remove files ", "File: " + row.Cells["FileName"].Value.ToString() + " removed failed.", true);
                         }
                     }
-                    frmMessageBox.Show(Globals.TransaltionKeyValue["msgRecordDeleteSuccess"]);
+                    frmMessageBox.Show(Globals.TranslationKeyValue["msgRecordDeleteSuccess"]);
                 }
                 bindGrid();
             }
             else
             {
-                Globals.ShowError(Globals.TransaltionKeyValue["msgSelectRemoveFiles"]);
+                Globals.ShowError(Globals.TranslationKeyValue["msgSelectRemoveFiles"]);
             }
             
         }

@@ -31,7 +31,7 @@ namespace TransferApplication.Forms
             Controls.AddRange(new Control[] { chkUseProxy, lblProxyHost, txtProxyHost, lblProxyPort, txtProxyPort, lblProxyUserName, txtProxyUserName, lblProxyPassword, txtProxyPassword, lblErrorMessage, btnTestConn, btnAccept });
             new FormControls().Translate(this);
             lblErrorMessage.Text = string.Empty;
-            Text = Globals.TransaltionKeyValue["ttlProxy"];
+            Text = Globals.TranslationKeyValue["ttlProxy"];
             chkUseProxy.Checked = ApplicationParameters.IsProxy;
             txtProxyHost.Text = ApplicationParameters.ProxyHost;
             txtProxyPort.Text = ApplicationParameters.ProxyPort;
@@ -51,7 +51,7 @@ namespace TransferApplication.Forms
             bool portWrong = chkUseProxy.Checked && !int.TryParse(txtProxyPort.Text, out port);
             if (hostMissing) FormControls.setErrorOnLabel(lblProxyHost); else FormControls.removeErrorOnLabel(lblProxyHost);
             if (portWrong) FormControls.setErrorOnLabel(lblProxyPort); else FormControls.removeErrorOnLabel(lblProxyPort);
-            lblErrorMessage.Text = hostMissing || portWrong ? Globals.TransaltionKeyValue["lblErrorMessage"] : string.Empty;
+            lblErrorMessage.Text = hostMissing || portWrong ? Globals.TranslationKeyValue["lblErrorMessage"] : string.Empty;
             return !(hostMissing || portWrong);
         }
 
@@ -65,12 +65,12 @@ namespace TransferApplication.Forms
                 if (Globals.Proxy != null && txtProxyUserName.Text != string.Empty && txtProxyPassword.Text != string.Empty)
                     Globals.Proxy.Credentials = new System.Net.NetworkCredential(txtProxyUserName.Text, txtProxyPassword.Text);
                 Globals.CheckForInternetConnection(Login.InstituteServerURL);
-                frmMessageBox.Show(Globals.TransaltionKeyValue["msgInternetConnection"].Replace(Constants.PARAM_SERVER, Login.InstituteServerURL), Globals.TransaltionKeyValue["ttlNote"]);
+                frmMessageBox.Show(Globals.TranslationKeyValue["msgInternetConnection"].Replace(Constants.PARAM_SERVER, Login.InstituteServerURL), Globals.TranslationKeyValue["ttlNote"]);
             }
             catch (Exception ex)
             {
                 string text;
-                Globals.ShowError((Globals.TransaltionKeyValue.TryGetValue(ex.Message, out text) ? text : ex.Message).Replace(Constants.PARAM_SERVER, Login.InstituteServerURL));
+                Globals.ShowError((Globals.TranslationKeyValue.TryGetValue(ex.Message, out text) ? text : ex.Message).Replace(Constants.PARAM_SERVER, Login.InstituteServerURL));
             }
             finally
             {
@@ -84,7 +84,7 @@ namespace TransferApplication.Forms
             ApplicationParameters.Transact(chkUseProxy.Checked.ToString(), ApplicationParameters.CleanUp.ToString(), txtProxyUserName.Text, txtProxyPort.Text,
                 txtProxyPassword.Text, txtProxyHost.Text, ApplicationParameters.CleanupInterval, ApplicationParameters.ECGDirectory, ApplicationParameters.Version_Update,
                 ApplicationParameters.DriveLetter, ApplicationParameters.ImportDirectory, ApplicationParameters.AutoUpdate.ToString());
-            frmMessageBox.Show(Globals.TransaltionKeyValue["msgDataSavedSuccess"]);
+            frmMessageBox.Show(Globals.TranslationKeyValue["msgDataSavedSuccess"]);
             Close();
         }
     }

@@ -58,8 +58,8 @@ namespace TransferApplication.Helpers
                 if (!String.IsNullOrEmpty(fileName))
                 {
                     PostToIxbedex client = new PostToIxbedex();
-                    string filePath = Globals.OutBoxDirectory + System.IO.Path.DirectorySeparatorChar + fileName;
-                    string sentFilePath = Globals.SentDirectory + System.IO.Path.DirectorySeparatorChar + fileName;
+                    string filePath = Globals.OutBoxDirectory + Path.DirectorySeparatorChar + fileName;
+                    string sentFilePath = Globals.SentDirectory + Path.DirectorySeparatorChar + fileName;
                     string postURl = Globals.FormatURL(Login.TransferServerURL) + "TELVIRIX_TRANSFER/TransferELMERA.do";
 
                     string response = string.Empty;

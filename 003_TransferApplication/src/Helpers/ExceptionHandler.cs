@@ -28,7 +28,7 @@ namespace TransferApplication.Helpers
                 {
                     try
                     {
-                        msg = Globals.TransaltionKeyValue[ex.Message];
+                        msg = Globals.TranslationKeyValue[ex.Message];
                     }
                     catch 
                     {
@@ -81,7 +81,7 @@ namespace TransferApplication.Helpers
                 {
                     try
                     {
-                        msg = Globals.TransaltionKeyValue[ex.Message];
+                        msg = Globals.TranslationKeyValue[ex.Message];
                     }
                     catch
                     {

@@ -52,13 +52,13 @@ namespace TransferApplication.Helpers
                                                 SqlNumber(getLanguage()) + " order by ComponentName ", "TransferAppSysDB.sqlite");
                 foreach (DataRow dr in dt.Rows)
                 {
-                    if (Globals.TransaltionKeyValue.ContainsKey(dr["ComponentName"].ToString()))
+                    if (Globals.TranslationKeyValue.ContainsKey(dr["ComponentName"].ToString()))
                     {
-                        Globals.TransaltionKeyValue[dr["ComponentName"].ToString()] = dr["ComponentText"].ToString();
+                        Globals.TranslationKeyValue[dr["ComponentName"].ToString()] = dr["ComponentText"].ToString();
                     }
                     else
                     {
-                        Globals.TransaltionKeyValue.Add(dr["ComponentName"].ToString(), dr["ComponentText"].ToString());
+                        Globals.TranslationKeyValue.Add(dr["ComponentName"].ToString(), dr["ComponentText"].ToString());
                     }
                 }
             }
@@ -86,9 +86,9 @@ namespace TransferApplication.Helpers
         }
         void setText(Control control)
         {
-            if (Globals.TransaltionKeyValue.ContainsKey(control.Name))
+            if (Globals.TranslationKeyValue.ContainsKey(control.Name))
             {
-                control.Text = Globals.TransaltionKeyValue[control.Name].ToString();
+                control.Text = Globals.TranslationKeyValue[control.Name].ToString();
             }
         }
 
@@ -100,15 +100,15 @@ namespace TransferApplication.Helpers
         {
             foreach (ToolStripMenuItem menu in menustrip.Items)
             {
-                if (Globals.TransaltionKeyValue.ContainsKey(menu.Name))
+                if (Globals.TranslationKeyValue.ContainsKey(menu.Name))
                 {
-                    menu.Text = Globals.TransaltionKeyValue[menu.Name].ToString();
+                    menu.Text = Globals.TranslationKeyValue[menu.Name].ToString();
                 }
                 foreach (ToolStripMenuItem submenu in menu.DropDownItems)
                 {
-                    if (Globals.TransaltionKeyValue.ContainsKey(submenu.Name))
+                    if (Globals.TranslationKeyValue.ContainsKey(submenu.Name))
                     {
-                        submenu.Text = Globals.TransaltionKeyValue[submenu.Name].ToString();
+                        submenu.Text = Globals.TranslationKeyValue[submenu.Name].ToString();
                     }
                 }
             }

@@ -18,7 +18,7 @@ namespace TransferApplication.Helpers
     {
         public static string LoadingText = string.Empty;
 
-        public static Dictionary<string, string> TransaltionKeyValue = new Dictionary<string, string>();
+        public static Dictionary<string, string> TranslationKeyValue = new Dictionary<string, string>();
 
         #region FormLoader
         public static CancellationTokenSource TokenSource;
@@ -72,7 +72,6 @@ namespace TransferApplication.Helpers
         {
             FarosFiles = new List<string>();
             ReplacePatchDownloader();
-            QueryManager _queryManager = new QueryManager();
             ValidatePopup = Constants.VALIDATENOTHING;
             IsCOPDIncluded = IsUseIV = false;
         }
@@ -95,12 +94,12 @@ namespace TransferApplication.Helpers
                 // or held open by another process, so the swap below is skipped and only logged
                 // rather than leaving the updater deleted while the new one cannot be moved in.
                 using (var fs = new FileStream(downloaderPath, FileMode.Open)) { }
-                if (System.IO.File.Exists(newFilePath))
+                if (File.Exists(newFilePath))
                 {
                     // Delete comes before Move because File.Move fails when the destination
                     // already exists.
-                    System.IO.File.Delete(downloaderPath);
-                    System.IO.File.Move(newFilePath, downloaderPath);
+                    File.Delete(downloaderPath);
+                    File.Move(newFilePath, downloaderPath);
                 }
             }
             catch (Exception ex)
@@ -111,16 +110,16 @@ namespace TransferApplication.Helpers
 
         public static void InvokeSSL()
         {
-            System.Net.ServicePointManager.Expect100Continue = true;
+            ServicePointManager.Expect100Continue = true;
             // Assigning replaces the process-wide protocol set with TLS 1.2 only.
-            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
         }
 
-        public static string GetProtocolNamebyProductVersion(string protcolName)
+        public static string GetProtocolNamebyProductVersion(string protocolName)
         {
             // Matching is case-insensitive; an unknown name, and PHYS_AND_24, give an empty
             // string. A null argument throws.
-            switch (protcolName.ToUpper())
+            switch (protocolName.ToUpper())
             {
                 case "PHYSICIAN":
                     return Constants.PROTOCOL_SRADOC;
@@ -159,12 +158,12 @@ namespace TransferApplication.Helpers
         {
             // Throws KeyNotFoundException if the translations have not been loaded with the
             // btnMsgOK key.
-            Forms.frmMessageBox.Show(message, string.Empty, Forms.frmMessageBox.enumMessageIcon.Error, Forms.frmMessageBox.enumMessageButton.OK, Globals.TransaltionKeyValue["btnMsgOK"]);
+            Forms.frmMessageBox.Show(message, string.Empty, Forms.frmMessageBox.enumMessageIcon.Error, Forms.frmMessageBox.enumMessageButton.OK, Globals.TranslationKeyValue["btnMsgOK"]);
         }
 
         public static void ShowError(string message, int height)
         {
-            Forms.frmMessageBox.Show(message, string.Empty, Forms.frmMessageBox.enumMessageIcon.Error, Forms.frmMessageBox.enumMessageButton.OK, Globals.TransaltionKeyValue["btnMsgOK"], string.Empty, string.Empty, height);
+            Forms.frmMessageBox.Show(message, string.Empty, Forms.frmMessageBox.enumMessageIcon.Error, Forms.frmMessageBox.enumMessageButton.OK, Globals.TranslationKeyValue["btnMsgOK"], string.Empty, string.Empty, height);
         }
 
         public static void CheckForInternetConnection(string url)
@@ -274,9 +273,9 @@ namespace TransferApplication.Helpers
                     file.Delete();
                 }
             }
-            catch (Exception errorr)
+            catch (Exception error)
             {
-                ExceptionHandler.logError(errorr);
+                ExceptionHandler.logError(error);
             }
         }
 
@@ -345,14 +344,14 @@ namespace TransferApplication.Helpers
             return value;
         }
 
-        public static System.Net.WebProxy GetProxy()
+        public static WebProxy GetProxy()
         {
             // Convert.ToInt32 throws on a non-numeric port; an empty host or port is not checked
             // here.
-            System.Net.WebProxy proxy = new System.Net.WebProxy(ApplicationParameters.ProxyHost, Convert.ToInt32(ApplicationParameters.ProxyPort));
+            WebProxy proxy = new WebProxy(ApplicationParameters.ProxyHost, Convert.ToInt32(ApplicationParameters.ProxyPort));
             // Credentials are set only when both user name and password are non-empty.
             if (ApplicationParameters.ProxyUserName != string.Empty && ApplicationParameters.ProxyPassword != string.Empty)
-                proxy.Credentials = new System.Net.NetworkCredential(ApplicationParameters.ProxyUserName, ApplicationParameters.ProxyPassword);
+                proxy.Credentials = new NetworkCredential(ApplicationParameters.ProxyUserName, ApplicationParameters.ProxyPassword);
             return proxy;          
         }
         public static WebProxy Proxy { get; set; }

@@ -408,10 +408,10 @@ namespace TransferApplication.Helpers
                 if (isHolterDirectory(ApplicationParameters.ImportDirectory)) directories++;
 
                 // Check whether there are no directories
-                if (directories == 0) throw new Exception(Globals.TransaltionKeyValue["msgInsertCard"]);
+                if (directories == 0) throw new Exception(Globals.TranslationKeyValue["msgInsertCard"]);
 
                 // Check whether there are multiple directories
-                if (directories > 1) throw new Exception(Globals.TransaltionKeyValue["msgMultipleCardLocn"]);
+                if (directories > 1) throw new Exception(Globals.TranslationKeyValue["msgMultipleCardLocn"]);
             }
         }
 
@@ -766,7 +766,7 @@ namespace TransferApplication.Helpers
                 // Check whether there is enough data for Holter processing
                 if (!isEnoughData(files[0].ToString(), 1024000))
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgNotEnoughData"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                     return _processedHolter;
                 }
 
@@ -777,7 +777,7 @@ namespace TransferApplication.Helpers
                 // holter filename is invalid
                 if (string.IsNullOrEmpty(destnFileName))
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgInvalidDestnFileName"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgInvalidDestnFileName"];
                     return _processedHolter;
                 }
 
@@ -890,7 +890,7 @@ namespace TransferApplication.Helpers
                 if (samplingRate == 0)
                 {
                     // Show a message box
-                    DialogResult result = frmMessageBox.Show(Globals.TransaltionKeyValue["headerSamplingRate"], Globals.TransaltionKeyValue["msgSamplingRate"], frmMessageBox.enumMessageIcon.Question, frmMessageBox.enumMessageButton.YesNoCancel, "100Hz", "125Hz", Globals.TransaltionKeyValue["btnMsgCancel"]);
+                    DialogResult result = frmMessageBox.Show(Globals.TranslationKeyValue["headerSamplingRate"], Globals.TranslationKeyValue["msgSamplingRate"], frmMessageBox.enumMessageIcon.Question, frmMessageBox.enumMessageButton.YesNoCancel, "100Hz", "125Hz", Globals.TranslationKeyValue["btnMsgCancel"]);
 
                     // On 'Yes' set to 100Hz
                     if (result == DialogResult.Yes)
@@ -1006,7 +1006,7 @@ namespace TransferApplication.Helpers
                 // Check whether there is enough data for Holter processing
                 if (!isEnoughData(files[0].ToString(), 204800))
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgNotEnoughData"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                     return _processedHolter;
                 }
 
@@ -1017,7 +1017,7 @@ namespace TransferApplication.Helpers
                 // Holter filename is invalid
                 if (string.IsNullOrEmpty(destnFileName))
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgInvalidDestnFileName"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgInvalidDestnFileName"];
                     return _processedHolter;
                 }
 
@@ -1094,7 +1094,7 @@ namespace TransferApplication.Helpers
                 // Check whether there is enough data for  Holter processing
                 if (!isEnoughData(files[0].ToString(), 204800))
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgNotEnoughData"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                     return _processedHolter;
                 }
 
@@ -1272,7 +1272,7 @@ namespace TransferApplication.Helpers
                 // Check whether there is enough data for Holter processing
                 if (!isEnoughData(files[0].ToString(), 204800))
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgNotEnoughData"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                     return _processedHolter;
                 }
 
@@ -1393,7 +1393,7 @@ namespace TransferApplication.Helpers
                 // Check whether it is Readonly, in that case message should be shown to user
                 if (ApplicationParameters.CleanUp && isFileReadOnly(inputFileName))
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgRemoveReadOnly"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgRemoveReadOnly"];
                     return _processedHolter;
                 }
 
@@ -1401,7 +1401,7 @@ namespace TransferApplication.Helpers
                 int minute = RecMMC.minutesUpToTwoHours(inputFileName, 150);
                 if (minute < minimumMinutes)
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgNotEnoughData"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                     return _processedHolter;
                 }
                 elmeraComposite.Series_M.Protocol_name = setProtocolName("", minute, elmeraComposite.Series_M.Protocol_name, true);
@@ -1508,7 +1508,7 @@ namespace TransferApplication.Helpers
                 // Check whether it is Readonly, in that case message should be shown to user
                 if (isFileReadOnly(parameFile))
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgRemoveReadOnly"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgRemoveReadOnly"];
                     return _processedHolter;
                 }
 
@@ -1618,14 +1618,14 @@ namespace TransferApplication.Helpers
                 // Check whether it is Readonly, in that case message should be shown to user
                 if (isFileReadOnly(parameFile))
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgRemoveReadOnly"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgRemoveReadOnly"];
                     return _processedHolter;
                 }
 
                 // Check whether there is any file
                 if (string.IsNullOrEmpty(inputFileName))
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgNotEnoughData"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                     return _processedHolter;
                 }
 
@@ -1665,7 +1665,7 @@ namespace TransferApplication.Helpers
                 int minute = RecMMC.minutesUpToTwoHours(inputFileName, samplingRate);
                 if (minute < minimumMinutes)
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgNotEnoughData"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
 
                     // Reset Recorder if import directory
                     if (isCardDirectory)
@@ -1898,7 +1898,7 @@ namespace TransferApplication.Helpers
                         // lines in place but writes no XML.
                         if (fileSize.Length < 204800)
                         {
-                            _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgNotEnoughData"];
+                            _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                             _processedHolter.IsProcessed = false;
                             return _processedHolter;
                         }
@@ -1957,7 +1957,7 @@ namespace TransferApplication.Helpers
                 // Check whether it is Readonly, in that case message should be shown to user
                 if (isFileReadOnly(recordFilePath))
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgRemoveReadOnly"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgRemoveReadOnly"];
                     return _processedHolter;
                 }
 
@@ -1977,7 +1977,7 @@ namespace TransferApplication.Helpers
                 // A recording must be ELMERA compliant and at least 10 minutes long.
                 if (!recTwinTrac.isSRAcompliant() || minute < minimumMinutes)
                 {
-                    _processedHolter.ErrorMessage = "NA_" + Globals.TransaltionKeyValue["msgNotEnoughData"];
+                    _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                     return _processedHolter;
                 }
 
@@ -2116,9 +2116,9 @@ namespace TransferApplication.Helpers
                 string convertDate = Utils.FormatDateTime(currentDateTime, Globals.ElmeraMemberInstance.DateFormat);
 
                 // Ask user to proceed or not
-                string message = Globals.TransaltionKeyValue["msgFileProcessed"].Replace("@DateTime", convertDate);
-                message = message + " " + Globals.TransaltionKeyValue["msgSureProceed"];
-                DialogResult result = frmMessageBox.Show(message, string.Empty, frmMessageBox.enumMessageIcon.Question, frmMessageBox.enumMessageButton.YesNo, Globals.TransaltionKeyValue["btnMsgYes"], Globals.TransaltionKeyValue["btnMsgNo"], string.Empty);
+                string message = Globals.TranslationKeyValue["msgFileProcessed"].Replace("@DateTime", convertDate);
+                message = message + " " + Globals.TranslationKeyValue["msgSureProceed"];
+                DialogResult result = frmMessageBox.Show(message, string.Empty, frmMessageBox.enumMessageIcon.Question, frmMessageBox.enumMessageButton.YesNo, Globals.TranslationKeyValue["btnMsgYes"], Globals.TranslationKeyValue["btnMsgNo"], string.Empty);
 
                 // Check whether to proceed or not
                 if (result == DialogResult.Yes)

@@ -27,14 +27,14 @@ namespace TransferApplication.Helpers
             if (mustIncludeName != null &&
                      !path.ToLower().Contains(mustIncludeName.ToLower())) return;
 
-            var fileSytem = new DirectoryInfo(path);
+            var directory = new DirectoryInfo(path);
             // Collecting and running finalizers releases handles still held by unreferenced
             // streams, so their files can be deleted.
             GC.Collect();          //garabage collection for file delete
             GC.WaitForPendingFinalizers();
             // Only top-level files last accessed cleanupInterval or more days ago are removed;
             // subfolders stay untouched.
-            foreach(var file in fileSytem.GetFiles())
+            foreach(var file in directory.GetFiles())
             {
                 if (file.LastAccessTime > DateTime.Now.AddDays(-cleanupInterval)) continue;
                 // Clearing attributes first lets read-only files be deleted, since FileInfo.Delete

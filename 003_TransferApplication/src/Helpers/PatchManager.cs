@@ -35,7 +35,7 @@ namespace TransferApplication.Helpers
                 if (Globals.ShouldNotifyPatch)
                 {
                     Globals.ShouldNotifyPatch = false;
-                    Forms.frmMessageBox.Show(Globals.TransaltionKeyValue["msgPatchAvailable"] + " " + build.Version, Globals.TransaltionKeyValue["ttlNote"]);
+                    Forms.frmMessageBox.Show(Globals.TranslationKeyValue["msgPatchAvailable"] + " " + build.Version, Globals.TranslationKeyValue["ttlNote"]);
                 }
             }
             catch (Exception ex)

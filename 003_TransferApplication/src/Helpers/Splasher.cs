@@ -15,7 +15,7 @@ namespace TransferApplication.Helpers {
       private static Thread MySplashThread = null;
       private static ManualResetEvent MySplashShown = new ManualResetEvent(false);
       private static void ShowThread(){
-          frmWaitWindow waitWindow= new frmWaitWindow(Globals.TransaltionKeyValue["msglSettingupApplication"],false);
+          frmWaitWindow waitWindow= new frmWaitWindow(Globals.TranslationKeyValue["msglSettingupApplication"],false);
           waitWindow.StartPosition = FormStartPosition.CenterScreen;
           waitWindow.Shown += (s, e) => MySplashShown.Set();
           MySplashForm = waitWindow;
