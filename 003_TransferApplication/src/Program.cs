@@ -77,7 +77,7 @@ namespace TransferApplication
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Splasher.Show();
             ApplicationDatabase.Create();
-            Globals.TransferAppDbPath = AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar + "TransferAppDB.sqlite";
+            Globals.TransferAppDbPath = AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar + Constants.TRANSFERAPP_DB;
             Splasher.Close();
             using (var settings = new frmApplicationParameters(true))
                 settings.ShowDialog();

@@ -215,8 +215,8 @@ namespace TransferApplication.Forms
 
         private bool ValidateForm()
         {
-            var noOferrors = 0;
-            // An empty number only marks the label here and does not add to noOferrors. It is
+            var numberOfErrors = 0;
+            // An empty number only marks the label here and does not add to numberOfErrors. It is
             // rejected by the length check below.
             if (txtInsuranceNumber.Text.Trim() == string.Empty)
             {
@@ -236,7 +236,7 @@ namespace TransferApplication.Forms
                     var panel = (MultiComboPanel)control;
                     if (!panel.validate())
                     {
-                        noOferrors++;
+                        numberOfErrors++;
                     }
                 }
 
@@ -245,7 +245,7 @@ namespace TransferApplication.Forms
                     var panel = (ComboPanel)control;
                     if (!panel.validate())
                     {
-                        noOferrors++;
+                        numberOfErrors++;
                     }
                 }
 
@@ -254,14 +254,14 @@ namespace TransferApplication.Forms
                     var panel = (BmiWidget)control;
                     if (!panel.validate())
                     {
-                        noOferrors++;
+                        numberOfErrors++;
                     }
                 }
             }
 
             // Panel and BMI errors are reported before the insurance number length. The length
             // message only appears once every panel validates.
-            if (noOferrors > 0)
+            if (numberOfErrors > 0)
             {
                 lblErrorMessage.Text = Globals.TranslationKeyValue["lblErrorMessage"];
                 return false;
@@ -276,8 +276,8 @@ namespace TransferApplication.Forms
             else
             {
                 FormControls.removeErrorOnLabel(lblInsuranceNumber);
-                // noOferrors is always 0 here, so this branch returns true.
-                return noOferrors == 0;
+                // numberOfErrors is always 0 here, so this branch returns true.
+                return numberOfErrors == 0;
             }
         }
 

@@ -34,7 +34,7 @@ namespace TransferApplication.Forms
 
         private void btnAccept_Click(object sender, EventArgs e)
         {
-            DataTable dt = new QueryManager().GetDataTablebyQuery(Constants.QUERY_ADMIN_PASSWORD_SELECT, "TransferAppSysDB.sqlite");
+            DataTable dt = new QueryManager().GetDataTablebyQuery(Constants.QUERY_ADMIN_PASSWORD_SELECT, Constants.TRANSFERAPP_DB_SYSTEM);
             if (txtPassword.Text == string.Empty || dt.Rows.Count == 0 || txtPassword.Text != dt.Rows[0]["Value"].ToString())
             {
                 lblErrorMessage.Text = Globals.TranslationKeyValue["msgInvalidPassword"];

@@ -28,35 +28,35 @@ namespace TransferApplication.Forms
                 if (File.Exists(_filePath))
                 {
                     XElement _xmlFile = XElement.Load(_filePath);
-                    string _xmlTformFileData = _xmlFile.ToString();
+                    string _xmlFileText = _xmlFile.ToString();
 
-                    dynamic _xmlFileData = new DynamicXml(_xmlTformFileData, true);
+                    dynamic _xmlFileData = new DynamicXml(_xmlFileText, true);
                     // Each field is read only when its tag appears in the raw text, so an absent
                     // field leaves the control's current text in place.
-                    if (_xmlTformFileData.Contains("<first_names>"))
+                    if (_xmlFileText.Contains("<first_names>"))
                     {
                         txtFirstName.Text = _xmlFileData.Patient_M.first_names.Value != null ? _xmlFileData.Patient_M.first_names.Value.ToString() : string.Empty;
 
                     }
 
-                    if (_xmlTformFileData.Contains("<last_name>"))
+                    if (_xmlFileText.Contains("<last_name>"))
                     {
                         txtLastName.Text = _xmlFileData.Patient_M.last_name.Value != null ? _xmlFileData.Patient_M.last_name.Value.ToString() : string.Empty;
 
                     }
 
-                    if (_xmlTformFileData.Contains("<patient_id>"))
+                    if (_xmlFileText.Contains("<patient_id>"))
                     {
                         txtIdNumber.Text = _xmlFileData.Patient_M.patient_id.Value != null ? _xmlFileData.Patient_M.patient_id.Value.ToString() : string.Empty;
 
                     }
 
-                    if (_xmlTformFileData.Contains("<patient_comments>"))
+                    if (_xmlFileText.Contains("<patient_comments>"))
                     {
                         richtxtComments.Text = _xmlFileData.Patient_M.patient_comments.Value != null ? _xmlFileData.Patient_M.patient_comments.Value.ToString() : string.Empty;
                     }
 
-                    if (_xmlTformFileData.Contains("<patients_sex>"))
+                    if (_xmlFileText.Contains("<patients_sex>"))
                     {
                         // Only "M" and "F" select a button; any other value clears both, and a
                         // missing value throws and is logged below.
@@ -68,7 +68,7 @@ namespace TransferApplication.Forms
 
                     }
 
-                    if (_xmlTformFileData.Contains("<patients_birth_date>"))
+                    if (_xmlFileText.Contains("<patients_birth_date>"))
                     {
                         var _dtdob = _xmlFileData.Patient_M.patients_birth_date.Value;
                         if (_dtdob != null && _dtdob != string.Empty)
@@ -85,14 +85,14 @@ namespace TransferApplication.Forms
                     // A new case history is created on every import, dropping any height or weight
                     // from an earlier one even when this file has neither.
                     Globals.CaseHistory = new ECGTools.CaseHistory();
-                    if (_xmlTformFileData.Contains("<patients_size>"))
+                    if (_xmlFileText.Contains("<patients_size>"))
                     {
                         // A non-numeric value throws, which skips the weight and the success log
                         // entry; a decimal weight is rounded to whole kilograms.
                         if (_xmlFileData.PatientStudy_M.patients_size.Value != null && _xmlFileData.PatientStudy_M.patients_size.Value != string.Empty)
                             Globals.CaseHistory.Height = Convert.ToDouble(_xmlFileData.PatientStudy_M.patients_size.Value, CultureInfo.InvariantCulture);
                     }
-                    if (_xmlTformFileData.Contains("<patients_weight>"))
+                    if (_xmlFileText.Contains("<patients_weight>"))
                     {
                         if (_xmlFileData.PatientStudy_M.patients_weight.Value != null && _xmlFileData.PatientStudy_M.patients_weight.Value != string.Empty)
                             Globals.CaseHistory.Weight = Convert.ToInt32(Convert.ToDouble(_xmlFileData.PatientStudy_M.patients_weight.Value, CultureInfo.InvariantCulture));

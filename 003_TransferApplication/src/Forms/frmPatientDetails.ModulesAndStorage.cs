@@ -140,7 +140,7 @@ namespace TransferApplication.Forms
                     if (!int.TryParse(Convert.ToString(cd.Code_value), out codeId))
                         continue;
 
-                    DataTable dt = _sqlManager.GetDataTablebyQuery("Select Id,Remarks from mGeneral where Id = " + codeId, "TransferAppSysDB.sqlite");
+                    DataTable dt = _sqlManager.GetDataTablebyQuery("Select Id,Remarks from mGeneral where Id = " + codeId, Constants.TRANSFERAPP_DB_SYSTEM);
                     if (dt == null || dt.Rows.Count == 0)
                         continue;
 
@@ -487,7 +487,7 @@ namespace TransferApplication.Forms
                 string filterQuery = Constants.QUERY_GRIDVIEW_STATUS_SELECT.Replace(Constants.PARAM_LANGUAGEID, Globals.ElmeraMemberInstance.Language);
                 string query = getquerywithFilterCriteria();
                 DataTable dtNotes = _sqlManager.GetDataTablebyQuery(query, Globals.TransferAppDbPath);
-                DataTable dtFilters = _sqlManager.GetDataTablebyQuery(filterQuery, "TransferAppSysDB.sqlite");
+                DataTable dtFilters = _sqlManager.GetDataTablebyQuery(filterQuery, Constants.TRANSFERAPP_DB_SYSTEM);
                 dtNotes = dtNotes.AsEnumerable().Join(dtFilters.AsEnumerable(), d1 => Convert.ToInt32(d1["StatusId"]),
                                                      d2 => Convert.ToInt32(d2["StatusId"]), (d1, d2) => new { d1, d2 })
                                                 .Where(d => d.d1["FileName"].ToString().Contains(Globals.ElmeraMemberInstance.SiteName))

@@ -212,7 +212,7 @@ namespace TransferApplication.Helpers
 
             // The path is the application's base directory. Reset uses Globals.TransferAppDbPath
             // instead, so both must name the same file for Reset to rebuild what Create made.
-            var dbLoginfilePath = location + Path.DirectorySeparatorChar + "TransferAppDB.sqlite"; 
+            var dbLoginfilePath = location + Path.DirectorySeparatorChar + Constants.TRANSFERAPP_DB; 
 
             //Delete file if exists
             if (File.Exists(dbLoginfilePath)) File.Delete(dbLoginfilePath);

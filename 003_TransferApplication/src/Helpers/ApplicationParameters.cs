@@ -127,9 +127,9 @@ namespace TransferApplication.Helpers
                         Directory.CreateDirectory(ImportDirectory);
                     // The temp path ends with a separator, unlike the other folders, so callers
                     // can append file names directly.
-                    Globals.TempDirectory = ECGDirectory + Path.DirectorySeparatorChar + "temp" + Path.DirectorySeparatorChar;
-                    Globals.OutBoxDirectory = ECGDirectory + Path.DirectorySeparatorChar + "outbox";
-                    Globals.SentDirectory = ECGDirectory + Path.DirectorySeparatorChar + "sent";
+                    Globals.TempDirectory = ECGDirectory + Path.DirectorySeparatorChar + Constants.FOLDER_TEMP + Path.DirectorySeparatorChar;
+                    Globals.OutBoxDirectory = ECGDirectory + Path.DirectorySeparatorChar + Constants.FOLDER_OUTBOX;
+                    Globals.SentDirectory = ECGDirectory + Path.DirectorySeparatorChar + Constants.FOLDER_SENT;
                     Globals.LicenseDirectory = ECGDirectory + Path.DirectorySeparatorChar + "licx";
                     if (!Directory.Exists(Globals.TempDirectory))
                         Directory.CreateDirectory(Globals.TempDirectory);

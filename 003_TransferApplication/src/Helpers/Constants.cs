@@ -52,7 +52,7 @@ namespace TransferApplication.Helpers
 
         #region Constant Values
         public static int VALIDATENOTHING = 0;
-        public static int VALIDATEHIEGHT_WEIGHT = 1;
+        public static int VALIDATEHEIGHT_WEIGHT = 1;
         public static int VALIDATEEVERYTHING = 2;
         public static int FILESTATUS_PENDING = 73;
         public static int FILESTATUS_SENT = 74;

@@ -60,13 +60,13 @@ namespace TransferApplication.Helpers
                     PostToIxbedex client = new PostToIxbedex();
                     string filePath = Globals.OutBoxDirectory + Path.DirectorySeparatorChar + fileName;
                     string sentFilePath = Globals.SentDirectory + Path.DirectorySeparatorChar + fileName;
-                    string postURl = Globals.FormatURL(Login.TransferServerURL) + "TELVIRIX_TRANSFER/TransferELMERA.do";
+                    string postUrl = Globals.FormatURL(Login.TransferServerURL) + "TELVIRIX_TRANSFER/TransferELMERA.do";
 
                     string response = string.Empty;
                     if (Globals.Proxy != null)
-                        response = client.Post(Globals.Proxy, postURl, fileName, filePath, cancelToken, Globals.ElmeraMemberInstance.ProductVersion);
+                        response = client.Post(Globals.Proxy, postUrl, fileName, filePath, cancelToken, Globals.ElmeraMemberInstance.ProductVersion);
                     else
-                        response = client.Post(postURl, fileName, filePath, cancelToken, Globals.ElmeraMemberInstance.ProductVersion);
+                        response = client.Post(postUrl, fileName, filePath, cancelToken, Globals.ElmeraMemberInstance.ProductVersion);
                     if (!String.IsNullOrEmpty(response) && response.ToUpper() == "SUCCESS\r\n"){
                         ActivityLog.Insert("Send files ", "File: " + fileName + " sent succesfully.", false);
                         string query = Constants.UPDATE_STATUS_QUERY_SENT.Replace("@Id", id);

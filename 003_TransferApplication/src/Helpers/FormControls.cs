@@ -29,7 +29,7 @@ namespace TransferApplication.Helpers
         {
             var culture = CultureInfo.CurrentUICulture;
             // Single quotes are doubled so the culture name stays inside the SQL literal.
-            var dt = new QueryManager().GetDataTablebyQuery("Select Id from zLanguage where Culture = '" + culture.TwoLetterISOLanguageName.Replace("'", "''") + "'", "TransferAppSysDB.sqlite");
+            var dt = new QueryManager().GetDataTablebyQuery("Select Id from zLanguage where Culture = '" + culture.TwoLetterISOLanguageName.Replace("'", "''") + "'", Constants.TRANSFERAPP_DB_SYSTEM);
             // Falls back to language Id "2" when the UI culture has no zLanguage row.
             if (dt.Rows.Count == 0) return "2";
             return dt.Rows[0][0].ToString();
@@ -46,10 +46,10 @@ namespace TransferApplication.Helpers
             {
                 var dm = new QueryManager();
                 var language = Globals.ElmeraMemberInstance == null ? getLanguage() : Globals.ElmeraMemberInstance.Language;
-                DataTable dt = dm.GetDataTablebyQuery("Select (Select ComponentName from mcomponents where Id =  ComponentId) as 'ComponentName',ComponentText from mcomponentsbylanguage where LanguageId =" + SqlNumber(language) + " order by ComponentName ", "TransferAppSysDB.sqlite");
+                DataTable dt = dm.GetDataTablebyQuery("Select (Select ComponentName from mcomponents where Id =  ComponentId) as 'ComponentName',ComponentText from mcomponentsbylanguage where LanguageId =" + SqlNumber(language) + " order by ComponentName ", Constants.TRANSFERAPP_DB_SYSTEM);
                 if (dt.Rows.Count == 0)
                     dt = dm.GetDataTablebyQuery("Select (Select ComponentName from mcomponents where Id =  ComponentId) as 'ComponentName',ComponentText from mcomponentsbylanguage where LanguageId =" +
-                                                SqlNumber(getLanguage()) + " order by ComponentName ", "TransferAppSysDB.sqlite");
+                                                SqlNumber(getLanguage()) + " order by ComponentName ", Constants.TRANSFERAPP_DB_SYSTEM);
                 foreach (DataRow dr in dt.Rows)
                 {
                     if (Globals.TranslationKeyValue.ContainsKey(dr["ComponentName"].ToString()))
@@ -125,7 +125,7 @@ namespace TransferApplication.Helpers
                 case "cmbGridViewFilter":
                     // This branch and the others that use ElmeraMemberInstance require it to be
                     // non-null.
-                    dt = qm.GetDataTablebyQuery("Select mgeneralId as Id,Text as Name from mgeneralbylanguage where mgeneralId in (Select Id from mgeneral  where MasterType = (Select Id from zAttribute where Type = 'MasterType' and Value = 'GridViewFilter')) and languageId = " + SqlNumber(Globals.ElmeraMemberInstance.Language), "TransferAppSysDB.sqlite");
+                    dt = qm.GetDataTablebyQuery("Select mgeneralId as Id,Text as Name from mgeneralbylanguage where mgeneralId in (Select Id from mgeneral  where MasterType = (Select Id from zAttribute where Type = 'MasterType' and Value = 'GridViewFilter')) and languageId = " + SqlNumber(Globals.ElmeraMemberInstance.Language), Constants.TRANSFERAPP_DB_SYSTEM);
                     combobox.ValueMember = "Id";
                     combobox.DisplayMember = "Name";
                     combobox.DataSource = dt;
@@ -133,7 +133,7 @@ namespace TransferApplication.Helpers
                     combobox.SelectedIndex = 0;
                     break;
                 case "cmbLanguage":
-                        dt = qm.GetDataTablebyQuery("Select Id,Language from zLanguage", "TransferAppSysDB.sqlite");
+                        dt = qm.GetDataTablebyQuery("Select Id,Language from zLanguage", Constants.TRANSFERAPP_DB_SYSTEM);
                     combobox.DataSource = dt;
                     combobox.ValueMember = "Id";
                     combobox.DisplayMember = "Language";
@@ -141,7 +141,7 @@ namespace TransferApplication.Helpers
                     combobox.SelectedValue = 1;
                     break;
                 case "cmbSpecialInstructions":
-                    dt = qm.GetDataTablebyQuery("Select mgeneralId as Id,Text as Name from mgeneralbylanguage where mgeneralId in (Select Id from mgeneral  where MasterType = (Select Id from zAttribute where Type = 'MasterType' and Value = 'SpecialInstructions')) and languageId = " + SqlNumber(Globals.ElmeraMemberInstance.Language), "TransferAppSysDB.sqlite");
+                    dt = qm.GetDataTablebyQuery("Select mgeneralId as Id,Text as Name from mgeneralbylanguage where mgeneralId in (Select Id from mgeneral  where MasterType = (Select Id from zAttribute where Type = 'MasterType' and Value = 'SpecialInstructions')) and languageId = " + SqlNumber(Globals.ElmeraMemberInstance.Language), Constants.TRANSFERAPP_DB_SYSTEM);
                     combobox.DataSource = dt;
                     combobox.ValueMember = "Id";
                     combobox.DisplayMember = "Name";
@@ -165,14 +165,14 @@ namespace TransferApplication.Helpers
                         {
                             continue; //ignore restricted folders
                         }
-                        DirectoryInfo critDir = new DirectoryInfo(folderPath);
-                        if (critDir == null)
+                        DirectoryInfo rootDirectory = new DirectoryInfo(folderPath);
+                        if (rootDirectory == null)
                         {
                             continue;
                         }
-                        FileInfo[] files = critDir.GetFiles("*.*").Where(s => !s.Attributes.HasFlag(FileAttributes.Hidden)).ToArray();
+                        FileInfo[] files = rootDirectory.GetFiles("*.*").Where(s => !s.Attributes.HasFlag(FileAttributes.Hidden)).ToArray();
 
-                        DirectoryInfo[] dirs = critDir.GetDirectories("*.*").Where(s => !s.Attributes.HasFlag(FileAttributes.Hidden)).ToArray();
+                        DirectoryInfo[] dirs = rootDirectory.GetDirectories("*.*").Where(s => !s.Attributes.HasFlag(FileAttributes.Hidden)).ToArray();
 
                         // A drive is kept only if its root has 1 to 15 visible files and at most 5
                         // visible folders. For example, 3 files and 6 folders means the drive is
@@ -300,7 +300,7 @@ namespace TransferApplication.Helpers
     public void FillBuildParametersDictionary()
     {
         var dm = new QueryManager();
-        var dt = dm.GetDataTablebyQuery("Select * from mParameters where IsActive = 1", "TransferAppSysDB.sqlite");
+        var dt = dm.GetDataTablebyQuery("Select * from mParameters where IsActive = 1", Constants.TRANSFERAPP_DB_SYSTEM);
         foreach (DataRow dr in dt.Rows)
         {
             if (Globals.BuildParameters.ContainsKey(dr["Name"].ToString()))
@@ -320,7 +320,7 @@ namespace TransferApplication.Helpers
         // written.
         Globals.LatestVersion = Convert.ToInt32(version);
         var dm = new QueryManager();
-        dm.ExecuteQuery("Update mParameters set Value ='" + version + "' where Id = 2", "TransferAppSysDB.sqlite");
+        dm.ExecuteQuery("Update mParameters set Value ='" + version + "' where Id = 2", Constants.TRANSFERAPP_DB_SYSTEM);
 
     }
 }

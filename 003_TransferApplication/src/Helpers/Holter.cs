@@ -471,7 +471,7 @@ namespace TransferApplication.Helpers
                 searchQuery = searchQuery.Replace(Constants.PARAM_HOLTER_READFROM, _readFrom);
 
                 // Get the resulted datatable
-                DataTable resultDt = queryManager.GetDataTablebyQuery(searchQuery, "TransferAppSysDB.sqlite");
+                DataTable resultDt = queryManager.GetDataTablebyQuery(searchQuery, Constants.TRANSFERAPP_DB_SYSTEM);
 
                 // Check whether to add holter list
                 if (computeList)
@@ -518,7 +518,7 @@ namespace TransferApplication.Helpers
                 searchQuery = searchQuery.Replace(Constants.PARAM_HOLTER_READFROM, _readFrom);
 
                 // Get the resulted datatable
-                DataTable resultDt = queryManager.GetDataTablebyQuery(searchQuery, "TransferAppSysDB.sqlite");
+                DataTable resultDt = queryManager.GetDataTablebyQuery(searchQuery, Constants.TRANSFERAPP_DB_SYSTEM);
 
                 // Check whether to add holter list
                 if (computeList)
