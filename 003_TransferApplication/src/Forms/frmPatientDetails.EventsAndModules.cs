@@ -269,7 +269,7 @@ namespace TransferApplication.Forms
                 // An empty box gets the translated placeholder in grey. Other code compares the
                 // text to this same placeholder to treat it as no comment.
                 richtxtComments.Text = Globals.TranslationKeyValue["msgCommentsNullText"];
-                richtxtComments.ForeColor = System.Drawing.SystemColors.GrayText;
+                richtxtComments.ForeColor = SystemColors.GrayText;
             }
         }
 
@@ -281,7 +281,7 @@ namespace TransferApplication.Forms
             if (richtxtComments.Text == Globals.TranslationKeyValue["msgCommentsNullText"])
             {
                 richtxtComments.Text = string.Empty;
-                richtxtComments.ForeColor = System.Drawing.SystemColors.WindowText;
+                richtxtComments.ForeColor = SystemColors.WindowText;
             }
         }
 
@@ -313,7 +313,7 @@ namespace TransferApplication.Forms
             // An empty mask is not an error; only a partly or fully typed date is checked.
             if (String.IsNullOrEmpty(dobValue.Trim()))
                 return;
-            DateTime enteredDob = TransferHelper.Utils.ValidateDateTime(mtxtDob.Text, Globals.ElmeraMemberInstance.DateFormat);
+            DateTime enteredDob = Utils.ValidateDateTime(mtxtDob.Text, Globals.ElmeraMemberInstance.DateFormat);
             TimeSpan tsDob = DateTime.Now - enteredDob;
             // ValidateDateTime returns DateTime.MinValue when the text does not parse, and that
             // value is treated as invalid.
@@ -343,14 +343,14 @@ namespace TransferApplication.Forms
         }
 
         //Form drag method
-        private void pnlHeader_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void pnlHeader_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
                 frmPatientDetails.ReleaseCapture();
-                // The left press is forwarded as a non-client press with 0x2, the title-bar hit
+                // The left press is forwarded as a non-client press with HT_CAPTION, the title-bar hit
                 // code, so Windows moves the borderless form while the mouse is held.
-                frmPatientDetails.SendMessage(this.Handle, frmPatientDetails.WM_NCLBUTTONDOWN, 0x2, 0);
+                frmPatientDetails.SendMessage(this.Handle, frmPatientDetails.WM_NCLBUTTONDOWN, WindowDrag.HT_CAPTION, 0);
             }
         }
 
@@ -625,26 +625,25 @@ namespace TransferApplication.Forms
         // Method to set all the Composite datas - Which is passed to ELMERAConfig.setComposite (waveform data is added separately excluding here)
         public ELMERA setELMERAComposite()
         {
-            var _elmeraConfig = ELMERAConfig;
             // A new UID generator and a new XML dictionary are created for each build, before the
             // module setters that use the generator.
             UIDGenerator = new UIDGenerator();
             _xmlData = new Dictionary<string, string>();
             try
             {
-                _elmeraConfig.Patient_M = setPatientModuleData();
-                _elmeraConfig.ClinicalTrialSubject_M = setClinicalTrialSubjectData();
-                _elmeraConfig.Medical_M = setMedicalModule();
-                _elmeraConfig.Study_M = setStudyModuleData();
-                _elmeraConfig.PatientStudy_M = setPatientStudyData();
+                ELMERAConfig.Patient_M = setPatientModuleData();
+                ELMERAConfig.ClinicalTrialSubject_M = setClinicalTrialSubjectData();
+                ELMERAConfig.Medical_M = setMedicalModule();
+                ELMERAConfig.Study_M = setStudyModuleData();
+                ELMERAConfig.PatientStudy_M = setPatientStudyData();
                 // Patient age is set after PatientStudy_M is built and overwrites whatever that
                 // setter put in Patients_age.
-                _elmeraConfig.PatientStudy_M.Patients_age = Utils.CalculateAge(dtDobValue).ToString();
-                _elmeraConfig.Series_M = setSeriesModuleData();
-                _elmeraConfig.Equipment_M = setequipmentModuleData();
-                _elmeraConfig.InstitutionAddress_M = setInstituteAddressData();
-                _elmeraConfig.Content_M = setContentModuleData();
-                _elmeraConfig.Waveform_M = setWaveFormModuleData();
+                ELMERAConfig.PatientStudy_M.Patients_age = Utils.CalculateAge(dtDobValue).ToString();
+                ELMERAConfig.Series_M = setSeriesModuleData();
+                ELMERAConfig.Equipment_M = setequipmentModuleData();
+                ELMERAConfig.InstitutionAddress_M = setInstituteAddressData();
+                ELMERAConfig.Content_M = setContentModuleData();
+                ELMERAConfig.Waveform_M = setWaveFormModuleData();
             }
             catch (Exception errObj)
             {
@@ -652,7 +651,7 @@ namespace TransferApplication.Forms
                 // the modules set so far, so callers get no error signal.
                 ExceptionHandler.logError(errObj);
             }
-            return _elmeraConfig;
+            return ELMERAConfig;
         }
 
         // This method will set empty waveform details
@@ -808,19 +807,19 @@ namespace TransferApplication.Forms
                 // gives "GALDARO" or "BesV" (exact case), then the full text is compared without
                 // case to the doc protocol and "elmera24". Only when none of these match is the
                 // member's version used.
-                if (cmbProtocolName.Visible && cmbProtocolName.Text.ToString().Split('/').Length > 1 && cmbProtocolName.Text.ToString().Split('/')[1].Equals("GALDARO"))
+                if (cmbProtocolName.Visible && cmbProtocolName.Text.Split('/').Length > 1 && cmbProtocolName.Text.Split('/')[1].Equals("GALDARO"))
                 {
                     series_M.Protocol_name = "elmera_galdaro_iv";
                 }
-                else if (cmbProtocolName.Visible && cmbProtocolName.Text.ToString().Split('/').Length > 1 && cmbProtocolName.Text.ToString().Split('/')[1].Equals("BesV"))
+                else if (cmbProtocolName.Visible && cmbProtocolName.Text.Split('/').Length > 1 && cmbProtocolName.Text.Split('/')[1].Equals("BesV"))
                 {
                     series_M.Protocol_name = "elmera_galdaro_besv";
                 }
-                else if (cmbProtocolName.Visible && cmbProtocolName.Text.ToString().ToLower().Equals(Constants.PROTOCOL_SRADOC.ToLower()))
+                else if (cmbProtocolName.Visible && cmbProtocolName.Text.ToLower().Equals(Constants.PROTOCOL_SRADOC.ToLower()))
                 {
                     series_M.Protocol_name = Constants.ELMERA_DOC;
                 }
-                else if (cmbProtocolName.Visible && cmbProtocolName.Text.ToString().ToLower() == "elmera24")
+                else if (cmbProtocolName.Visible && cmbProtocolName.Text.ToLower() == "elmera24")
                 {
                     series_M.Protocol_name = Constants.ELMERA_24;
                 }

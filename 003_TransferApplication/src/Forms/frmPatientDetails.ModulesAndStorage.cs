@@ -21,43 +21,43 @@ namespace TransferApplication.Forms
     {
         public InstitutionAddress_M setInstituteAddressData()
         {
-            InstitutionAddress_M ontituteAddressdata = new InstitutionAddress_M();
+            InstitutionAddress_M instituteAddressData = new InstitutionAddress_M();
             #region "InstituteAddress_M"
             try
             {
-                ontituteAddressdata.Apx_id = Globals.ElmeraMemberInstance.ApxID;
-                ontituteAddressdata.CcEmail = string.Empty;
-                ontituteAddressdata.City = Globals.ElmeraMemberInstance.City;
-                ontituteAddressdata.Country = Globals.ElmeraMemberInstance.Country;
-                ontituteAddressdata.Email = string.Empty;
-                ontituteAddressdata.External_id = Globals.ElmeraMemberInstance.ExternalID;
-                ontituteAddressdata.Fax = string.Empty;
-                ontituteAddressdata.Kkh_id = Globals.ElmeraMemberInstance.KKHID;
+                instituteAddressData.Apx_id = Globals.ElmeraMemberInstance.ApxID;
+                instituteAddressData.CcEmail = string.Empty;
+                instituteAddressData.City = Globals.ElmeraMemberInstance.City;
+                instituteAddressData.Country = Globals.ElmeraMemberInstance.Country;
+                instituteAddressData.Email = string.Empty;
+                instituteAddressData.External_id = Globals.ElmeraMemberInstance.ExternalID;
+                instituteAddressData.Fax = string.Empty;
+                instituteAddressData.Kkh_id = Globals.ElmeraMemberInstance.KKHID;
                 if (Globals.ElmeraMemberInstance.Language == Constants.LANG_ENGLISH)
-                    ontituteAddressdata.Language = "en";
+                    instituteAddressData.Language = "en";
                 else if (Globals.ElmeraMemberInstance.Language == Constants.LANG_ITALY)
-                    ontituteAddressdata.Language = "it";
+                    instituteAddressData.Language = "it";
                 else if (Globals.ElmeraMemberInstance.Language == Constants.LANG_SPANISH)
-                    ontituteAddressdata.Language = "es";
+                    instituteAddressData.Language = "es";
                 else
-                    ontituteAddressdata.Language = "de";
+                    instituteAddressData.Language = "de";
 
-                ontituteAddressdata.Lkknb_id = Globals.ElmeraMemberInstance.LKKNBID;
-                ontituteAddressdata.Mobile_phone = string.Empty;
-                ontituteAddressdata.Phone = string.Empty;
-                ontituteAddressdata.Postal_code = Globals.ElmeraMemberInstance.Postal;
-                ontituteAddressdata.Region = string.Empty;
-                ontituteAddressdata.Reply = string.Empty;
-                ontituteAddressdata.Street = Globals.ElmeraMemberInstance.Street;
-                ontituteAddressdata.Web_url = string.Empty;
-                ontituteAddressdata.TimezoneId = DateTimeZoneProviders.Tzdb.GetSystemDefault().ToString();
+                instituteAddressData.Lkknb_id = Globals.ElmeraMemberInstance.LKKNBID;
+                instituteAddressData.Mobile_phone = string.Empty;
+                instituteAddressData.Phone = string.Empty;
+                instituteAddressData.Postal_code = Globals.ElmeraMemberInstance.Postal;
+                instituteAddressData.Region = string.Empty;
+                instituteAddressData.Reply = string.Empty;
+                instituteAddressData.Street = Globals.ElmeraMemberInstance.Street;
+                instituteAddressData.Web_url = string.Empty;
+                instituteAddressData.TimezoneId = DateTimeZoneProviders.Tzdb.GetSystemDefault().ToString();
             }
             catch (Exception ex)
             {
                 ExceptionHandler.logError(ex);
             }
             #endregion "InstituteAddress_M"
-            return ontituteAddressdata;
+            return instituteAddressData;
         }
 
         private string computeRecordingDateTime()
@@ -335,7 +335,7 @@ namespace TransferApplication.Forms
                                 _isAwait = false;
                                 m_oWorker.RunWorkerAsync(); 
 
-                                var sendTask = Helpers.ELMERAModules.SendFiles(_recId.ToString(), _destfileName + Constants.FILE_EXTENSION_APX, ct);
+                                var sendTask = ELMERAModules.SendFiles(_recId.ToString(), _destfileName + Constants.FILE_EXTENSION_APX, ct);
                                 sendTask.Wait();
 
                                 _isAwait = true;
@@ -501,11 +501,11 @@ namespace TransferApplication.Forms
                 dgvFileList.Columns["FileName"].Visible = false;
                 dgvFileList.Columns["StatusId"].Visible = false;
                 dgvFileList.Columns["Id"].Visible = false;
-                dgvFileList.Columns["Status"].HeaderText = Globals.TranslationKeyValue["headerStatus"].ToString();
-                dgvFileList.Columns["PatientId"].HeaderText = Globals.TranslationKeyValue["headerFileName"].ToString();
-                dgvFileList.Columns["PatientName"].HeaderText = Globals.TranslationKeyValue["headerPatientName"].ToString();
-                dgvFileList.Columns["DateOfBirth"].HeaderText = Globals.TranslationKeyValue["headerDOB"].ToString();
-                dgvFileList.Columns["CreationDate"].HeaderText = Globals.TranslationKeyValue["headerCreationDate"].ToString();
+                dgvFileList.Columns["Status"].HeaderText = Globals.TranslationKeyValue["headerStatus"];
+                dgvFileList.Columns["PatientId"].HeaderText = Globals.TranslationKeyValue["headerFileName"];
+                dgvFileList.Columns["PatientName"].HeaderText = Globals.TranslationKeyValue["headerPatientName"];
+                dgvFileList.Columns["DateOfBirth"].HeaderText = Globals.TranslationKeyValue["headerDOB"];
+                dgvFileList.Columns["CreationDate"].HeaderText = Globals.TranslationKeyValue["headerCreationDate"];
 
                 if (dtNotes.Rows.Count == 0)
                 {

@@ -36,7 +36,7 @@ namespace TransferApplication.Forms
                     if (processedHolter.ErrorMessage != null && processedHolter.ErrorMessage.StartsWith("NA_File"))
                         return false;
                     else if (!String.IsNullOrEmpty(processedHolter.ErrorMessage) && processedHolter.ErrorMessage.StartsWith("NA_") && processedHolter.ErrorMessage.Split('_')[1] != null)
-                        Globals.ShowError(processedHolter.ErrorMessage.Split('_')[1].ToString());
+                        Globals.ShowError(processedHolter.ErrorMessage.Split('_')[1]);
                     else
                         Globals.ShowError(Globals.TranslationKeyValue["msgContactAdministrator"]);
 
@@ -62,16 +62,16 @@ namespace TransferApplication.Forms
                 {
                     // The archive is saved as .zip and renamed to .apx only after Save returns, so
                     // a failed save never leaves an .apx file in the outbox.
-                    File.Move(outboxPath + Path.DirectorySeparatorChar + _destfileName + ".zip", outboxPath + Path.DirectorySeparatorChar + _destfileName + ".apx");
+                    File.Move(outboxPath + Path.DirectorySeparatorChar + _destfileName + ".zip", outboxPath + Path.DirectorySeparatorChar + _destfileName + Constants.FILE_EXTENSION_APX);
                     // Values are spliced into the SQL text, so single quotes are doubled: a'b
                     // becomes a''b. A null signature is stored as an empty string.
-                    string query = Constants.UPDATEFILENAME_QUERY.Replace("@FileName", _destfileName.Replace("'", "''") + ".apx")
+                    string query = Constants.UPDATEFILENAME_QUERY.Replace("@FileName", _destfileName.Replace("'", "''") + Constants.FILE_EXTENSION_APX)
                                                                  .Replace("@Id", recId.ToString())
                                                                  .Replace("@Signature", (processedHolter.Signature ?? string.Empty).Replace("'", "''"));
                     QueryManager sqlManager = new QueryManager();
                     sqlManager.ExecuteQuery(query, Globals.TransferAppDbPath);
                     _holterProcessed = true;
-                    ActivityLog.Insert("File saved", "File: " + _destfileName + ".apx saved succesfully", false);
+                    ActivityLog.Insert("File saved", "File: " + _destfileName + Constants.FILE_EXTENSION_APX + " saved succesfully", false);
                 }
 
                 // This is reached whether or not zipping succeeded; _holterProcessed tells the two
@@ -106,7 +106,7 @@ namespace TransferApplication.Forms
                         // For example, 512 of 2048 bytes gives 25. Out-of-range results, such as
                         // those from a zero total, show as 99, so 100 % never appears while
                         // saving.
-                        int calc = (int)((1.0 / (double)args.TotalBytesToTransfer) * args.BytesTransferred * 100);
+                        int calc = (int)((1.0 / args.TotalBytesToTransfer) * args.BytesTransferred * 100);
                         if (calc < 0 || calc > 99)
                         {
                             calc = 99;
@@ -228,21 +228,19 @@ namespace TransferApplication.Forms
         #endregion
         private void dgvFileList_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            var columnIndex = e.ColumnIndex;
-            var rowIndex = e.RowIndex;
             if (e.ColumnIndex == -1)
             {
-                int scrapCount = 0;
+                int sentCount = 0;
                 foreach (DataGridViewRow row in dgvFileList.SelectedRows)
                 {
                     if (Convert.ToInt32(row.Cells["StatusId"].Value) == Constants.FILESTATUS_SENT)
                     {
-                        scrapCount++;
+                        sentCount++;
                     }
                 }
                 // A row-header click enables sending unless every selected row is already sent.
                 // With 3 selected and 3 sent, or none selected, the button is disabled.
-                btnSendFiles.Enabled = ((dgvFileList.SelectedRows.Count == scrapCount) ? false : true);
+                btnSendFiles.Enabled = ((dgvFileList.SelectedRows.Count == sentCount) ? false : true);
             }
             else
             {

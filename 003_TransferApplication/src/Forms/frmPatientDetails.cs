@@ -160,7 +160,7 @@ namespace TransferApplication.Forms
 
             string[] filePaths = Directory.GetFiles(Globals.HolterDirectory);
             string[] manufacturerMdl = HwUtils.getManufacturerModel(filePaths);
-            string device = manufacturerMdl[0].ToString().ToLower();
+            string device = manufacturerMdl[0].ToLower();
             string filename = string.Empty;
             switch (device)
             {
