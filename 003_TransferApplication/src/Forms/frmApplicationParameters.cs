@@ -92,12 +92,12 @@ namespace TransferApplication.Forms
 
         private bool ValidateForm()
         {
-            int control = 0;
+            int invalidFields = 0;
 
             if (string.IsNullOrEmpty(txtEcgDirectory.Text))
             {
                 FormControls.setErrorOnLabel(lblECGDirectory);
-                control++;
+                invalidFields++;
             }
             else
                 FormControls.removeErrorOnLabel(lblECGDirectory);
@@ -105,12 +105,12 @@ namespace TransferApplication.Forms
             if (string.IsNullOrEmpty(txtImportDirectory.Text))
             {
                 FormControls.setErrorOnLabel(lblImportDirectory);
-                control++;
+                invalidFields++;
             }
             else
                 FormControls.removeErrorOnLabel(lblImportDirectory);
 
-            return control == 0;
+            return invalidFields == 0;
         }
 
 
@@ -121,7 +121,6 @@ namespace TransferApplication.Forms
                 if (ValidateForm())
                 {
                     lblErrorMessage.Visible = false;
-                    string output = string.Empty;
                     using (Bitmap bmp = ShowBackdrop())
                     using (Panel p = new Panel())
                     {
@@ -237,14 +236,14 @@ namespace TransferApplication.Forms
             // The program's folder, where ApplicationDatabase.Create and Globals.IsFirstTimeSetup
             // look.
             string programDirectory = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            string setupDbPath = $"{programDirectory}{Path.DirectorySeparatorChar}TransferAppDB.sqlite";
+            string setupDbPath = $"{programDirectory}{Path.DirectorySeparatorChar}{Constants.TRANSFERAPP_DB}";
             string sourceDbPath = File.Exists(setupDbPath) ? setupDbPath : Globals.TransferAppDbPath;
-            Globals.TransferAppDbPath = $"{directory}{Path.DirectorySeparatorChar}db{Path.DirectorySeparatorChar}TransferAppDB.sqlite";
+            Globals.TransferAppDbPath = $"{directory}{Path.DirectorySeparatorChar}{Constants.FOLDER_DB}{Path.DirectorySeparatorChar}{Constants.TRANSFERAPP_DB}";
             if (string.IsNullOrEmpty(_oldDirectory) && File.Exists(sourceDbPath) && Path.GetFullPath(sourceDbPath) != Path.GetFullPath(Globals.TransferAppDbPath))
             {
                 if (File.Exists(Globals.TransferAppDbPath)) File.Delete(Globals.TransferAppDbPath);
                 File.Move(sourceDbPath, Globals.TransferAppDbPath);
-                File.WriteAllText($"{programDirectory}{Path.DirectorySeparatorChar}SYSDB.dll", Globals.TransferAppDbPath);
+                File.WriteAllText($"{programDirectory}{Path.DirectorySeparatorChar}{Constants.FILE_DB_PATH}", Globals.TransferAppDbPath);
             }
 
             //Grant all users access to the ECG directory

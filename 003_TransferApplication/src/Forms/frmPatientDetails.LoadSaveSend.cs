@@ -61,7 +61,7 @@ namespace TransferApplication.Forms
             }
             mtxtDob.Mask = Globals.ElmeraMemberInstance.MaskingDateFormat;
             richtxtComments_Leave(richtxtComments, EventArgs.Empty);
-            btnImport.Visible = formControls.SetImportbuttonVisibilty();
+            btnImport.Visible = formControls.SetImportButtonVisibility();
             Globals.CaseHistory = null;
             setConfiguration();
             formControls.FillCombobox(cmbGridViewFilter);

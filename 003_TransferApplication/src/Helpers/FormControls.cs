@@ -88,7 +88,7 @@ namespace TransferApplication.Helpers
         {
             if (Globals.TranslationKeyValue.ContainsKey(control.Name))
             {
-                control.Text = Globals.TranslationKeyValue[control.Name].ToString();
+                control.Text = Globals.TranslationKeyValue[control.Name];
             }
         }
 
@@ -102,13 +102,13 @@ namespace TransferApplication.Helpers
             {
                 if (Globals.TranslationKeyValue.ContainsKey(menu.Name))
                 {
-                    menu.Text = Globals.TranslationKeyValue[menu.Name].ToString();
+                    menu.Text = Globals.TranslationKeyValue[menu.Name];
                 }
                 foreach (ToolStripMenuItem submenu in menu.DropDownItems)
                 {
                     if (Globals.TranslationKeyValue.ContainsKey(submenu.Name))
                     {
-                        submenu.Text = Globals.TranslationKeyValue[submenu.Name].ToString();
+                        submenu.Text = Globals.TranslationKeyValue[submenu.Name];
                     }
                 }
             }
@@ -227,7 +227,7 @@ namespace TransferApplication.Helpers
             {
                 DirectoryInfo dirInfo = new DirectoryInfo(folderPath);
                 dirInfo.GetFiles("*.*").Where(s => !s.Attributes.HasFlag(FileAttributes.Hidden)).ToArray();
-                DirectorySecurity directorySecurity = Directory.GetAccessControl(folderPath);
+                Directory.GetAccessControl(folderPath);
 
                 return true;
 
@@ -270,7 +270,6 @@ namespace TransferApplication.Helpers
                     case "RichTextBox":
                         return ((RichTextBox)control).Text != null ? ((RichTextBox)control).Text : "";
                     case "DateTimePicker":
-                        var dateTimePicker = ((DateTimePicker)control).Value;
                         return "";
                     case "MaskedTextBox":
                         return ((MaskedTextBox)control).Text != null ? ((MaskedTextBox)control).Text : "";
@@ -287,7 +286,7 @@ namespace TransferApplication.Helpers
         }
     }
 
-    public bool SetImportbuttonVisibilty()
+    public bool SetImportButtonVisibility()
     {
         // True only if the import XML exists directly in ImportDirectory.
         return File.Exists(ApplicationParameters.ImportDirectory + Path.DirectorySeparatorChar + Constants.ELMERA_IMPORT_XML);
