@@ -56,7 +56,7 @@ namespace TransferApplication.Helpers
             }
         }
 
-        public static System.Data.DataTable Retrieve()
+        public static DataTable Retrieve()
         {
             var qm = new QueryManager();
             var dt = new DataTable();

@@ -179,7 +179,7 @@ namespace TransferApplication.Helpers
         /// newly created file. Run against an existing table, it fails. Id is an INTEGER PRIMARY
         /// KEY, which makes it the rowid, so it is assigned automatically when an insert omits it.
         /// </summary>
-        static string tAarchiveActivityLog =@"CREATE TABLE 'tArchiveActivityLog' (
+        static string tArchiveActivityLog =@"CREATE TABLE 'tArchiveActivityLog' (
 	                                                    'Id'	INTEGER NOT NULL,
 	                                                    'ActivityLogId'	INTEGER NOT NULL,
 	                                                    'Activity'	TEXT NOT NULL,
@@ -212,25 +212,25 @@ namespace TransferApplication.Helpers
 
             // The path is the application's base directory. Reset uses Globals.TransferAppDbPath
             // instead, so both must name the same file for Reset to rebuild what Create made.
-            var dbLoginfilePath = location + Path.DirectorySeparatorChar + Constants.TRANSFERAPP_DB; 
+            var dbFilePath = location + Path.DirectorySeparatorChar + Constants.TRANSFERAPP_DB; 
 
             //Delete file if exists
-            if (File.Exists(dbLoginfilePath)) File.Delete(dbLoginfilePath);
+            if (File.Exists(dbFilePath)) File.Delete(dbFilePath);
             // CreateFile only makes an empty database file. The tables exist only after the
             // statements below have run.
-            SQLiteConnection.CreateFile(dbLoginfilePath);
+            SQLiteConnection.CreateFile(dbFilePath);
 
             // No table here depends on another. The two log tables go last, and they are the only
             // statements that would fail if the file were not new.
             QueryManager queryManager = new QueryManager();
-            queryManager.ExecuteQuery(tblApplicationParameters, dbLoginfilePath);
-            queryManager.ExecuteQuery(tblLogin, dbLoginfilePath);
-            queryManager.ExecuteQuery(tblLoginParameters, dbLoginfilePath);
-            queryManager.ExecuteQuery(tblSignatureList, dbLoginfilePath);
-            queryManager.ExecuteQuery(tblDiagnosisCodes, dbLoginfilePath);
-            queryManager.ExecuteQuery(tXmlData, dbLoginfilePath);
-            queryManager.ExecuteQuery(tActivityLog, dbLoginfilePath);
-            queryManager.ExecuteQuery(tAarchiveActivityLog, dbLoginfilePath);
+            queryManager.ExecuteQuery(tblApplicationParameters, dbFilePath);
+            queryManager.ExecuteQuery(tblLogin, dbFilePath);
+            queryManager.ExecuteQuery(tblLoginParameters, dbFilePath);
+            queryManager.ExecuteQuery(tblSignatureList, dbFilePath);
+            queryManager.ExecuteQuery(tblDiagnosisCodes, dbFilePath);
+            queryManager.ExecuteQuery(tXmlData, dbFilePath);
+            queryManager.ExecuteQuery(tActivityLog, dbFilePath);
+            queryManager.ExecuteQuery(tArchiveActivityLog, dbFilePath);
         }
 
         /// <summary>
@@ -247,22 +247,22 @@ namespace TransferApplication.Helpers
                 // Open or pooled connections must be released before the file can be deleted.
                 QueryManager.DisposeSQLite();
                 System.Threading.Thread.Sleep(2000);
-                string dbLoginfilePath = Globals.TransferAppDbPath;
+                string dbFilePath = Globals.TransferAppDbPath;
                 // File.Delete does not throw when the file is missing, so a database that was
                 // already gone is simply recreated.
                 File.Delete(Globals.TransferAppDbPath);
 
-                SQLiteConnection.CreateFile(dbLoginfilePath);
+                SQLiteConnection.CreateFile(dbFilePath);
 
                 QueryManager queryManager = new QueryManager();
-                queryManager.ExecuteQuery(tblApplicationParameters, dbLoginfilePath);
-                queryManager.ExecuteQuery(tblLogin, dbLoginfilePath);
-                queryManager.ExecuteQuery(tblLoginParameters, dbLoginfilePath);
-                queryManager.ExecuteQuery(tblSignatureList, dbLoginfilePath);
-                queryManager.ExecuteQuery(tblDiagnosisCodes, dbLoginfilePath);
-                queryManager.ExecuteQuery(tXmlData, dbLoginfilePath);
-                queryManager.ExecuteQuery(tActivityLog, dbLoginfilePath);
-                queryManager.ExecuteQuery(tAarchiveActivityLog, dbLoginfilePath);
+                queryManager.ExecuteQuery(tblApplicationParameters, dbFilePath);
+                queryManager.ExecuteQuery(tblLogin, dbFilePath);
+                queryManager.ExecuteQuery(tblLoginParameters, dbFilePath);
+                queryManager.ExecuteQuery(tblSignatureList, dbFilePath);
+                queryManager.ExecuteQuery(tblDiagnosisCodes, dbFilePath);
+                queryManager.ExecuteQuery(tXmlData, dbFilePath);
+                queryManager.ExecuteQuery(tActivityLog, dbFilePath);
+                queryManager.ExecuteQuery(tArchiveActivityLog, dbFilePath);
 
                 ///Delete Sent, OutBox and Temp Directory
                 DirectoryInfo di = new DirectoryInfo(Globals.SentDirectory);
@@ -277,7 +277,7 @@ namespace TransferApplication.Helpers
 
                 // The marker makes the next start restore the default settings of the rebuilt
                 // database (Globals.IsFirstTimeSetup).
-                File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar + Constants.FILE_DB_PATH, dbLoginfilePath + "#$#");
+                File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar + Constants.FILE_DB_PATH, dbFilePath + "#$#");
             }
             catch (Exception e)
             {

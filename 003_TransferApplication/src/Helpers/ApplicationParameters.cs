@@ -55,7 +55,7 @@ namespace TransferApplication.Helpers
 
                 // Every value is escaped before splicing because the query is built by text
                 // replacement.
-                query = query.Replace(Constants.PARAM_ISPROXY, EscapeSql(isProxy.ToString()));
+                query = query.Replace(Constants.PARAM_ISPROXY, EscapeSql(isProxy));
                 query = query.Replace(Constants.PARAM_DATACLEANUP, EscapeSql(cleanUp));
 
                 query = query.Replace(Constants.PARAM_PROXYUSERNAME, EscapeSql(proxyUserName));
@@ -98,8 +98,8 @@ namespace TransferApplication.Helpers
                 ProxyUserName = dt.Rows[0]["ProxyUserName"] == null ? string.Empty : dt.Rows[0]["ProxyUserName"].ToString();
                 ProxyPassword = dt.Rows[0]["ProxyPassword"] == null ? string.Empty : dt.Rows[0]["ProxyPassword"].ToString();
                 ProxyHost = dt.Rows[0]["ProxyHost"] == null ? string.Empty : dt.Rows[0]["ProxyHost"].ToString();
-                // When the column value is null, the cleanup interval falls back to "14".
-                CleanupInterval = dt.Rows[0]["CleanupInterval"] == DBNull.Value ? "14" : dt.Rows[0]["CleanupInterval"].ToString();
+                // When the column value is null, the cleanup interval falls back to the default.
+                CleanupInterval = dt.Rows[0]["CleanupInterval"] == DBNull.Value ? Constants.CLEANUP_INTERVAL : dt.Rows[0]["CleanupInterval"].ToString();
                 ECGDirectory = dt.Rows[0]["ECGDirectory"] == null ? string.Empty : dt.Rows[0]["ECGDirectory"].ToString();
                 Version_Update = dt.Rows[0]["Version_Update"] == null ? string.Empty : dt.Rows[0]["Version_Update"].ToString();
                 ProxyPort = dt.Rows[0]["ProxyPort"] == null ? string.Empty : dt.Rows[0]["ProxyPort"].ToString();

@@ -86,12 +86,12 @@ namespace TransferApplication.Helpers
                         {
                             if (logicalDrive != null)
                             {
-                                ManagementObjectSearcher logincaldriveinfo = new ManagementObjectSearcher(
+                                ManagementObjectSearcher logicalDriveInfo = new ManagementObjectSearcher(
                                    String.Format("select * from Win32_LogicalDisk where Name='{0}'", logicalDrive["Name"]));
 
                                 // Only the first Win32_LogicalDisk with this Name is read. A row
                                 // is assumed to exist.
-                                ManagementObjectCollection.ManagementObjectEnumerator logicalDiskEnumerator = logincaldriveinfo.Get().GetEnumerator();
+                                ManagementObjectCollection.ManagementObjectEnumerator logicalDiskEnumerator = logicalDriveInfo.Get().GetEnumerator();
                                 logicalDiskEnumerator.MoveNext();
                                 ManagementObject logicalDisk = logicalDiskEnumerator.Current as ManagementObject;
 

@@ -40,10 +40,10 @@ namespace TransferApplication.Helpers
         {
             objELMERA.Waveform_M = null;
 
-            XmlSerializer reader = new XmlSerializer(objELMERA.GetType());
+            XmlSerializer serializer = new XmlSerializer(objELMERA.GetType());
             using (FileStream fs = new FileStream(filePath, FileMode.Create))
             {
-                reader.Serialize(fs, objELMERA);
+                serializer.Serialize(fs, objELMERA);
             }
         }
 

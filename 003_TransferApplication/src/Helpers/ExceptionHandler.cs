@@ -39,7 +39,7 @@ namespace TransferApplication.Helpers
                 {
                    // Prefers the inner exception, so the outer message is dropped whenever an
                    // inner one exists.
-                   msg = ex.InnerException != null ? ex.InnerException.Message.ToString() : ex.Message.ToString();
+                   msg = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
                 }
                 // Frame 1 of this trace is the method that called logError, since frame 0 is
                 // logError itself.
