@@ -249,8 +249,8 @@ namespace Tests
                 // Typed text selects no item: the answer is still missing.
                 foreach (var panel in new[] { "rauchen", "khk" })
                 {
-                    combo(panel, "cmbfirst").SelectedIndex = -1;
-                    combo(panel, "cmbfirst").Text = "vielleicht";
+                    combo(panel, "cmbFirst").SelectedIndex = -1;
+                    combo(panel, "cmbFirst").Text = "vielleicht";
                 }
                 Ui.Click(history, "btnAccept_Click");
                 Assert.True(Ui.Get<Label>(history, "lblErrorMessage").Visible);
@@ -259,9 +259,9 @@ namespace Tests
                     Assert.Equal("Red", Ui.Get<Label>(panel, "lblFirstCombo").ForeColor.Name);
                     Assert.Null(panel.GetType().GetMethod("value").Invoke(panel, null));
                 }
-                combo("rauchen", "cmbfirst").SelectedItem = "Nein";
-                combo("khk", "cmbfirst").SelectedItem = "Nein";
-                combo("arterielleHypertonie", "cmbfirst").SelectedItem = "Ja";
+                combo("rauchen", "cmbFirst").SelectedItem = "Nein";
+                combo("khk", "cmbFirst").SelectedItem = "Nein";
+                combo("arterielleHypertonie", "cmbFirst").SelectedItem = "Ja";
                 combo("arterielleHypertonie", "cmbSecond").SelectedIndex = 1;
                 Ui.Click(history, "btnAccept_Click");
                 var codes = Globals.CaseHistory.DiagnosisCodes;

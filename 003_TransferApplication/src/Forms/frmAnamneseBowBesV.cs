@@ -36,8 +36,8 @@ namespace TransferApplication.Forms
 
         private void frmCaseHistory_Load(object sender, EventArgs e)
         {
-            var formRefbyLabel = new FormControls();
-            formRefbyLabel.Translate(this);
+            var formControls = new FormControls();
+            formControls.Translate(this);
 
             setDefaults();
         }
@@ -74,42 +74,42 @@ namespace TransferApplication.Forms
         /// </summary>
         public virtual void Combo_KeyPress(object sender, KeyPressEventArgs e)
         {
-            var reftype = (ComboBox)sender;
-            reftype.DroppedDown = true;
+            var comboBox = (ComboBox)sender;
+            comboBox.DroppedDown = true;
             var sTextSearch = "";
             // (char)8 is backspace. With the caret at position 0 or 1, the whole text is cleared.
             if (e.KeyChar == (char)8)
             {
-                if (reftype.SelectionStart <= 1)
+                if (comboBox.SelectionStart <= 1)
                 {
-                    reftype.Text = "";
+                    comboBox.Text = "";
                     return;
                 }
 
                 // With no selection, backspace drops the last character. With a selection, it
                 // drops the character before the selection start.
-                if (reftype.SelectionLength == 0)
-                    sTextSearch = reftype.Text.Substring(0, reftype.Text.Length - 1);
+                if (comboBox.SelectionLength == 0)
+                    sTextSearch = comboBox.Text.Substring(0, comboBox.Text.Length - 1);
                 else
-                    sTextSearch = reftype.Text.Substring(0, reftype.SelectionStart - 1);
+                    sTextSearch = comboBox.Text.Substring(0, comboBox.SelectionStart - 1);
             }
             else
             {
-                if (reftype.SelectionLength == 0)
-                    sTextSearch = reftype.Text + e.KeyChar;
+                if (comboBox.SelectionLength == 0)
+                    sTextSearch = comboBox.Text + e.KeyChar;
                 else
-                    sTextSearch = reftype.Text.Substring(0, reftype.SelectionStart) + e.KeyChar;
+                    sTextSearch = comboBox.Text.Substring(0, comboBox.SelectionStart) + e.KeyChar;
             }
             int iFound = -1;
-            iFound = reftype.FindString(sTextSearch);
+            iFound = comboBox.FindString(sTextSearch);
             if (!(iFound == -1))
             {
                 // For typed "Ne" matching "Nein", the item is selected and "in" is highlighted
                 // from position 2, so the next key replaces the completed tail.
-                reftype.SelectedText = "";
-                reftype.SelectedIndex = iFound;
-                reftype.SelectionStart = sTextSearch.Length;
-                reftype.SelectionLength = reftype.Text.Length;
+                comboBox.SelectedText = "";
+                comboBox.SelectedIndex = iFound;
+                comboBox.SelectionStart = sTextSearch.Length;
+                comboBox.SelectionLength = comboBox.Text.Length;
                 e.Handled = true;
             }
             else

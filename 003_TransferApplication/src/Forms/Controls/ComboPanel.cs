@@ -10,7 +10,7 @@ namespace TransferApplication.Forms.Controls
     internal class ComboPanel : Panel
     {
         private Label lblFirstCombo;
-        private ComboBox cmbfirst;
+        private ComboBox cmbFirst;
 
         public ComboPanel(string label, System.Drawing.Point position)
         {
@@ -24,18 +24,18 @@ namespace TransferApplication.Forms.Controls
             this.lblFirstCombo.Size = new System.Drawing.Size(192, 22);
             this.lblFirstCombo.Text = label;
             this.lblFirstCombo.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.cmbfirst = new System.Windows.Forms.ComboBox();
-            this.cmbfirst.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F);
-            this.cmbfirst.FormattingEnabled = true;
-            this.cmbfirst.Location = new System.Drawing.Point(204, 0);
-            this.cmbfirst.Size = new System.Drawing.Size(54, 23);
-            this.cmbfirst.Items.AddRange(new object[] {"---",
+            this.cmbFirst = new System.Windows.Forms.ComboBox();
+            this.cmbFirst.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F);
+            this.cmbFirst.FormattingEnabled = true;
+            this.cmbFirst.Location = new System.Drawing.Point(204, 0);
+            this.cmbFirst.Size = new System.Drawing.Size(54, 23);
+            this.cmbFirst.Items.AddRange(new object[] {"---",
                                                        "Nein",
                                                        "Ja"});
 
             this.Controls.Add(this.lblFirstCombo);
-            this.Controls.Add(this.cmbfirst);
-            cmbfirst.SelectedItem = "---";
+            this.Controls.Add(this.cmbFirst);
+            cmbFirst.SelectedItem = "---";
         }
 
         public string label()
@@ -49,7 +49,7 @@ namespace TransferApplication.Forms.Controls
         /// </summary>
         public string value()
         {
-            return (string)cmbfirst.SelectedItem;
+            return (string)cmbFirst.SelectedItem;
         }
 
         /// <summary>
@@ -57,14 +57,14 @@ namespace TransferApplication.Forms.Controls
         /// </summary>
         public void setToNo()
         {
-            cmbfirst.Text = "Nein";
+            cmbFirst.Text = "Nein";
         }
 
         public bool validate()
         {
             // Typed text selects no item, so only a chosen answer counts.
-            var Result = cmbfirst.SelectedItem != null && (string)cmbfirst.SelectedItem != "---";
-            if (!Result)
+            var answered = cmbFirst.SelectedItem != null && (string)cmbFirst.SelectedItem != "---";
+            if (!answered)
             {
                 this.lblFirstCombo.ForeColor = System.Drawing.Color.Red;
             }
@@ -72,7 +72,7 @@ namespace TransferApplication.Forms.Controls
             {
                 this.lblFirstCombo.ForeColor = System.Drawing.Color.SteelBlue;
             }
-            return Result;
+            return answered;
         }
     }
 }

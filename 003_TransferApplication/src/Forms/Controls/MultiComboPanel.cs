@@ -12,7 +12,7 @@ namespace TransferApplication.Forms.Controls
     {
         private Label lblFirstCombo;
         private Label lblSecondCombo;
-        private ComboBox cmbfirst;
+        private ComboBox cmbFirst;
         private ComboBox cmbSecond;
 
         public MultiComboPanel(string firstLabel, string secondLabel, string[] selections, System.Drawing.Point position)
@@ -27,15 +27,15 @@ namespace TransferApplication.Forms.Controls
             this.lblFirstCombo.Size = new System.Drawing.Size(192, 22);
             this.lblFirstCombo.Text = firstLabel;
             this.lblFirstCombo.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.cmbfirst = new System.Windows.Forms.ComboBox();
-            this.cmbfirst.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F);
-            this.cmbfirst.FormattingEnabled = true;
-            this.cmbfirst.Location = new System.Drawing.Point(204, 0);
-            this.cmbfirst.Size = new System.Drawing.Size(54, 23);
+            this.cmbFirst = new System.Windows.Forms.ComboBox();
+            this.cmbFirst.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F);
+            this.cmbFirst.FormattingEnabled = true;
+            this.cmbFirst.Location = new System.Drawing.Point(204, 0);
+            this.cmbFirst.Size = new System.Drawing.Size(54, 23);
             // Attached before any items exist; it first runs when the constructor selects "---" at
             // the end.
-            this.cmbfirst.SelectedIndexChanged += new System.EventHandler(this.Combo_KeyPress);
-            this.cmbfirst.Items.AddRange(new object[] {"---",
+            this.cmbFirst.SelectedIndexChanged += new System.EventHandler(this.cmbFirst_SelectedIndexChanged);
+            this.cmbFirst.Items.AddRange(new object[] {"---",
                                                        "Nein",
                                                        "Ja"});
 
@@ -58,17 +58,17 @@ namespace TransferApplication.Forms.Controls
             this.cmbSecond.Size = new System.Drawing.Size(152, 23);
             
             this.Controls.Add(this.lblFirstCombo);
-            this.Controls.Add(this.cmbfirst);
+            this.Controls.Add(this.cmbFirst);
             this.Controls.Add(this.lblSecondCombo);
             this.Controls.Add(this.cmbSecond);
-            // Must stay after cmbSecond is built. This selection fires Combo_KeyPress, which uses
+            // Must stay after cmbSecond is built. This selection fires cmbFirst_SelectedIndexChanged, which uses
             // cmbSecond and hides the follow-up at start.
-            cmbfirst.SelectedItem = "---";
+            cmbFirst.SelectedItem = "---";
         }
 
-        private void Combo_KeyPress(object sender, EventArgs e)
+        private void cmbFirst_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string selection = (string)cmbfirst.SelectedItem;
+            string selection = (string)cmbFirst.SelectedItem;
             if ("Ja".Equals(selection))
             {
                 this.cmbSecond.Visible = true;
@@ -94,9 +94,9 @@ namespace TransferApplication.Forms.Controls
         /// </summary>
         public string value()
         {
-            if (cmbfirst.SelectedItem == null || cmbfirst.SelectedItem.Equals("---") || cmbfirst.SelectedItem.Equals("Nein"))
+            if (cmbFirst.SelectedItem == null || cmbFirst.SelectedItem.Equals("---") || cmbFirst.SelectedItem.Equals("Nein"))
             {
-                return (string)cmbfirst.SelectedItem;
+                return (string)cmbFirst.SelectedItem;
             }
             else
             {
@@ -109,7 +109,7 @@ namespace TransferApplication.Forms.Controls
         /// </summary>
         public void setToNo()
         {
-            cmbfirst.Text = "Nein";
+            cmbFirst.Text = "Nein";
             this.cmbSecond.Visible = false;
             this.lblSecondCombo.Visible = false;
             cmbSecond.SelectedItem = "---";
@@ -117,17 +117,17 @@ namespace TransferApplication.Forms.Controls
 
         public bool validate()
         {
-            var Result = cmbfirst.SelectedItem != null && (string)cmbfirst.SelectedItem != "---";
+            var answered = cmbFirst.SelectedItem != null && (string)cmbFirst.SelectedItem != "---";
             // The follow-up is required only after "Ja".
-            bool result2 = true;
-            if (Result)
+            bool followUpAnswered = true;
+            if (answered)
             {
                 this.lblFirstCombo.ForeColor = System.Drawing.Color.SteelBlue;
-                if ((string)cmbfirst.SelectedItem == "Ja")
+                if ((string)cmbFirst.SelectedItem == "Ja")
                 {
                     if (cmbSecond.SelectedItem == null || (string)cmbSecond.SelectedItem == "---")
                     {
-                        result2 = false;
+                        followUpAnswered = false;
                     }
                 }
             }
@@ -145,7 +145,7 @@ namespace TransferApplication.Forms.Controls
             {
                 this.lblSecondCombo.ForeColor = System.Drawing.Color.SteelBlue;
             }
-            return Result && result2;
+            return answered && followUpAnswered;
         }
     }
 }
