@@ -79,7 +79,7 @@ namespace TransferApplication.Helpers
             // modelFormat holds the model name at index 0 and the manufacturer at index 1. The
             // name is lower-cased only for the switch below, while the ELMERA receives the original
             // casing.
-            var modelName = modelFormat[0].ToString().ToLower();
+            var modelName = modelFormat[0].ToLower();
 
             // Set the Manufacture name
             elmeraComposite.Equipment_M.Manufacturers_model_name = modelFormat[0];
@@ -218,7 +218,7 @@ namespace TransferApplication.Helpers
                 }
 
                 // Set result
-                if (_listHolter.Count == 1) return _listHolter[0].ToString();
+                if (_listHolter.Count == 1) return _listHolter[0];
 
                 // Compute extension without signature, for HWA-168 issue, during our format check
                 return computeListforHolter(currentHolterDirectory);
@@ -251,7 +251,7 @@ namespace TransferApplication.Helpers
 
                 // The result is empty when there is no .dat file. With several .dat files, only
                 // the last one checked decides the result.
-                return (dataFile == null) ? string.Empty : dataFile[0].ToString();
+                return (dataFile == null) ? string.Empty : dataFile[0];
             }
             catch (Exception ex)
             {
@@ -341,11 +341,11 @@ namespace TransferApplication.Helpers
 
                     //Get the config file
                     if (File.Exists(dataDirLocation + Path.DirectorySeparatorChar + Constants.FAROS_CFG))
-                        Globals.FarosFiles.Add((dataDirLocation + Path.DirectorySeparatorChar + Constants.FAROS_CFG));
+                        Globals.FarosFiles.Add(dataDirLocation + Path.DirectorySeparatorChar + Constants.FAROS_CFG);
 
                     //Get the log file
                     if (File.Exists(dataDirLocation + Path.DirectorySeparatorChar + Constants.FAROS_LOG))
-                        Globals.FarosFiles.Add((dataDirLocation + Path.DirectorySeparatorChar + Constants.FAROS_LOG));
+                        Globals.FarosFiles.Add(dataDirLocation + Path.DirectorySeparatorChar + Constants.FAROS_LOG);
 
                     // Compute Holter directory
                     Globals.HolterDirectory = edfDirectory;
@@ -680,7 +680,7 @@ namespace TransferApplication.Helpers
                 string[] splitStr = inputString.Split('=');
                 // Only a line with exactly one '=' yields a value. "Abtastrate=125" gives "125",
                 // while "a=b=c" gives an empty string.
-                if (splitStr.Length == 2) return splitStr[1].ToString();
+                if (splitStr.Length == 2) return splitStr[1];
                 return string.Empty;
             }
             catch (Exception ex)
@@ -708,7 +708,7 @@ namespace TransferApplication.Helpers
                 ELMERAModules.Serialize(xmlFile, elmeraComposite);
 
                 // Prepared signature file
-                sigFile.WriteLine((destinationFileName + ".xml=" + MacUtils.createMD5(xmlFile, "")));
+                sigFile.WriteLine(destinationFileName + ".xml=" + MacUtils.createMD5(xmlFile, ""));
             }
             catch (Exception ex)
             {
@@ -764,7 +764,7 @@ namespace TransferApplication.Helpers
             try
             {
                 // Check whether there is enough data for Holter processing
-                if (!isEnoughData(files[0].ToString(), 1024000))
+                if (!isEnoughData(files[0], 1024000))
                 {
                     _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                     return _processedHolter;
@@ -782,7 +782,7 @@ namespace TransferApplication.Helpers
                 }
 
                 // Source holter file
-                string sourcePath = files[0].ToString();
+                string sourcePath = files[0];
 
                 // Destination holter file
                 string destinationPath = Globals.TempDirectory + destnFileName;
@@ -815,7 +815,7 @@ namespace TransferApplication.Helpers
                     }
 
                     // Prepare signature for holter
-                    sigFile.WriteLine((destnFileName + extension + "=" + macString));
+                    sigFile.WriteLine(destnFileName + extension + "=" + macString);
 
                     // Update ELMERAComposite xml
                     _processedHolter.Signature = elmeraComposite.Content_M.Signature = macString;
@@ -956,7 +956,7 @@ namespace TransferApplication.Helpers
                     // so that they stay aligned.
                     byte[] mac = recCsv.copyECGwithMac(sourcePath, outputFile, samplingRate, ",\0", minute);
                     string macString = MacUtils.macToString(mac);
-                    sigFile.WriteLine((destnFileName + ".A.cm" + "=" + macString));
+                    sigFile.WriteLine(destnFileName + ".A.cm" + "=" + macString);
 
                     // Check for green file
                     sourcePath = HwUtils.findActualFilename(files, RecorderConstants.customedFiles[1]);
@@ -971,7 +971,7 @@ namespace TransferApplication.Helpers
                     }
 
                     macString = MacUtils.macToString(mac);
-                    sigFile.WriteLine((destnFileName + ".B.cm" + "=" + macString));
+                    sigFile.WriteLine(destnFileName + ".B.cm" + "=" + macString);
 
                     // Update ELMERAComposite xml
                     _processedHolter.Signature = elmeraComposite.Content_M.Signature = macString;
@@ -1004,7 +1004,7 @@ namespace TransferApplication.Helpers
             try
             {
                 // Check whether there is enough data for Holter processing
-                if (!isEnoughData(files[0].ToString(), 204800))
+                if (!isEnoughData(files[0], 204800))
                 {
                     _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                     return _processedHolter;
@@ -1022,7 +1022,7 @@ namespace TransferApplication.Helpers
                 }
 
                 // Source holter file
-                string sourcePath = files[0].ToString();
+                string sourcePath = files[0];
 
                 // Destination holter file
                 string destinationPath = Globals.TempDirectory + destnFileName;
@@ -1053,7 +1053,7 @@ namespace TransferApplication.Helpers
                     }
 
                     // Prepare signature for holter
-                    sigFile.WriteLine((destnFileName + extension + "=" + macString));
+                    sigFile.WriteLine(destnFileName + extension + "=" + macString);
 
                     // Update ELMERAComposite xml
                     _processedHolter.Signature = elmeraComposite.Content_M.Signature = macString;
@@ -1092,7 +1092,7 @@ namespace TransferApplication.Helpers
                 else files = files.Where(s => s.ToLower().EndsWith(RecorderConstants.edfExtensions[0])).ToArray();
 
                 // Check whether there is enough data for  Holter processing
-                if (!isEnoughData(files[0].ToString(), 204800))
+                if (!isEnoughData(files[0], 204800))
                 {
                     _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                     return _processedHolter;
@@ -1120,7 +1120,7 @@ namespace TransferApplication.Helpers
                 {
                     // Prepare the first holter file                    
                     string destPath = destinationPath + extension;
-                    string sourcePath = files[0].ToString();
+                    string sourcePath = files[0];
                     byte[] mac = CopyFile.copyFileMac(sourcePath, destPath);
                     string macString = MacUtils.macToString(mac);
                     if (checkUniqueness(macString))
@@ -1128,7 +1128,7 @@ namespace TransferApplication.Helpers
                         _processedHolter.ErrorMessage = "NA_" + "File should not be processed...";
                         return _processedHolter;
                     }
-                    sigFile.WriteLine((destnFileName + extension + "=" + macString));
+                    sigFile.WriteLine(destnFileName + extension + "=" + macString);
 
                     // Process other files also
                     for (int index = 1; index < files.Length; index++)
@@ -1270,14 +1270,14 @@ namespace TransferApplication.Helpers
             try
             {
                 // Check whether there is enough data for Holter processing
-                if (!isEnoughData(files[0].ToString(), 204800))
+                if (!isEnoughData(files[0], 204800))
                 {
                     _processedHolter.ErrorMessage = "NA_" + Globals.TranslationKeyValue["msgNotEnoughData"];
                     return _processedHolter;
                 }
 
                 // Source holter file
-                string modifiedHolterFile = files[0].ToString();
+                string modifiedHolterFile = files[0];
 
                 // Set the minimum hour based on the user option
                 int minute = -1;
@@ -1321,7 +1321,7 @@ namespace TransferApplication.Helpers
                     string destPath = destinationPath + extension;
 
                     // Source file
-                    string sourceFile = files[0].ToString();
+                    string sourceFile = files[0];
 
                     // Copy the holter file
                     byte[] mac = recDrSchmidt.copyECGwithMac(modifiedHolterFile, destinationPath + RecorderConstants.drSchmidtExtensions[0], minute);
@@ -1333,7 +1333,7 @@ namespace TransferApplication.Helpers
                     }
 
                     // Prepare signature for holter
-                    sigFile.WriteLine((destnFileName + extension + "=" + macString));
+                    sigFile.WriteLine(destnFileName + extension + "=" + macString);
 
                     // Update ELMERAComposite xml
                     _processedHolter.Signature = elmeraComposite.Content_M.Signature = macString;
@@ -1428,7 +1428,7 @@ namespace TransferApplication.Helpers
                     }
 
                     // Prepare signature for holter
-                    sigFile.WriteLine((destnFileName + extension + "=" + macString));
+                    sigFile.WriteLine(destnFileName + extension + "=" + macString);
 
                     // Copy other files
                     for (int i = 1; i < RecorderConstants.reynoldsFiles.Length; i++)
@@ -1439,7 +1439,7 @@ namespace TransferApplication.Helpers
                         // line.
                         if (filePath == null) continue;
                         mac = CopyFile.copyFileMac(filePath, destinationPath + RecorderConstants.reynoldsExtensions[i]);
-                        sigFile.WriteLine((destnFileName + RecorderConstants.reynoldsExtensions[i] + "=" + MacUtils.macToString(mac)));
+                        sigFile.WriteLine(destnFileName + RecorderConstants.reynoldsExtensions[i] + "=" + MacUtils.macToString(mac));
 
                     }
 
@@ -1548,7 +1548,7 @@ namespace TransferApplication.Helpers
                     elmeraComposite.Content_M.Signature = macString;
 
                     // Prepare signature for holter
-                    sigFile.WriteLine((destnFileName + extension + "=" + macString));
+                    sigFile.WriteLine(destnFileName + extension + "=" + macString);
 
                     // Update ELMERAComposite xml
                     _processedHolter.Signature = elmeraComposite.Content_M.Signature = macString;
@@ -1710,7 +1710,7 @@ namespace TransferApplication.Helpers
                     elmeraComposite.Content_M.Signature = macString;
 
                     // Prepare signature for holter
-                    sigFile.WriteLine((destnFileName + extension + "=" + macString));
+                    sigFile.WriteLine(destnFileName + extension + "=" + macString);
 
                     // Process other files also
                     for (int i = 1; i < RecorderConstants.picomedFiles.Length; i++)
@@ -1721,7 +1721,7 @@ namespace TransferApplication.Helpers
                         // line.
                         if (filePath == null) continue;
                         mac = CopyFile.copyFileMac(filePath, destinationPath + RecorderConstants.picomedExtensions[i]);
-                        sigFile.WriteLine((destnFileName + RecorderConstants.picomedExtensions[i] + "=" + MacUtils.macToString(mac)));
+                        sigFile.WriteLine(destnFileName + RecorderConstants.picomedExtensions[i] + "=" + MacUtils.macToString(mac));
 
                     }
 
@@ -1886,11 +1886,11 @@ namespace TransferApplication.Helpers
                 using (StreamWriter sigFile = new StreamWriter(signatureFile, true))
                 {
                     // Prepare signature for holter
-                    sigFile.WriteLine((destnFileName + extensionHea + "=" + MacUtils.macToString(mac)));
+                    sigFile.WriteLine(destnFileName + extensionHea + "=" + MacUtils.macToString(mac));
 
                     // Copy inf file
                     mac = _recMit.writeInf(destinationPath + extensionInf);
-                    sigFile.WriteLine((destnFileName + extensionInf + "=" + MacUtils.macToString(mac)));
+                    sigFile.WriteLine(destnFileName + extensionInf + "=" + MacUtils.macToString(mac));
                     using (FileStream fileSize = new FileStream(destinationPath + extensionHea, FileMode.Open))
                     {
                         // The size check runs on the copied output (at least 204800 bytes) after
@@ -2020,7 +2020,7 @@ namespace TransferApplication.Helpers
                     }
 
                     // Prepare signature for holter
-                    sigFile.WriteLine((destnFileName + xmlSourcePath + "=" + macString));
+                    sigFile.WriteLine(destnFileName + xmlSourcePath + "=" + macString);
 
                     // Update ELMERAComposite xml
                     _processedHolter.Signature = elmeraComposite.Content_M.Signature = macString;

@@ -189,9 +189,9 @@ namespace TransferApplication.Forms.Controls
         {
             if (isValidHeight() && isValidWeight())
             {
-                var b = this.weight() / Math.Pow(this.height() / 100, 2);
+                var bmiValue = this.weight() / Math.Pow(this.height() / 100, 2);
 
-                this.lblBMIValue.Text = b.ToString("F0");
+                this.lblBMIValue.Text = bmiValue.ToString("F0");
             }
             else
             {
