@@ -3,11 +3,11 @@
 # on 127.0.0.1:${SRA_STUB_PORT:-8731}; without an X display it runs under xvfb-run.
 set -euo pipefail
 cd "$(dirname "$0")"
-dotnet build 003_TransferApplication/003_TransferApplication.csproj -nologo -v q
+dotnet build TransferApplication/TransferApplication.csproj -nologo -v q
 store="${SRA_STUB_STORE:-${TMPDIR:-/tmp}/sratransfer-server}"
 python3 stubs/servers.py "${SRA_STUB_PORT:-8731}" "$store" stubs/build.json &
 server=$!
 trap 'kill $server' EXIT
-cd 003_TransferApplication/bin/Debug/net48
+cd TransferApplication/bin/Debug/net48
 export MONO_IOMAP=all
 if [ -n "${DISPLAY:-}" ]; then mono SRAtransfer.exe; else xvfb-run -a -s "-screen 0 1280x1024x24" mono SRAtransfer.exe; fi
