@@ -236,11 +236,11 @@ namespace ECGTools
                 }
 
             }
-            catch (System.IO.FileNotFoundException ignore)
+            catch (FileNotFoundException ignore)
             {
                 return null;
             }
-            catch (System.IO.IOException ignore)
+            catch (IOException ignore)
             {
                 return null;
             }

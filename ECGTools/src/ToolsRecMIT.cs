@@ -57,7 +57,7 @@ namespace ECGTools
 
         public byte[] writeInf(string coreFilename, string info, string[] seperateFilenames)
 		{
-			MacOutputStream protectedFIS = null;
+			MacOutputStream headerMac = null;
 			string name = string.Empty;
 			byte[] hash = null;
 
@@ -102,8 +102,8 @@ namespace ECGTools
 			}
 
 			// Reopened read-only so the hash covers exactly the header bytes just written.
-			protectedFIS = new MacOutputStream(new FileStream(coreFilename, FileMode.OpenOrCreate, FileAccess.Read));
-			hash = protectedFIS.hash();
+			headerMac = new MacOutputStream(new FileStream(coreFilename, FileMode.OpenOrCreate, FileAccess.Read));
+			hash = headerMac.hash();
 			return hash;
 		}
 
@@ -311,7 +311,7 @@ namespace ECGTools
 
         public byte[] copyECGwithMac(string src, string dest, int minutes)
         {
-            MacOutputStream protectedFIS = null;
+            MacOutputStream destMac = null;
             byte[] hash = null;
             long countBytes;
             // Zero or negative minutes copies the whole file.
@@ -345,7 +345,7 @@ namespace ECGTools
 			{
 				using (FileStream fos = new FileStream(dest, FileMode.Create))
 				{
-					protectedFIS = new MacOutputStream(fos);
+					destMac = new MacOutputStream(fos);
 					long bytes = 0;
 					int countRead;
 					// The loop stops only after a whole buffer, so the copy may exceed countBytes
@@ -355,7 +355,7 @@ namespace ECGTools
 					while (bytes < countBytes && ((countRead = fis.Read(buffer,0, buffer.Length)) > 0))
 					{
 						bytes += countRead;
-						protectedFIS.Write(buffer, 0, countRead);
+						destMac.Write(buffer, 0, countRead);
 					}
 					// Sample count is recomputed from bytes copied, e.g. 90000 bytes of 212 with 2
 					// channels gives 30000.
@@ -368,7 +368,7 @@ namespace ECGTools
 						_noOfSamples = (int)(bytes / (_noOfChannels * (_bitsAllocated == 80 ? 1 : 2)));
 					}
 
-					hash = protectedFIS.hash();
+					hash = destMac.hash();
 				}
 			}
 			
