@@ -294,7 +294,7 @@ namespace TransferApplication.Helpers
                 {
                     string strDbPath = content.Replace(delimit, string.Empty).Replace("\r\n", string.Empty);
                     File.WriteAllText(_path, (strDbPath));
-                    TransferAppDbPath = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar + Constants.FILE_DB_PATH);
+                    TransferAppDbPath = File.ReadAllText(_path);
                     // Taking the directory name twice goes up two levels, e.g.
                     // C:\Data\App\db.sqlite gives C:\Data.
                     string dbDirectoryPath = Path.GetDirectoryName(Path.GetDirectoryName(strDbPath));
@@ -304,7 +304,7 @@ namespace TransferApplication.Helpers
                         ApplicationParameters.ProxyPassword, ApplicationParameters.ProxyHost, Constants.CLEANUP_INTERVAL, dbDirectoryPath, ApplicationParameters.Version_Update, String.Empty, Constants.APP_FOLDER_IMPORT, "TRUE");
 
                 }
-                TransferAppDbPath = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar + Constants.FILE_DB_PATH);
+                TransferAppDbPath = File.ReadAllText(_path);
                 // An empty file means no database path has been set yet, which is treated as
                 // first-time setup; any read error is logged and reported as not first-time.
                 return string.IsNullOrEmpty(TransferAppDbPath);
